@@ -1,0 +1,59 @@
+using Assets;
+using Assets.MeldeFen.Match3;
+using Assets.Scripts.Controller;
+using Assets.Scripts.Model;
+using Assets.Scripts.State;
+using Assets.Scripts.State.Controller;
+using Assets.Scripts.State.Model.Puzzle;
+using JsonFx.Json;
+using UnityEngine;
+using UnityEngine.UI;
+using MeldeFen.Match3.Code.Core;
+using MeldeFen.Match3.Code.Levels;
+using MeldeFen.Match3.Code.Puzzle;
+using MeldeFen.Match3.Code.Settings;
+using MeldeFen.Match3.Code.Shop;
+using MeldeFen.Match3.Code.Token;
+using Gamelogic.Extensions;
+using Items.Common;
+using View.M3.Items;
+using Debug = UnityEngine.Debug;
+
+namespace Assets.Scripts.View
+{
+    /// <summary>
+    /// Static keys for binding values to the board view. Each is a plain object compared by
+    /// reference, so it must not be reassigned once a binding has used it.
+    /// </summary>
+    public class M3BoardView
+    {
+        /// <summary>
+        /// Fields stay null unless assigned elsewhere; two null keys would look the same to a
+        /// reference or equality check.
+        /// </summary>
+        public static object IsVisible;
+        public static object Click;
+        public static object ClickText;
+        public static object Click1;
+        public static object Click1Text;
+        public static object Back;
+        public static object Text;
+        public static object HasPriceText;
+        public static object HasTextAndPrice;
+        public static object ClickColor;
+        public static object Has2Buttons;
+        public static object OpenStartView;
+        public static object OpenVictoryView;
+        public static object OpenOutOfMovesView;
+        public static object OpenTryAgainView;
+        public static object IsUIVisible;
+        public static object Steps;
+        public static object Rainbow;
+        public static object Targets;
+        public static object Pickaxe;
+        public static object PickaxeCount;
+        public static object PickaxeSprite;
+        public static object Pause;
+        public static object HasTimeLimit;
+    }
+}

@@ -1,0 +1,324 @@
+using System;
+using System.Collections.Generic;
+using System.Linq.Expressions;
+using Analytics;
+using Assets.Scripts.Domain;
+using Assets.Scripts.View.Handler;
+using MeldeFen.TK2DEasyBinding.MonoView;
+using DG.Tweening;
+using Gamelogic.Extensions;
+using UnityEngine;
+
+namespace Assets.Scripts.View
+{
+    public abstract class MyViewHandler<T> : AbstractViewHandler<T> where T : MonoAchetype
+
+	{
+        private readonly List<Expression<Func<object>>> _onClickBindings = new List<Expression<Func<object>>>();
+
+        protected static Dictionary<string, int> solutionOnLevels
+        {
+            get { return InputController.save.solutionOnLevels; }
+        }
+
+        protected static JsonSave save
+        {
+            get { return AbstractLazySingleton<State.StateHolder>.Instance.Save; }
+                
+        }
+        
+        protected static string levelName
+        {
+            
+            get  { return AbstractLazySingleton<Settings>.Instance.GetLevelName();}
+
+        }
+        
+        protected static string baseLevelName
+        {
+            
+            get  { return AbstractLazySingleton<Settings>.Instance.GetBaseLevelName();}
+
+        }
+
+        protected static JsonPuzzle puzzle
+        {
+            get{ return AbstractLazySingleton<State.StateHolder>.Instance.HopoverPuzzle;}
+        }
+
+        protected void print(object obj)
+        {
+            Debug.Log(obj);
+        }
+
+        public virtual void Open()
+        {
+            OpenSelf();
+        }
+
+        public void AddOneWalkthroughStep()
+        {
+            if (!HasSolution)
+            {
+                solutionOnLevels.Add(levelName, 0);
+            }
+
+            solutionOnLevels[levelName] =
+                Mathf.Clamp(solutionOnLevels[levelName] + 1, 0,
+                    puzzle.solution.Count + Singleton<InputController>.Instance.GetNotJumpingMapEntities().Count);
+
+            print("current solution state: " + solutionOnLevels[levelName]);
+            
+            Constants.UpdateHintsText();
+
+            AbstractLazySingleton<State.StateHolder>.Instance.SaveGame();
+            
+
+            GATracker.Instance.LogEvent("In-Game Store", "Purchase", "HopoverWalkthroughStep", 1);
+
+             GATracker.Instance.LogEvent("ItemsUsed", "HopoverWalkthroughStep", AbstractLazySingleton<Settings>.Instance.levelNumber.ToString("D5"), 1);
+
+        }
+
+        public bool HasSolutionAndAlreadyOpened
+        {
+            get { return HasSolution && solutionOnLevels[levelName] > Singleton<InputController>.Instance.GetNotJumpingMapEntities().Count; }
+        }
+
+        public bool HasSolution
+        {
+            get { return solutionOnLevels.ContainsKey(levelName); }
+            
+        }
+
+        public bool HasSolutionOnStep(int stepNumber)
+        {
+            return HasSolution && solutionOnLevels[levelName] >= stepNumber;
+        }
+
+        public static void ShowWalkthrough()
+        {
+            var input = Singleton<InputController>.Instance;
+
+            input.HighlightSolutionStep();
+        }
+
+        public static void DoKill(Transform win)
+        {
+            var sprites = win.GetComponentsInChildren<tk2dBaseSprite>();
+            foreach (var sprite in sprites)
+            {
+                sprite.DOKill();
+            }
+            var texts = win.GetComponentsInChildren<tk2dTextMesh>();
+            foreach (var text in texts)
+            {
+                text.DOKill();
+            }
+        }
+
+        protected void SetOnClick(Expression<Func<object>> exp, Action action)
+        {
+            binding.SetOnClick(exp, action);
+
+            _onClickBindings.Add(exp);
+        }
+
+        protected void UnbindAll()
+        {
+            foreach (var e in _onClickBindings)
+            {
+                binding.SetOnClick(e, null);
+            }
+        }
+
+        protected Sequence ShowOpenAnimation(List<AnimationBundle> animationBundles, Action openCallback, float duration)
+        {
+            var sequence = DOTween.Sequence();
+
+            foreach (var animationBundle in animationBundles)
+            {
+                animationBundle.Duration = duration;
+                sequence.Join(animationBundle.Tween());
+            }
+
+            if (openCallback != null)
+            {
+                openCallback();
+            }
+
+            sequence.OnKill(() =>
+            {
+                foreach (var animationBundle in animationBundles)
+                {
+                    animationBundle.OnKill();
+                }
+            });
+
+            return sequence;
+        }
+
+        protected MyViewHandler()
+        {
+        }
+    }
+
+    public abstract class AnimationBundle
+    {
+        public Transform Transform;
+        public float Duration;
+        public bool IsBackward;
+
+        public abstract Tween Tween();
+
+        public abstract void OnKill();
+    }
+
+    public class YOffsetAnimationBundle : AnimationBundle
+    {
+        public float Y;
+        private float _initY;
+
+        public override Tween Tween()
+        {
+            _initY = Transform.localPosition.y;
+
+            var to = IsBackward ? _initY : Transform.localPosition.y + Y;
+
+            if (IsBackward)
+            {
+                Transform.SetLocalY(Transform.localPosition.y + Y);
+            }
+
+            return Transform.DOLocalMoveY(to, Duration);
+        }
+
+        public override void OnKill()
+        {
+            Transform.SetLocalY(_initY);
+        }
+    }
+
+    public class FadeInAnimationBundle : AnimationBundle
+    {
+        public bool KeepSpriteValues;
+        private Dictionary<tk2dBaseSprite, float> _values;
+
+        public override Tween Tween()
+        {
+            if (KeepSpriteValues)
+            {
+                _values = new Dictionary<tk2dBaseSprite, float>();
+                var spriteArray = Transform.GetComponentsInChildren<tk2dBaseSprite>();
+                foreach (var sprite in spriteArray)
+                {
+                    _values.Add(sprite, sprite.color.a);
+                }
+            }
+
+            if (IsBackward)
+            {
+                MakeHidden();
+                return DOVisible();
+            }
+
+            return DOHide();
+        }
+
+        private Tween DOHide()
+        {
+            return Constants.DOFadeTransform(Transform, 0, Duration);
+        }
+
+        public override void OnKill()
+        {
+            if (IsBackward)
+            {
+                return;
+            }
+
+            MakeVisible();
+        }
+
+        private void MakeVisible()
+        {
+            var spriteArray = Transform.GetComponentsInChildren<tk2dBaseSprite>();
+            foreach (var sprite in spriteArray)
+            {
+                var alpha = !KeepSpriteValues ? 1 : _values[sprite];
+
+                Constants.SetAlpha(sprite, alpha);
+            }
+
+            var labelArray = Transform.GetComponentsInChildren<tk2dTextMesh>();
+            foreach (var label in labelArray)
+            {
+                Constants.SetAlpha(label, 1);
+            }
+        }
+
+        private void MakeHidden()
+        {
+            var spriteArray = Transform.GetComponentsInChildren<tk2dBaseSprite>();
+            foreach (var sprite in spriteArray)
+            {
+                Constants.SetAlpha(sprite, 0);
+            }
+            var labelArray = Transform.GetComponentsInChildren<tk2dTextMesh>();
+            foreach (var label in labelArray)
+            {
+                Constants.SetAlpha(label, 0);
+            }
+        }
+
+        private Sequence DOVisible()
+        {
+            var sequence = DOTween.Sequence();
+
+            var spriteArray = Transform.GetComponentsInChildren<tk2dBaseSprite>();
+            foreach (var sprite in spriteArray)
+            {
+                var alpha = !KeepSpriteValues ? 1 : _values[sprite];
+
+                sequence.Join(Constants.Fade(sprite, alpha, Duration));
+            }
+
+            var labelArray = Transform.GetComponentsInChildren<tk2dTextMesh>();
+            foreach (var label in labelArray)
+            {
+                sequence.Join(Constants.Fade(label, 1, Duration));
+            }
+
+            return sequence;
+        }
+    }
+
+    public class ScaleAnimationBundle : AnimationBundle
+    {
+        public float Scale;
+
+        public override Tween Tween()
+        {
+            var val = new Vector3(Scale, Scale, 1);
+
+            if (IsBackward)
+            {
+                Transform.localScale = val;
+
+                val = Vector3.one;
+            }
+
+            return Transform.DOScale(val, Duration);
+        }
+
+        public override void OnKill()
+        {
+            if (IsBackward)
+            {
+                return;
+            }
+
+            Transform.SetScaleXYZ(1, 1, 1);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using MeldeFen.Match3.Code.Pool;
+using MeldeFen.Match3.Code.Token;
+using UnityEngine;
+
+namespace MeldeFen.Match3.Code.Mechanic.Node
+{
+    /// <summary>
+    /// Pool settings for the ice cube piece, naming only its token prefab.
+    /// </summary>
+    public class IceCubeMechanicNode : MechanicNode<IceCubeMechanicNode>
+    {
+        [PoolIt] public AbstractToken Token;
+    }
+}

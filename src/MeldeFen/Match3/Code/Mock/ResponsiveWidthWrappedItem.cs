@@ -1,0 +1,36 @@
+using System.Linq.Expressions;
+using Assets.MeldeFen.Match3;
+using Assets.TK2DEasyBinding.Bindings;
+using MeldeFen.Match3.Code.Mechanic.Node;
+using MeldeFen.TK2DEasyBinding.Attributes;
+using Gamelogic.Extensions;
+using UnityEngine;
+
+
+namespace MeldeFen.Match3.Code.Mock {
+	/// <summary>
+	/// Shows the board width in the BoardItems area and reads it from M3Core.
+	/// </summary>
+	public class ResponsiveWidthWrappedItem : AbstractResponsiveWrappedItems<string> {
+
+		private const string Key = "Width";
+		private string		_textValue;
+		readonly Expression<System.Func<object>> _pathExpression = () => M3UIView.BoardItems;
+		protected override Expression<System.Func<object>> PathExpression => _pathExpression;
+
+		protected override string GetTextByTarget(string key) {
+			return _textValue;
+		}
+
+		protected override GameObject GetGOByTarget(string key) {
+			return EditorMechanicNode.Instance.WidthIcon;
+		}
+
+		public void UpdateValue() {
+			// Call this after the core's width changes; the label is not refreshed on its own.
+			_textValue = Singleton<M3Core>.Instance.width.ToString();
+			UpdateItem(Key);
+		}
+
+	}
+}

@@ -1,0 +1,43 @@
+using MeldeFen.Match3.Code;
+using MeldeFen.Match3.Code.Token;
+using UnityEngine;
+
+namespace MeldeFen.Match3.Token
+{
+	public class StoneToken : AbstractToken
+	{
+		public StoneToken()
+		{
+		}
+
+		public override bool IsInteractive
+		{
+			get { return false; }
+		}
+		
+		/// <summary>
+		/// Stone breaks only by pickaxe or when the pop comes from a normal bomb; every other pop
+		/// is ignored.
+		/// </summary>
+		public override bool CanPop
+		{
+			get
+			{
+				return popContext.byPickaxe || (popContext.host != null && popContext.host.IsNormalBomb);
+			}
+		}
+		
+		protected override bool OnPop()
+		{
+			if (!CanPop)
+			{
+				return false;
+			}
+			
+			m3Core.SoundController.Play(Sound.StoneCrack);
+			ShowDebrisTween(Assets.MeldeFen.Match3.M3Prefabs.Instance.debrisRock);
+
+			return true;
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using Assets.Scripts;
+using Assets.Scripts.Extensions;
+using MeldeFen.TK2DEasyBinding.MonoView.Buttons;
+using DarkTonic.MasterAudio;
+using View.M3.HowToPlay.SaleHowToPlay;
+
+namespace View.M3.DLS
+{
+	public class DLSLives1Hour : DLSUnlimitedLives
+	{
+		/// <summary>
+		/// One hour of unlimited lives, given in minutes.
+		/// </summary>
+		private const int _minutes = 60;
+
+		public override int Minutes { get { return _minutes; } }
+	}
+}

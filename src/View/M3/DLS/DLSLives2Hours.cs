@@ -1,0 +1,18 @@
+using Assets.Scripts;
+using Assets.Scripts.Extensions;
+using MeldeFen.TK2DEasyBinding.MonoView.Buttons;
+using DarkTonic.MasterAudio;
+using View.M3.HowToPlay.SaleHowToPlay;
+
+namespace View.M3.DLS
+{
+	public class DLSLives2Hours : DLSUnlimitedLives
+	{
+		/// <summary>
+		/// 2 hours × 60 = 120 minutes.
+		/// </summary>
+		private const int _minutes = 120;
+
+		public override int Minutes { get { return _minutes; } }
+	}
+}
