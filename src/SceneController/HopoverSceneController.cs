@@ -1,8 +1,6 @@
 using Gamelogic.Extensions;
 using UnityEngine;
-using Grid;
 using Assets.Scripts.Grid;
-using Assets.Scripts.Constants;
 
 namespace SceneController
 {

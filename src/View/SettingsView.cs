@@ -1,5 +1,4 @@
 using System.Linq.Expressions;
-using View.Utils;
 
 using Assets.MeldeFen.Common.Utils;
 using MeldeFen.TK2DEasyBinding.MonoView;

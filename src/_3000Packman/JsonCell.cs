@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Gamelogic.Extensions;
 using Gamelogic.Grids;
-using Json.Restless;
 using UnityEngine;
 
 

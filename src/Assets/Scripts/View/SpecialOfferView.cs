@@ -1,5 +1,3 @@
-using Assets.Scripts.Extensions;
-using Assets.Scripts.Model;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using DG.Tweening;
 using UnityEngine;

@@ -1,5 +1,3 @@
-using Assets.Scripts.View.Binding;
-using Assets.Scripts.View.ExpressionHelper;
 using System.Linq.Expressions;
 
 namespace Assets.Scripts.View {

@@ -1,4 +1,3 @@
-using Assets.Scripts.Json;
 using UnityEngine;
 
 namespace Assets.Scripts.View.VictoryViewBehaviour {

@@ -1,0 +1,86 @@
+// Stand-in for Unity's Debug (UnityEngine): writes to standard error.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        /// <summary>When false, Log and LogWarning are silent (errors and exceptions are always written).</summary>
+        public static bool Verbose { get; set; } = true;
+
+        public static void Log(object message)
+        {
+            if (Verbose)
+            {
+                Console.Error.WriteLine(message);
+            }
+        }
+
+        public static void Log(object message, Object context)
+        {
+            Log(message);
+        }
+
+        public static void LogFormat(string format, params object[] args)
+        {
+            Log(string.Format(format, args));
+        }
+
+        public static void LogWarning(object message)
+        {
+            if (Verbose)
+            {
+                Console.Error.WriteLine("Warning: " + message);
+            }
+        }
+
+        public static void LogWarning(object message, Object context)
+        {
+            LogWarning(message);
+        }
+
+        public static void LogError(object message)
+        {
+            Console.Error.WriteLine("Error: " + message);
+        }
+
+        public static void LogError(object message, Object context)
+        {
+            LogError(message);
+        }
+
+        public static void LogErrorFormat(string format, params object[] args)
+        {
+            LogError(string.Format(format, args));
+        }
+
+        public static void LogException(Exception exception)
+        {
+            Console.Error.WriteLine("Exception: " + exception);
+        }
+
+        public static void Assert(bool condition)
+        {
+            if (!condition)
+            {
+                LogError("Assertion failed");
+            }
+        }
+
+        public static void Assert(bool condition, object message)
+        {
+            if (!condition)
+            {
+                LogError("Assertion failed: " + message);
+            }
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end)
+        {
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color)
+        {
+        }
+    }
+}
