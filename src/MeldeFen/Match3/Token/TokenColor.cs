@@ -9,6 +9,8 @@ namespace MeldeFen.Match3.Token {
         Blue,
         Purple,
         Yellow,
-        Orange
+        Orange,
+        None,
+        Plain
     }
 }
