@@ -48,31 +48,6 @@ namespace DG.Tweening
             }
             return roots.Count;
         }
-
-        /// <summary>
-        /// Kills the tweens whose id or target is targetOrId, nested ones included.
-        /// </summary>
-        public static int Kill(object targetOrId, bool complete = false)
-        {
-            if (targetOrId == null)
-            {
-                return 0;
-            }
-            var found = TweenManager.FindAll(t => Equals(t.id, targetOrId) || ReferenceEquals(t.target, targetOrId));
-            foreach (var tween in found)
-            {
-                TweenManager.Kill(tween, complete);
-            }
-            return found.Count;
-        }
-
-        /// <summary>
-        /// How many tweens are alive, not counting the ones nested in sequences.
-        /// </summary>
-        public static int TotalPlayingTweens()
-        {
-            return TweenManager.Roots().Count;
-        }
     }
 
     internal static class TweenLerp

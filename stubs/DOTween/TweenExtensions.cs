@@ -40,15 +40,5 @@ namespace DG.Tweening
             }
             return t.LoopDuration;
         }
-
-        public static bool IsActive(this Tween t)
-        {
-            return t != null && t.isActive;
-        }
-
-        public static bool IsComplete(this Tween t)
-        {
-            return t != null && t.isComplete;
-        }
     }
 }

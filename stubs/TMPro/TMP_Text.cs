@@ -76,12 +76,6 @@ namespace TMPro
         /// <summary>
         /// The text as shown: tags removed and cut at maxVisibleCharacters.
         /// </summary>
-        public string GetVisibleText()
-        {
-            var plain = StripTags(_text);
-            return plain.Length > _maxVisibleCharacters ? plain.Substring(0, System.Math.Max(0, _maxVisibleCharacters)) : plain;
-        }
-
         private static string StripTags(string s)
         {
             var sb = new StringBuilder(s.Length);

@@ -54,15 +54,6 @@ public abstract class tk2dBaseSprite : MonoBehaviour
     /// <summary>
     /// The name of the sprite shown, or null when none is set.
     /// </summary>
-    public string CurrentSpriteName
-    {
-        get
-        {
-            var def = CurrentSprite;
-            return def == null ? null : def.name;
-        }
-    }
-
     public Color color
     {
         get { return _color; }

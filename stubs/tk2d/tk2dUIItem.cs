@@ -53,20 +53,4 @@ public class tk2dUIItem : MonoBehaviour
             OnClick();
         }
     }
-
-    public void SimulateHoverOver()
-    {
-        if (OnHoverOver != null)
-        {
-            OnHoverOver();
-        }
-    }
-
-    public void SimulateHoverOut()
-    {
-        if (OnHoverOut != null)
-        {
-            OnHoverOut();
-        }
-    }
 }

@@ -8,8 +8,6 @@ namespace Gamelogic.Grids
     /// </summary>
     public struct FlatHexPoint : IGridPoint<FlatHexPoint>, IVectorPoint<FlatHexPoint>, IEquatable<FlatHexPoint>
     {
-        public static readonly FlatHexPoint Zero = new FlatHexPoint(0, 0);
-
         private readonly int x;
         private readonly int y;
 
@@ -62,26 +60,6 @@ namespace Gamelogic.Grids
         public override int GetHashCode()
         {
             return unchecked(x * 397 ^ y);
-        }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ")";
-        }
-
-        public static FlatHexPoint operator +(FlatHexPoint p, FlatHexPoint q)
-        {
-            return p.Translate(q);
-        }
-
-        public static bool operator ==(FlatHexPoint p, FlatHexPoint q)
-        {
-            return p.Equals(q);
-        }
-
-        public static bool operator !=(FlatHexPoint p, FlatHexPoint q)
-        {
-            return !p.Equals(q);
         }
     }
 }

@@ -8,8 +8,6 @@ namespace Gamelogic.Grids
     /// </summary>
     public struct PointyHexPoint : IGridPoint<PointyHexPoint>, IVectorPoint<PointyHexPoint>, IEquatable<PointyHexPoint>
     {
-        public static readonly PointyHexPoint Zero = new PointyHexPoint(0, 0);
-
         private readonly int x;
         private readonly int y;
 
@@ -62,26 +60,6 @@ namespace Gamelogic.Grids
         public override int GetHashCode()
         {
             return unchecked(x * 397 ^ y);
-        }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ")";
-        }
-
-        public static PointyHexPoint operator +(PointyHexPoint p, PointyHexPoint q)
-        {
-            return p.Translate(q);
-        }
-
-        public static bool operator ==(PointyHexPoint p, PointyHexPoint q)
-        {
-            return p.Equals(q);
-        }
-
-        public static bool operator !=(PointyHexPoint p, PointyHexPoint q)
-        {
-            return !p.Equals(q);
         }
     }
 }
