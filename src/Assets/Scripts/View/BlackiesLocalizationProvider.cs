@@ -1,11 +1,6 @@
 using Assets.MeldeFen.Match3;
-using Assets.Scripts.Controller;
-using Assets.Scripts.Controller.Audio;
-using Assets.Scripts.State;
-using Assets.Scripts.State.Controller;
 using MeldeFen.Match3.Code.Core;
 using MeldeFen.Match3.Code.Localization;
-using MeldeFen.Match3.Code.Object;
 using MeldeFen.Match3.Code.Puzzle;
 using MeldeFen.Match3.Code.Token;
 using DG.Tweening;

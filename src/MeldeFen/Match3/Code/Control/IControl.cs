@@ -3,7 +3,7 @@ using MeldeFen.Match3.Token;
 using Gamelogic.Grids;
 using System;
 using System.Collections.Generic;
-using M3Core;
+using static M3Core;
 using Assets.Scripts.Json;
 
 namespace MeldeFen.Match3.Code.Control

@@ -28,5 +28,8 @@ namespace MeldeFen.Match3.Code.Mechanic
         public virtual void OnShiftMinus() { }
         public virtual void OnCtrlPlus() { }
         public virtual void OnCtrlMinus() { }
+        public virtual void RunOnEditorInsert() { }
+        public virtual void OnPageUp() { }
+        public virtual void OnPageDown() { }
     }
 }

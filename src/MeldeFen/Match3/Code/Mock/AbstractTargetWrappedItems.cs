@@ -1,7 +1,6 @@
 using Assets.MeldeFen.Match3;
 using Gamelogic.Extensions;
 using UnityEngine;
-using Assets.MeldeFen.Editor;
 
 namespace MeldeFen.Match3.Code.Mock
 {

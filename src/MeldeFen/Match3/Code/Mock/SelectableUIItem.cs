@@ -1,6 +1,5 @@
 using System;
 using Assets.MeldeFen.Match3;
-using Assets.MeldeFen.Utils.Extentions;
 using MeldeFen.Match3.Code.Token;
 using MeldeFen.Match3.Token;
 using Gamelogic.Extensions;

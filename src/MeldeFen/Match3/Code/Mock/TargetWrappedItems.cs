@@ -6,7 +6,6 @@ using MeldeFen.Match3.Code.Mechanic.Token.Collectable;
 using MeldeFen.Match3.Code.Mechanic.Token.ResponsiveUI;
 using MeldeFen.Match3.Code.Token;
 using MeldeFen.Match3.Token;
-using MeldeFen.TK2DEasyBinding.Attributes;
 using MeldeFen.TK2DEasyBinding.Extensions;
 using Gamelogic.Extensions;
 using UnityEngine;

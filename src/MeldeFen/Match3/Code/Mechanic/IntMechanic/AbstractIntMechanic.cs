@@ -7,7 +7,7 @@ namespace MeldeFen.Match3.Code.Mechanic.IntMechanic
     /// <summary>
     /// A mechanic with an integer level; setting IntValue always redraws the view.
     /// </summary>
-    public abstract class AbstractIntMechanic : AbstractMechanic
+    public abstract class AbstractIntMechanic : AbstractMechanic, IMechanic
     {
         protected int _intValue;
 

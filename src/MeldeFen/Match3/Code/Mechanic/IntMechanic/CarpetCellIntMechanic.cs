@@ -1,6 +1,6 @@
 using Assets.MeldeFen.Match3;
 using MeldeFen.Match3.Code.Mechanic.Node;
-using MeldeFen.Match3.Mechanic.Token;
+using MeldeFen.Match3.Code.Token;
 using UnityEngine;
 
 namespace MeldeFen.Match3.Code.Mechanic.IntMechanic

@@ -1,10 +1,8 @@
 using Gamelogic.Extensions;
 using MeldeFen.Match3.Token;
 using UnityEngine;
-using MeldeFen.Match3.Code.Utils;
 using MeldeFen.Match3.Code.Mechanic.Node;
 using Assets.Scripts.Json;
-using MeldeFen.Match3.Code.Mechanic.UI;
 
 namespace MeldeFen.Match3.Code.Mechanic.IntMechanic
 {

@@ -1,5 +1,3 @@
-using MeldeFen.Match3.Code.Mechanic.Movement;
-using MeldeFen.Match3.Code.Particle;
 using MeldeFen.Match3.Code.Pool;
 using MeldeFen.Match3.Code.Token;
 using UnityEngine;

@@ -1,6 +1,4 @@
-using MeldeFen.Match3.Code.Mechanic.Movement;
 using MeldeFen.Match3.Code.Mechanic.Token;
-using MeldeFen.Match3.Code.Particle;
 using MeldeFen.Match3.Code.Pool;
 using UnityEngine;
 

@@ -4,15 +4,18 @@ using System.Linq;
 using Assets.MeldeFen.Match3;
 using Assets.Scripts.Json;
 using MeldeFen.Match3.Code;
-using MeldeFen.Match3.Borders;
+using MeldeFen.Match3.Code.Mechanic;
+using MeldeFen.Match3.Code.Mechanic.IntMechanic;
+using MeldeFen.Match3.Code.Mechanic.Node;
+using MeldeFen.Match3.Code.Pool;
+using MeldeFen.Match3.Token;
 using DG.Tweening;
 using Gamelogic.Extensions;
 using Gamelogic.Extensions.Algorithms;
 using Gamelogic.Grids;
-using PathologicalGames;
 using UnityEngine;
 
-namespace MeldeFen.Match3.Token
+namespace MeldeFen.Match3.Code.Token
 {
 	public class AbstractToken : MonoBehaviour
 	{
@@ -26,6 +29,12 @@ namespace MeldeFen.Match3.Token
 
 		protected M3Core.PopContext popContext;
 
+		public event Action OnRemovedFromModelEvent;
+		public event Action OnAddedToModelEvent;
+		public event Action OnRemovedByPopEvent;
+		public event Action UpdateForToolbarTileViewEvent;
+		public event Action<bool, bool, RectPoint[]> VisualPositionChangedEvent;
+
 		private Sequence cantGoSeq = null;
 
 		private Sequence selectionSeq = null;
@@ -37,21 +46,86 @@ namespace MeldeFen.Match3.Token
 		private bool isMoving = false;
 		private bool isSelected = false;
 
-		private readonly RectPoint[] directions = new RectPoint[] {RectPoint.South, RectPoint.East, RectPoint.North, RectPoint.West};
+		public static readonly RectPoint[] directions = new RectPoint[] {RectPoint.South, RectPoint.East, RectPoint.North, RectPoint.West};
 
-		private SnowBordersHandler bordersHandler;
+		public readonly Dictionary<string, Transform> parts = new Dictionary<string, Transform>();
 
-		protected readonly Dictionary<string, Transform> parts = new Dictionary<string, Transform>();
-
-		private bool isTokenFixed = false;
-
-		private Transform fixator = null;
-
-		private int fixatorLevel = 0;
-		private int iceLevel = 0;
-		protected int snowLevel = 0;
-		private int crateLevel = 0;
+		private readonly List<IMechanic> mechanics = new List<IMechanic>();
 		public List<string> Journal = new List<string>();
+
+		public RectPoint Point
+		{
+			get { return point; }
+			set { point = value; }
+		}
+
+		public M3Core Core
+		{
+			get { return m3Core; }
+		}
+
+		public M3Core.PopContext PopContext
+		{
+			get { return popContext; }
+		}
+
+		/// <summary>
+		/// The level of the token mechanic with this key; 0 when the token has no such mechanic.
+		/// </summary>
+		public int this[string key]
+		{
+			get
+			{
+				var mechanic = GetMechanic(key) as AbstractIntMechanic;
+				return mechanic == null ? 0 : mechanic.IntValue;
+			}
+			set { ((AbstractIntMechanic)GetMechanic(key)).IntValue = value; }
+		}
+
+		public IMechanic GetMechanic(string key)
+		{
+			return mechanics.FirstOrDefault(m => m.MechanicKey == key);
+		}
+
+		public T GetMechanic<T>(string key) where T : class, IMechanic
+		{
+			return GetMechanic(key) as T;
+		}
+
+		public T GetMechanic<T>() where T : class, IMechanic
+		{
+			return mechanics.OfType<T>().FirstOrDefault();
+		}
+
+		public bool ContainsMechanic(string key)
+		{
+			return GetMechanic(key) != null;
+		}
+
+		/// <summary>
+		/// The cover mechanics every token carries.
+		/// </summary>
+		protected virtual IEnumerable<IMechanic> CreateMechanics()
+		{
+			yield return new IceIntMechanic(this);
+			yield return new SnowIntMechanic(this);
+			yield return new FixatorIntMechanic(this);
+		}
+
+		public void OnAddedToModel()
+		{
+			if (OnAddedToModelEvent != null) OnAddedToModelEvent();
+		}
+
+		public void OnRemovedFromModel()
+		{
+			if (OnRemovedFromModelEvent != null) OnRemovedFromModelEvent();
+		}
+
+		public void OnVisualPositionChangedEvent(bool isUpdateSelf, bool isUpdateAround, RectPoint[] points = null)
+		{
+			if (VisualPositionChangedEvent != null) VisualPositionChangedEvent(isUpdateSelf, isUpdateAround, points);
+		}
 
 		public virtual TokenColor Color
 		{
@@ -83,9 +157,7 @@ namespace MeldeFen.Match3.Token
 		}
 
 		/// <summary>
-		/// Kills running tweens, resets every cover level and despawns all parts at once. Ice and
-		/// snow are removed first so the snow border refresh sees no snow. Every other part goes
-		/// through the loop.
+		/// Kills running tweens, clears every mechanic and despawns all parts at once.
 		/// </summary>
 		public virtual void Clear()
 		{
@@ -98,26 +170,11 @@ namespace MeldeFen.Match3.Token
 			m3Core.ClearMovingMark(this, "Clear");
 			this.IsBombLocked = false;
 
-			SpawnPool pool = PoolManager.Pools["Common"];
-
-			iceLevel = 0;
-			if (parts.ContainsKey("ice"))
+			foreach (var mechanic in mechanics)
 			{
-				pool.Despawn(parts["ice"]);
-				parts.Remove("ice");
+				mechanic.Clear();
 			}
-
-			snowLevel = 0;
-			if (parts.ContainsKey("snow"))
-			{
-				pool.Despawn(parts["snow"]);
-				parts.Remove("snow");
-			}
-
-			UpdateSnowBorders();
-			fixatorLevel = 0;
-
-			crateLevel = 0;
+			mechanics.Clear();
 
 			var enumerator = parts.GetEnumerator();
 			while (enumerator.MoveNext())
@@ -132,78 +189,14 @@ namespace MeldeFen.Match3.Token
 
 		public int IceLevel
 		{
-			get
-			{
-				return iceLevel;
-			}
-			set
-			{
-				iceLevel = value;
-				UpdateIceView();
-			}
-		}
-
-		private void UpdateIceView()
-		{
-			SpawnPool pool = PoolManager.Pools["Common"];
-			if (parts.ContainsKey("ice"))
-			{
-				pool.Despawn(parts["ice"]);
-				parts.Remove("ice");
-			}
-			if ((iceLevel > 0) && !parts.ContainsKey("ice"))
-			{
-				// The prefab index is iceLevel - 1, so iceLevel must lie between 1 and
-				// ices.Length.
-				Transform fx = pool.Spawn(M3Prefabs.Instance.ices[iceLevel - 1]);
-				fx.parent = transform;
-				fx.ResetScale();
-				fx.localPosition = new Vector3(0, 0, -0.3f);
-				parts.Add("ice", fx);
-			}
+			get { return this["Ice"]; }
+			set { this["Ice"] = value; }
 		}
 
 		public int SnowLevel
 		{
-			get
-			{
-				return snowLevel;
-			}
-			set
-			{
-				snowLevel = value;
-				UpdateSnowView();
-			}
-		}
-
-		public virtual void UpdateSnowView()
-		{
-			SpawnPool pool = PoolManager.Pools["Common"];
-			if (parts.ContainsKey("snow"))
-			{
-				pool.Despawn(parts["snow"]);
-				parts.Remove("snow");
-			}
-			if ((snowLevel > 0) && !parts.ContainsKey("snow"))
-			{
-				// The prefab index is snowLevel - 1, so snowLevel must lie between 1 and
-				// snowsBanks.Length.
-				Transform fx = pool.Spawn(M3Prefabs.Instance.snowsBanks[snowLevel - 1]);
-				fx.parent = transform;
-				fx.ResetScale();
-				fx.localPosition = new Vector3(0, 0, -0.3f);
-				parts.Add("snow", fx);
-			}
-		}
-
-		public void UpdateCrateView(Action<Transform> despawnFunc)
-        {
-			UpdateSeparatePartsView(crateLevel, "crate", M3Prefabs.Instance.crates, despawnFunc);
-		}
-
-		public void UpdateFixatorView(Action<Transform> despawnFunc)
-		{
-			UpdateSeparatePartsView(fixatorLevel, "fixator", M3Prefabs.Instance.fixators, despawnFunc);
+			get { return this["Snow"]; }
+			set { this["Snow"] = value; }
 		}
 
 		/// <summary>
@@ -212,7 +205,7 @@ namespace MeldeFen.Match3.Token
 		/// are spawned. For example, going from 3 to 1 removes crate3 and crate2 and keeps crate1.
 		/// The level must not exceed prefabs.Length.
 		/// </summary>
-		private void UpdateSeparatePartsView(int currentValue, string partKey, Transform[] prefabs, Action<Transform> despawnFunc)
+		public void UpdateSeparatePartsView(int currentValue, string partKey, Transform[] prefabs, Action<Transform> despawnFunc)
         {
 			for (int i = prefabs.Length; i > currentValue; i--)
 			{
@@ -252,7 +245,7 @@ namespace MeldeFen.Match3.Token
 
 		public virtual bool IsFixed
 		{
-			get { return (crateLevel > 0)  ||  (fixatorLevel > 0); }
+			get { return (CrateLevel > 0)  ||  (FixatorLevel > 0); }
 		}
 
 		public virtual bool IsInteractive
@@ -287,7 +280,7 @@ namespace MeldeFen.Match3.Token
         {
 			get
 			{
-				return crateLevel <= 0 && iceLevel <= 0 && snowLevel <= 0 && fixatorLevel <= 0;
+				return mechanics.All(m => m.ContainerLevel() <= 0);
 			}
         }
 
@@ -296,57 +289,65 @@ namespace MeldeFen.Match3.Token
 			get { return 0; }
 		}
 
+		public virtual bool CanBeRemovedByThisPop
+		{
+			get { return CanPop; }
+		}
+
+		public virtual bool IsImmuneToBombs
+		{
+			get { return false; }
+		}
+
+		public virtual bool CanDestroyStone
+		{
+			get { return false; }
+		}
+
 		public virtual void InitColor(TokenColor? tokenColor)
 		{
 		}
 
 		/// <summary>
-		/// A missing key leaves the level at 0. A true IsInCrate or IsTokenFixed flag forces level
-		/// 1 over any saved level. Parts are removed without the scale tween, so loading shows no
-		/// animation.
+		/// Each mechanic reads its own key, and a missing key leaves its level alone. A true
+		/// IsInCrate or IsTokenFixed flag forces level 1 over any saved level.
 		/// </summary>
-		public virtual void LoadArgs(JsonArgs args)
+		public void LoadArgs(JsonArgs args)
 		{
+			foreach (var mechanic in mechanics)
+			{
+				mechanic.LoadArgs(args);
+			}
 			bool valIsInCrate = false;
 			args.flags.TryGetValue("IsInCrate", out valIsInCrate);
-			args.ints.TryGetValue("CrateLevel", out crateLevel);
 			if (valIsInCrate)
 			{
-				crateLevel = 1;
+				this["Crate"] = 1;
 			}
-			this.UpdateCrateView(DespawnPartNow);
-
 			bool valIsTokenFixed = false;
 			args.flags.TryGetValue("IsTokenFixed", out valIsTokenFixed);
-			args.ints.TryGetValue("FixatorLevel", out fixatorLevel);
 			if (valIsTokenFixed)
 			{
-				fixatorLevel = 1;
+				this["Fixator"] = 1;
 			}
-			this.UpdateFixatorView(DespawnPartNow);
+			LoadArgsImpl(args);
+		}
 
-			args.ints.TryGetValue("IceLevel", out iceLevel);
-			UpdateIceView();
-			args.ints.TryGetValue("SnowLevel", out snowLevel);
-			UpdateSnowView();
+		protected virtual void LoadArgsImpl(JsonArgs args)
+		{
 		}
 
 		public virtual JsonArgs GetArgs()
 		{
-			JsonArgs ret = new JsonArgs()
+			JsonArgs ret = new JsonArgs();
+			foreach (var mechanic in mechanics)
 			{
-				ints =
-				{
-					{"CrateLevel", CrateLevel},
-					{"IceLevel", IceLevel},
-					{"SnowLevel", SnowLevel},
-					{"FixatorLevel", FixatorLevel}
-				}
-			};
+				mechanic.SetArgs(ret);
+			}
 			return ret;
 		}
 
-		public virtual void OnNeighbourPop(HashSet<AbstractToken> set, List<AbstractToken> collateralBombs)
+		protected virtual void OnNeighbourPop(AbstractToken token, HashSet<AbstractToken> set)
 		{
 			// Moving tokens ignore neighbour pops. Only crate and snow covers react to an adjacent
 			// pop, while ice and chains do not.
@@ -361,57 +362,23 @@ namespace MeldeFen.Match3.Token
 		}
 
 		/// <summary>
-		/// Peels at most one layer per pop, in the order crate, ice, snow, chain. Returns true only
-		/// when there was no cover or the last snow layer just went. When crate, ice or chain
-		/// reaches zero, the token is queued in goingToPopAttempt.
+		/// Peels at most one layer per pop, in the order of the mechanics. Returns true only when
+		/// no mechanic held the pop.
 		/// </summary>
-		protected virtual bool OnPop()
+		private bool PopMechanics()
 		{
-			if (CrateLevel > 0)
+			foreach (var mechanic in mechanics)
 			{
-				m3Core.SoundController.Play(Sound.Wood);
-				CrateLevel--;
-				ShowDebrisTween(M3Prefabs.Instance.debrisWood);
-				if (CrateLevel == 0)
+				if (!mechanic.OnPop())
 				{
-					m3Core.goingToPopAttempt.Add(this);
+					return false;
 				}
-				return false;
-			}
-			if (IceLevel > 0)
-			{
-				m3Core.SoundController.Play(Sound.Glass);
-				IceLevel--;
-				ShowDebrisTween(M3Prefabs.Instance.debrisIce);
-				if (IceLevel == 0)
-				{
-					m3Core.goingToPopAttempt.Add(this);
-				}
-				return false;
-			}
-			if (SnowLevel > 0)
-			{
-				m3Core.SoundController.Play(Sound.SnowCrack);
-				SnowLevel--;
-				ShowDebrisTween(M3Prefabs.Instance.debrisSnow);
-				if (SnowLevel == 0)
-				{
-					return true;
-				}
-				return false;
-			}
-			if (FixatorLevel > 0)
-			{
-				m3Core.SoundController.Play(Sound.Chain);
-				FixatorLevel--;
-				ShowDebrisTween(M3Prefabs.Instance.debrisChain);
-				if (FixatorLevel == 0)
-				{
-					m3Core.goingToPopAttempt.Add(this);
-				}
-				return false;
 			}
 			return true;
+		}
+
+		protected virtual void OnPop()
+		{
 		}
 
 		public bool IsBombLocked
@@ -423,18 +390,18 @@ namespace MeldeFen.Match3.Token
 			set
 			{
 				isBombLocked = value;
-				UpdateTokenPartView(parts, isBombLocked, "bombLock", transform, M3Prefabs.Instance.bombLock, SimplyRemovePart);
+				UpdateTokenPartView(parts, isBombLocked, "bombLock", transform, CellMechanicNode.Instance.BombLock, SimplyRemovePart);
 			}
 		}
 
 		/// <summary>
 		/// Idempotent. A part is spawned only when its key is absent, and it is removed whenever
-		/// the property is false. Some prefabs get child objects hidden or start transparent before
-		/// they are shown.
+		/// the property is false. TechUtils may hide child objects of some prefabs before they are
+		/// shown.
 		/// </summary>
-		public static void UpdateTokenPartView(Dictionary<string, Transform> parts, bool property, string partKey, Transform transform, Transform prefab, Action<Dictionary<string, Transform>, string, SpawnPool> removeAction, Action<Transform> initAction = null, float z = -0.2f)
+		public static void UpdateTokenPartView(Dictionary<string, Transform> parts, bool property, string partKey, Transform transform, Transform prefab, Action<Dictionary<string, Transform>, string, IPool> removeAction, Action<Transform> initAction = null, float z = -0.2f)
 		{
-			SpawnPool pool = PoolManager.Pools["Common"];
+			IPool pool = Singleton<M3Core>.Instance.Pool;
 			if (!property)
 			{
 				removeAction(parts, partKey, pool);
@@ -442,26 +409,7 @@ namespace MeldeFen.Match3.Token
 			else if (!parts.ContainsKey(partKey))
 			{
 				Transform fx = pool.Spawn(prefab);
-				if (prefab == M3Prefabs.Instance.productiveMark)
-				{
-					fx.Find("Center").gameObject.SetActive(false);
-				}
-				if (prefab == M3Prefabs.Instance.colorFixedMark)
-				{
-					fx.Find("Center").gameObject.SetActive(false);
-				}
-				if (prefab == M3Prefabs.Instance.bombLock)
-				{
-					FxUtils.SetAlpha(fx.GetComponent<tk2dBaseSprite>(), 0);
-				}
-				if (prefab == M3Prefabs.Instance.TeleportEntryMark || prefab == M3Prefabs.Instance.TeleportExitMark)
-				{
-					fx.Find("Text").gameObject.SetActive(false);
-				}
-				if (prefab == M3Prefabs.Instance.ArrowMark)
-				{
-					FxUtils.SetAlpha(fx.Find("Arrow").GetComponent<tk2dBaseSprite>(), 0);
-				}
+				Singleton<M3Core>.Instance.TechUtils.UpdateTokenPartView(prefab, fx);
 				fx.gameObject.SetActive(true);
 				fx.parent = transform;
 				fx.ResetScale();
@@ -474,7 +422,7 @@ namespace MeldeFen.Match3.Token
 			}
 		}
 
-		public static void SimplyRemovePart(Dictionary<string, Transform> parts, string partKey, SpawnPool pool)
+		public static void SimplyRemovePart(Dictionary<string, Transform> parts, string partKey, IPool pool)
         {
 			if (parts.ContainsKey(partKey))
 			{
@@ -520,34 +468,20 @@ namespace MeldeFen.Match3.Token
 				{
 					return;
 				}
-				UpdateTokenPartView(parts, isMoving, "movingLock", transform, M3Prefabs.Instance.movingLock, SimplyRemovePart);
+				UpdateTokenPartView(parts, isMoving, "movingLock", transform, CellMechanicNode.Instance.MovingLock, SimplyRemovePart);
 			}
 		}
 
 		public int CrateLevel
 		{
-			get
-			{
-				return crateLevel;
-			}
-			set
-			{
-				crateLevel = value;
-				UpdateCrateView(DespawnPartWithScaleTween);
-			}
+			get { return this["Crate"]; }
+			set { this["Crate"] = value; }
 		}
 
 		public int FixatorLevel
-        {
-			get
-			{
-				return fixatorLevel;
-			}
-			set
-			{
-				fixatorLevel = value;
-				UpdateFixatorView(DespawnPartWithScaleTween);
-			}
+		{
+			get { return this["Fixator"]; }
+			set { this["Fixator"] = value; }
 		}
 
 		public float NeighbourDelay
@@ -687,7 +621,7 @@ namespace MeldeFen.Match3.Token
 
 			Transform tr = this.transform;
 			var art = tr.GetChild(0);
-			_jumpSeq.AppendCallback(() => m3Core.SoundController.Play(Sound.TokenFall));
+			_jumpSeq.AppendCallback(() => m3Core.SoundController.Play(CellMechanicNode.Instance.TokenFall));
 			float t = 0.1f;
 			_jumpSeq
 				.Append(tr.DOLocalMoveY(tr.localPosition.y + 8, t).SetEase(Ease.OutCirc))
@@ -724,26 +658,16 @@ namespace MeldeFen.Match3.Token
 
 			popContext = context;
 
-			if (m3Core.goingToJump.Contains(this))
-			{
-				m3Core.RemoveFromJumping(this);
-			}
-
 			IsSelected = false;
 
 			Transform tr = this.transform;
 			tr.SetScaleXY(1, 1);
 			tr.SetLocalZ(-1);
 
-			// The three pop steps take 3d + 3d + d = 7d, so the whole pop animation lasts one
-			// simulationDurationPerCell. With 0.35 that gives d = 0.05.
 			var d = m3Core.simulationDurationPerCell / 7;
-			// Captured before OnPop runs so that neighbour snow borders are still refreshed when
-			// this pop clears the last snow layer.
-			int initSnowLevel = SnowLevel;
-			// Read once when Pop is called. A token is collected only while an unfilled
-			// CollectTokens target of its own colour exists.
-			var collectableTarget = m3Core.targets.FirstOrDefault(t => t.type == PuzzleTargetType.CollectTokens && t.amount > 0 && t.amount > m3Core.PuzzleValues.GetValue(PuzzleTargetType.CollectTokens, Color) && t.tokenColor == Color);
+			// Read once when Pop is called. Only a token that a goal takes has a collectable target.
+			var collectableTarget = GetCollectableTarget();
+			var canBeRemoved = CanBeRemovedByThisPop;
 
 			_popSeq = DOTween.Sequence();
 			if (delay > 0)
@@ -753,69 +677,23 @@ namespace MeldeFen.Match3.Token
 			_popSeq.AppendInterval(0.001f);
 			_popSeq.AppendCallback(() =>
 			{
-				OnPop();
-				UpdateSnowBorders();
-				UpdateSnowBordersAround(initSnowLevel > 0);
+				if (PopMechanics())
+				{
+					OnPop();
+				}
 			});
 			_popSeq.AppendInterval(0.001f);
 
-			if (this.CanPop)
+			if (canBeRemoved)
 			{
-				_popSeq.AppendCallback(() => m3Core.Cells[this.point].OnPop());
-				
+				_popSeq.AppendCallback(() => m3Core.Cells[this.point].OnPop(context));
+
 				if (collectableTarget == null)
 				{
 					_popSeq.AppendCallback(() => m3Core.SoundController.PlayPop(this));
-					_popSeq.AppendCallback(() => this.ShopPopFx());
-
-					_popSeq
-
-					// pop part 1
-					.Append(tr.DOScale(new Vector3(1.2f, 1.2f, 1), d * 3).SetEase(Ease.OutCirc))
-
-					// pop part 2
-					.Append(tr.DOScale(new Vector3(0.8f, 0.8f, 1), d * 3).SetEase(Ease.InCirc))
-					.Append(tr.DOScale(new Vector3(0.3f, 0.3f, 1), d).SetEase(Ease.InCirc))
-					.Join(sprite.DOFade(0, d))
-
-					.AppendCallback(() =>
-					{
-						if (isCreatesBomb)
-						{
-							return;
-						}
-
-						if (!IsMoving)
-						{
-							Debug.LogError("wtf? rm not moving " + id);
-							return;
-						}
-
-						m3Core.RemoveToken(point, this);
-					});
+					_popSeq.AppendCallback(() => this.ShowPopFx());
 				}
-				else
-				{
-					// The collect branch runs when Pop is called, not inside _popSeq. The token
-					// leaves the model at once, while the flight sequence despawns it after the
-					// two moves.
-					m3Core.RemoveTokenFromModel(point);
-					m3Core.SoundController.Play(Sound.SavedBlackie);
-					m3Core.PuzzleValues.IncTarget(PuzzleTargetType.CollectTokens, Color);
-					var seq = DOTween.Sequence();
-					var p = m3Core.map[point];
-					seq.Append(tr.DOLocalMove(p + new Vector3(0, 30, 0), m3Core.simulationDurationPerCell));
-					// The target is offset half a cell right and down. With no collect targets,
-					// the token flies to (0, 0, -5).
-					seq.Append(tr.DOMove(
-						!Singleton<M3Prefabs>.Instance.CollectTarget.IsEmpty()
-							? Singleton<M3Prefabs>.Instance.CollectTarget[Color].position +
-							  new Vector3(Singleton<M3Core>.Instance.side / 2f,
-								  -Singleton<M3Core>.Instance.side / 2f)
-							: new Vector3(0, 0, -5),
-						m3Core.simulationDurationPerCell * 8).SetEase(Ease.InQuad));
-					seq.OnKill(() => m3Core.Pool.Despawn(tr));
-				}
+				PlayPopTween(isCreatesBomb, tr, d, collectableTarget);
 			}
 
             _popSeq.AppendInterval(0.001f);
@@ -825,7 +703,6 @@ namespace MeldeFen.Match3.Token
 				if (!this.IsMoving)
 				{
 					Debug.LogError("wtf, not moving");
-					m3Core.printToken("POP", this);
 				}
 
 				m3Core.ClearMovingMark(this, "Token.Pop()");
@@ -834,11 +711,10 @@ namespace MeldeFen.Match3.Token
 			_popSeq.OnKill(() =>
 			{
 				// When a bomb is being created, the removal callback returns early, so the token's
-				// object goes back to the pool here instead. A collected token is despawned by its
-				// own flight sequence.
-				if (isCreatesBomb && collectableTarget == null)
+				// object goes back to the pool here instead.
+				if (isCreatesBomb)
 				{
-					m3Core.Pool.Despawn(tr);
+					DespawnOnPop(tr, collectableTarget);
 				}
 
 				_popSeq = null;
@@ -847,14 +723,60 @@ namespace MeldeFen.Match3.Token
 			return _popSeq;
 		}
 
-		public void ShopPopFx()
+		protected virtual PuzzleTargetInst GetCollectableTarget()
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// The three pop steps take 3d + 3d + d = 7d, so the whole pop animation lasts one
+		/// simulationDurationPerCell. The token leaves the board at the end unless the pop creates
+		/// a bomb.
+		/// </summary>
+		protected virtual void PlayPopTween(bool isCreatesBomb, Transform tr, float baseDuration, PuzzleTargetInst collectableTarget)
+		{
+			var d = baseDuration;
+			_popSeq
+
+			// pop part 1
+			.Append(tr.DOScale(new Vector3(1.2f, 1.2f, 1), d * 3).SetEase(Ease.OutCirc))
+
+			// pop part 2
+			.Append(tr.DOScale(new Vector3(0.8f, 0.8f, 1), d * 3).SetEase(Ease.InCirc))
+			.Append(tr.DOScale(new Vector3(0.3f, 0.3f, 1), d).SetEase(Ease.InCirc))
+			.Join(sprite.DOFade(0, d))
+
+			.AppendCallback(() =>
+			{
+				if (isCreatesBomb)
+				{
+					return;
+				}
+
+				if (!IsMoving)
+				{
+					Debug.LogError("wtf? rm not moving " + id);
+					return;
+				}
+
+				if (OnRemovedByPopEvent != null) OnRemovedByPopEvent();
+				m3Core.RemoveByPoint(point);
+			});
+		}
+
+		protected virtual void DespawnOnPop(Transform tr, PuzzleTargetInst collectableTarget)
+		{
+			m3Core.Pool.Despawn(tr);
+		}
+
+		public void ShowPopFx()
         {
 			if (IsNormalBomb)
 			{
-				ShopBlowFx();
+				ShowBlowFx();
 				return;
 			}
-			Transform fx = m3Core.Pool.Spawn(M3Prefabs.Instance.tokenPop) as Transform;
+			Transform fx = m3Core.Pool.Spawn(CellMechanicNode.Instance.TokenPop) as Transform;
 			Vector3 v = m3Core.map[point];
 			v.z = -5;
 			fx.localPosition = v;
@@ -864,10 +786,10 @@ namespace MeldeFen.Match3.Token
 			seq.OnKill(() => m3Core.Pool.Despawn(fx));
         }
 
-		private void ShopBlowFx()
+		public void ShowBlowFx()
         {
 			// A BombPrice of 1 or less uses the first blow effect, and 2 or more uses the second.
-			Transform blowPrefab = M3Prefabs.Instance.blowFxs[Mathf.Clamp(BombPrice - 1, 0, 1)];
+			Transform blowPrefab = ClassicM3MechanicNode.Instance.BlowFxs[Mathf.Clamp(BombPrice - 1, 0, 1)];
 			Transform fx = m3Core.Pool.Spawn(blowPrefab);
 			Vector3 v = m3Core.map[point];
 			v.z = -5;
@@ -880,7 +802,7 @@ namespace MeldeFen.Match3.Token
 
 		public void ShowAppearenceFx()
         {
-			Transform fx = m3Core.Pool.Spawn(M3Prefabs.Instance.bonusFx) as Transform;
+			Transform fx = m3Core.Pool.Spawn(CellMechanicNode.Instance.BonusFx) as Transform;
 			fx.parent = transform;
 			fx.SetLocalXYZ(0, 0, -7);
 			fx.GetChild(0).GetComponent<ParticleSystem>().Play(true);
@@ -902,7 +824,7 @@ namespace MeldeFen.Match3.Token
 
 		public void ShowAppearanceTween()
 		{
-			var circle = m3Core.Pool.Spawn(M3Prefabs.Instance.circle) as Transform;
+			var circle = m3Core.Pool.Spawn(CellMechanicNode.Instance.Circle) as Transform;
 			circle.parent = transform;
 			Vector3 v = Vector3.zero;
 			v.z = -5;
@@ -921,7 +843,7 @@ namespace MeldeFen.Match3.Token
 
 		protected void ShowExplosionTween()
 		{
-			var circle = m3Core.Pool.Spawn(M3Prefabs.Instance.circle) as Transform;
+			var circle = m3Core.Pool.Spawn(CellMechanicNode.Instance.Circle) as Transform;
 			Vector3 v = m3Core.map[point];
 			v.z = -5;
 			circle.localPosition = v;
@@ -965,56 +887,21 @@ namespace MeldeFen.Match3.Token
 			}
 		}
 
-		public void UpdateSnowBordersAround(bool force = false)
-		{
-			UpdateSnowBordersAround(this.point, force);
-		}
-
 		/// <summary>
-		/// Refreshes the four orthogonal neighbours and, by pairing each direction with the next
-		/// one, the four diagonal ones. Only snowy tokens that are not moving are refreshed.
-		/// Nothing happens unless this token has snow or force is set.
+		/// Gives the token its mechanics again when it comes out of the pool; the board is set on
+		/// the first call only.
 		/// </summary>
-		public void UpdateSnowBordersAround(RectPoint p, bool force = false)
+		public virtual void Init(M3Core _m3Core)
 		{
-			if (!force && SnowLevel == 0)
+			if (mechanics.Count == 0)
 			{
-				return;
+				mechanics.AddRange(CreateMechanics());
 			}
-			for (int i = 0; i < 4; ++i)
-			{
-				AbstractToken token;
-				m3Core.tokens.TryGetValue(p + directions[i], out token);
-				AbstractToken diagonalToken;
-				m3Core.tokens.TryGetValue(p + directions[i] + directions[(i + 1) % 4], out diagonalToken);
-				if (token != null && token.SnowLevel > 0 && !token.IsMoving)
-				{
-					token.UpdateSnowBorders();
-				}
-				if (diagonalToken != null && diagonalToken.SnowLevel > 0 && !diagonalToken.IsMoving)
-				{
-					diagonalToken.UpdateSnowBorders();
-				}
-			}
-		}
-
-		public void UpdateSnowBorders()
-		{
-			bordersHandler.UpdateBorders();
-		}
-
-		/// <summary>
-		/// Only the first call takes effect. bordersHandler exists only after this call, so
-		/// UpdateSnowBorders and Clear need Init first.
-		/// </summary>
-		public void Init(M3Core _m3Core)
-		{
 			if (m3Core != null)
 			{
 				return;
 			}
 			m3Core = _m3Core;
-			bordersHandler = new SnowBordersHandler(this, m3Core);
 		}
 
 		public JsonToken ToJson()

@@ -1,0 +1,211 @@
+// The match-3 scene built in code, as the Unity scene would hold it: the launcher and the objects its
+// fields point at, the binding roots of the UI, and a blank placeholder prefab for every token class
+// and mechanic node.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Assets.MeldeFen.Match3;
+using Assets.TK2DEasyBinding.Bindings;
+using Assets.TK2DEasyBinding.Core;
+using MeldeFen.Match3.Code;
+using MeldeFen.Match3.Code.Mechanic.Node;
+using MeldeFen.Match3.Code.Token;
+using Gamelogic.Grids;
+using UnityEngine;
+
+namespace Host
+{
+    public class M3Scene
+    {
+        public M3Core Core;
+        public M3UIController UI;
+        public M3Launcher Launcher;
+
+        public static string RepoRoot()
+        {
+            var dir = new DirectoryInfo(AppContext.BaseDirectory);
+            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "Game.csproj"))) dir = dir.Parent;
+            return dir == null ? "." : dir.FullName;
+        }
+
+        public static M3Scene Start(string dataDir)
+        {
+            Engine.Reset();
+            Engine.IsEditor = true;
+            Engine.PersistentDataPath = Path.GetFullPath(dataDir);
+            var scene = new M3Scene();
+            scene.Build();
+            Engine.RunFrames(2);
+            return scene;
+        }
+
+        private void Build()
+        {
+            var types = typeof(M3Core).Assembly.GetTypes().Where(t => !t.IsAbstract && !t.IsGenericType).ToList();
+
+            var prefabs = new GameObject("M3Prefabs").AddComponent<M3Prefabs>();
+            foreach (var type in types.Where(t => typeof(AbstractToken).IsAssignableFrom(t)))
+            {
+                var prefab = Engine.CreatePrefab(type.Name);
+                var sprite = Engine.CreatePrefab("Sprite", Engine.CreatePrefab("Scaler", prefab.transform).transform).AddComponent<tk2dSprite>();
+                ((AbstractToken)prefab.AddComponent(type)).sprite = sprite;
+                prefabs.Prefabs.Add(prefab);
+            }
+
+            var root = new GameObject("M3");
+            new GameObject("MECHANICS").transform.parent = root.transform;
+            Core = root.AddComponent<M3Core>();
+            foreach (var type in types.Where(t => typeof(AbstractMechanicBehaviour).IsAssignableFrom(t)))
+            {
+                Engine.RegisterResource("Mechanics/" + type.Name, NodePrefab(type, prefabs));
+            }
+
+            var uiRoot = new GameObject("M3UI");
+            uiRoot.AddComponent<EasyBindingRoot>();
+            uiRoot.AddComponent<EasyBinding>();
+            UI = uiRoot.AddComponent<M3UIController>();
+            TargetsList(uiRoot.transform);
+
+            Launcher = new GameObject("M3Launcher").AddComponent<M3Launcher>();
+            Launcher.m3Core = Core;
+            Launcher.boardUIItem = new GameObject("Board").AddComponent<tk2dUIItem>();
+            Launcher.uiController = UI;
+            Launcher.soundController = new GameObject("Sound").AddComponent<M3SoundController>();
+            Launcher.Boosters = new string[0];
+            Launcher.M3LineRoot = new GameObject("M3LineRoot");
+            Launcher.M3ClassicRoot = new GameObject("M3ClassicRoot");
+            Launcher.M3LineEnemiesPanel = new GameObject("M3LineEnemiesPanel");
+        }
+
+        /// <summary>
+        /// A node prefab whose fields hold blank pieces: a sprite with the children the code looks
+        /// up by name, a silent clip, or the token prefab that the field names.
+        /// </summary>
+        private static GameObject NodePrefab(Type type, M3Prefabs prefabs)
+        {
+            var prefab = Engine.CreatePrefab(type.Name);
+            var node = prefab.AddComponent(type);
+            foreach (var field in type.GetFields())
+            {
+                if (field.FieldType == typeof(Transform) && field.Name == "Cell")
+                    field.SetValue(node, Piece(field.Name).gameObject.AddComponent<CellController>().transform);
+                else if (field.FieldType == typeof(Transform))
+                    field.SetValue(node, Piece(field.Name));
+                else if (field.FieldType == typeof(Transform[]))
+                    field.SetValue(node, Enumerable.Range(0, 16).Select(i => Piece(field.Name + i)).ToArray());
+                else if (field.FieldType == typeof(AudioClip))
+                    field.SetValue(node, new AudioClip {name = field.Name});
+                else if (typeof(AbstractToken).IsAssignableFrom(field.FieldType))
+                    field.SetValue(node, prefabs.GetTokenByName(field.Name) ?? BlankToken(field.Name, prefabs));
+            }
+            return prefab;
+        }
+
+        /// <summary>
+        /// A prefab for a token class that is not in the build: a plain token under that name.
+        /// </summary>
+        private static AbstractToken BlankToken(string name, M3Prefabs prefabs)
+        {
+            var prefab = Engine.CreatePrefab(name);
+            return (AbstractToken)prefab.AddComponent(prefabs.GetTokenByName("EmptyToken").GetType());
+        }
+
+        private static Transform Piece(string name)
+        {
+            var piece = Engine.CreatePrefab(name);
+            piece.AddComponent<tk2dSprite>();
+            piece.AddComponent<ParticleSystem>();
+            var sprite = Engine.CreatePrefab("Sprite", piece.transform);
+            sprite.AddComponent<tk2dSprite>();
+            sprite.AddComponent<ParticleSystem>();
+            foreach (var child in new[] {"Center", "Arrow", "Text"})
+            {
+                var go = Engine.CreatePrefab(child, piece.transform);
+                go.AddComponent<tk2dSprite>();
+                go.AddComponent<tk2dTextMesh>();
+            }
+            return piece.transform;
+        }
+
+        /// <summary>
+        /// The list bound to M3UIView.Targets: a row per goal with its text, a tick and its
+        /// picture.
+        /// </summary>
+        private static void TargetsList(Transform parent)
+        {
+            var row = Engine.CreatePrefab("TargetRow");
+            var layout = row.AddComponent<tk2dUILayout>();
+            layout.bMin = new Vector3(0, -2, 0);
+            layout.bMax = new Vector3(5, 0, 0);
+            var text = Engine.CreatePrefab("Value", row.transform);
+            text.AddComponent<tk2dTextMesh>();
+            text.AddComponent<tk2dTextBinding>().Path = "Value";
+            var button = Engine.CreatePrefab("Button", row.transform);
+            button.AddComponent<tk2dUIItem>();
+            button.AddComponent<tk2dOnClickBinding>().Path = "OnClick";
+            Engine.CreatePrefab("Check", row.transform).AddComponent<tk2dVisibilityBinding>().Path = "IsChecked";
+            Engine.CreatePrefab("Sprite", row.transform);
+
+            var list = new GameObject("Targets");
+            list.transform.parent = parent;
+            var items = list.AddComponent<tk2dItemsBinding>();
+            items.Path = "M3UIView.Targets";
+            items.PrefabItem = layout;
+            items.ScrollableArea = list.AddComponent<tk2dUIScrollableArea>();
+        }
+
+        public string Run(string[] words)
+        {
+            switch (words[0])
+            {
+                case "show":
+                    return Render();
+                default:
+                    return "unknown command: " + words[0] + "\n";
+            }
+        }
+
+        /// <summary>
+        /// The board from the top row down: each cell's token class and colour with its covers,
+        /// "--" for a hole and "##" for a hidden cell; then the moves and the bound goal list.
+        /// </summary>
+        public string Render()
+        {
+            var sb = new StringBuilder();
+            sb.AppendLine("Puzzle: " + UI.LevelText);
+            for (var y = Core.height - 1; y >= 0; y--)
+            {
+                var cells = Enumerable.Range(0, Core.width).Select(x => CellText(new RectPoint(x, y)));
+                sb.AppendLine(string.Join(" ", cells));
+            }
+            sb.AppendLine("Moves: " + UI.CurrentStep + "/" + UI.MaxSteps);
+            var list = UI.transform.Find("Targets");
+            var rows = Enumerable.Range(0, list.childCount).Select(list.GetChild).Where(r => r.gameObject.activeSelf).ToList();
+            for (var i = 0; i < rows.Count && i < Core.targets.Count; i++)
+            {
+                var done = rows[i].Find("Check").gameObject.activeSelf ? " done" : "";
+                sb.AppendLine("Target: " + Core.targets[i].Type + " " + Core.targets[i].tokenColor + " " + rows[i].Find("Value").GetComponent<tk2dTextMesh>().text + done);
+            }
+            return sb.ToString();
+        }
+
+        private string CellText(RectPoint p)
+        {
+            CellController cell;
+            if (!Core.Cells.TryGetValue(p, out cell)) return "--";
+            if (!cell.IsVisible) return "##";
+            var token = cell.Token;
+            var text = token == null ? "empty" : token.GetType().Name.Replace("Token", "") + ":" + token.Color;
+            if (token != null)
+            {
+                foreach (var key in new[] {"Ice", "Snow", "Fixator", "Crate", "Dirt"})
+                {
+                    if (token[key] > 0) text += "+" + key + token[key];
+                }
+            }
+            if (cell["TileCell"] > 0) text += "/Tile" + cell["TileCell"];
+            return text;
+        }
+    }
+}

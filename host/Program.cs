@@ -1,0 +1,34 @@
+// The host: does Unity's part for one scene, then reads commands from standard input.
+using System;
+using System.IO;
+
+namespace Host
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            if (args.Length == 0 || args[0] != "m3")
+            {
+                Console.Error.WriteLine("usage: host m3 [--data DIR]");
+                return 2;
+            }
+            var data = Path.Combine(M3Scene.RepoRoot(), "data");
+            for (var i = 1; i < args.Length - 1; i++)
+            {
+                if (args[i] == "--data") data = args[i + 1];
+            }
+            var scene = M3Scene.Start(data);
+            Console.Write(scene.Render());
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 0) continue;
+                if (words[0] == "quit") break;
+                Console.Write(scene.Run(words));
+            }
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using System.Linq;
+using MeldeFen.Match3.Code.Token;
+using MeldeFen.Match3.Token;
+using Gamelogic.Extensions;
+using UnityEngine;
+
+namespace Assets.MeldeFen.Match3
+{
+    /// <summary>
+    /// The token prefabs and goal pictures of the board, found by name: a token by its class
+    /// name, a goal picture by its target type, followed by "_" and the colour for a coloured goal.
+    /// </summary>
+    public class M3Prefabs : Singleton<M3Prefabs>
+    {
+        public List<GameObject> Prefabs = new List<GameObject>();
+
+        public GameObject GetGOByName(string name)
+        {
+            return Prefabs.FirstOrDefault(p => p != null && p.name == name);
+        }
+
+        public AbstractToken GetTokenByName(string name)
+        {
+            return Prefabs.Select(p => p.GetComponent<AbstractToken>()).FirstOrDefault(t => t != null && t.GetType().Name == name);
+        }
+
+        public GameObject GetGOByTargetTypeInst(PuzzleTargetInst target, TokenColor color)
+        {
+            return GetGOByName(target.Type + "_" + color) ?? GetGOByName(target.Type.ToString());
+        }
+    }
+}
