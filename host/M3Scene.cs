@@ -29,9 +29,10 @@ namespace Host
             return dir == null ? "." : dir.FullName;
         }
 
-        public static M3Scene Start(string dataDir)
+        public static M3Scene Start(string dataDir, int? seed = null)
         {
             Engine.Reset();
+            if (seed.HasValue) Engine.Seed(seed.Value);
             Engine.IsEditor = true;
             Engine.PersistentDataPath = Path.GetFullPath(dataDir);
             var scene = new M3Scene();
@@ -94,6 +95,8 @@ namespace Host
                     field.SetValue(node, Piece(field.Name));
                 else if (field.FieldType == typeof(Transform[]))
                     field.SetValue(node, Enumerable.Range(0, 16).Select(i => Piece(field.Name + i)).ToArray());
+                else if (field.FieldType == typeof(Material))
+                    field.SetValue(node, new Material());
                 else if (field.FieldType == typeof(AudioClip))
                     field.SetValue(node, new AudioClip {name = field.Name});
                 else if (typeof(AbstractToken).IsAssignableFrom(field.FieldType))
@@ -161,9 +164,58 @@ namespace Host
             {
                 case "show":
                     return Render();
+                case "swap":
+                    Press(Point(words, 1));
+                    Release(Point(words, 3));
+                    return Settle();
+                case "tap":
+                    Press(Point(words, 1));
+                    Release(Point(words, 1));
+                    return Settle();
+                case "double":
+                    Press(Point(words, 1));
+                    Release(Point(words, 1));
+                    Press(Point(words, 1));
+                    Release(Point(words, 1));
+                    return Settle();
                 default:
                     return "unknown command: " + words[0] + "\n";
             }
+        }
+
+        private static RectPoint Point(string[] words, int at)
+        {
+            return new RectPoint(int.Parse(words[at]), int.Parse(words[at + 1]));
+        }
+
+        /// <summary>
+        /// A finger on the board over the cell, as Input.mousePosition gives it.
+        /// </summary>
+        private void Press(RectPoint p)
+        {
+            Engine.MousePosition = Core.transform.TransformPoint(Core.map[p]);
+            Launcher.boardUIItem.SimulateDown();
+            Engine.Frame();
+        }
+
+        private void Release(RectPoint p)
+        {
+            Engine.MousePosition = Core.transform.TransformPoint(Core.map[p]);
+            Launcher.boardUIItem.SimulateRelease();
+            Engine.Frame();
+        }
+
+        /// <summary>
+        /// Runs frames until nothing has moved for ten frames (a minute at most), then prints.
+        /// </summary>
+        public string Settle()
+        {
+            for (int frame = 0, still = 0; still < 10 && frame < 3600; frame++)
+            {
+                Engine.Frame();
+                still = Core.IsBusy ? 0 : still + 1;
+            }
+            return Render();
         }
 
         /// <summary>
@@ -179,7 +231,7 @@ namespace Host
                 var cells = Enumerable.Range(0, Core.width).Select(x => CellText(new RectPoint(x, y)));
                 sb.AppendLine(string.Join(" ", cells));
             }
-            sb.AppendLine("Moves: " + UI.CurrentStep + "/" + UI.MaxSteps);
+            sb.AppendLine("Moves: " + UI.CurrentStep + "/" + UI.MaxSteps + (UI.State == null ? "" : " " + UI.State));
             var list = UI.transform.Find("Targets");
             var rows = Enumerable.Range(0, list.childCount).Select(list.GetChild).Where(r => r.gameObject.activeSelf).ToList();
             for (var i = 0; i < rows.Count && i < Core.targets.Count; i++)

@@ -10,15 +10,17 @@ namespace Host
         {
             if (args.Length == 0 || args[0] != "m3")
             {
-                Console.Error.WriteLine("usage: host m3 [--data DIR]");
+                Console.Error.WriteLine("usage: host m3 [--data DIR] [--seed N]");
                 return 2;
             }
             var data = Path.Combine(M3Scene.RepoRoot(), "data");
+            int? seed = null;
             for (var i = 1; i < args.Length - 1; i++)
             {
                 if (args[i] == "--data") data = args[i + 1];
+                if (args[i] == "--seed") seed = int.Parse(args[i + 1]);
             }
-            var scene = M3Scene.Start(data);
+            var scene = M3Scene.Start(data, seed);
             Console.Write(scene.Render());
             string line;
             while ((line = Console.ReadLine()) != null)

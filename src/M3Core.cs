@@ -11,10 +11,13 @@ using MeldeFen.Match3.Code.Localization;
 using MeldeFen.Match3.Code.Mechanic.Node;
 using MeldeFen.Match3.Code.Mock;
 using MeldeFen.Match3.Code.Pool;
+using MeldeFen.Match3.Code.Mechanic.Token;
 using MeldeFen.Match3.Code.Puzzle;
+using MeldeFen.Match3.Code.Shuffle;
 using MeldeFen.Match3.Code.Standalone;
 using MeldeFen.Match3.Code.Token;
 using MeldeFen.Match3.Token;
+using DG.Tweening;
 using Gamelogic.Extensions;
 using Gamelogic.Grids;
 using UnityEngine;
@@ -58,7 +61,27 @@ public class M3Core : Singleton<M3Core>
     public Dictionary<string, JsonMechanic> Mechanics = new Dictionary<string, JsonMechanic>();
     public readonly Dictionary<string, int> Collectables = new Dictionary<string, int>();
 
+    public int steps;
+    public bool autoPlay;
+    public bool hideFloadingText;
+    public bool disableWaitingForShake;
+
+    public bool allowChecks;
+    public List<RectPoint> AllowedPoints = new List<RectPoint>();
+    public List<Action<RectPoint, RectPoint>> OnSwapListeners = new List<Action<RectPoint, RectPoint>>();
+    public List<Action> OnDownListeners = new List<Action>();
+
     public readonly HashSet<AbstractToken> GoingToPopAttempt = new HashSet<AbstractToken>();
+    public readonly HashSet<IActivatableMechanic> ReadyToActivateTokens = new HashSet<IActivatableMechanic>();
+    public event Action<string> MoveCompletedEvent;
+
+    /// <summary>
+    /// The points of the last swap; a bomb made by the match it lines up stands on one of them.
+    /// </summary>
+    public readonly List<RectPoint> LastSwap = new List<RectPoint>();
+
+    private string _move;
+    private int _runningPops;
 
     public event Action<AbstractToken> ColorTokenPoppedEvent;
     public event Action CellSelectedInEditor;
@@ -72,6 +95,7 @@ public class M3Core : Singleton<M3Core>
     public class PopContext
     {
         public AbstractToken host;
+        public OrderedSet<RectPoint> points = new OrderedSet<RectPoint>();
         public HashSet<AbstractToken> tokens = new HashSet<AbstractToken>();
         public bool affectNeighbours = true;
         public bool byTractor;
@@ -88,12 +112,271 @@ public class M3Core : Singleton<M3Core>
         _boosters = boosters ?? new string[0];
     }
 
+    /// <summary>
+    /// A press on the board goes to the control as the cell under the finger, and so does the
+    /// release.
+    /// </summary>
     public void InitMouseHandlers(tk2dUIItem boardUIItem)
     {
-        _boardUIItem = boardUIItem;
+        boardUIItem.OnDown += () => Control.OnDown(PointUnderMouse(), Input.mousePosition);
+        boardUIItem.OnRelease += () => Control.OnUp(PointUnderMouse(), Input.mousePosition);
     }
 
-    private tk2dUIItem _boardUIItem;
+    private RectPoint PointUnderMouse()
+    {
+        var camera = Camera.main;
+        var world = camera == null ? Input.mousePosition : camera.ScreenToWorldPoint(Input.mousePosition);
+        return map[transform.InverseTransformPoint(world)];
+    }
+
+    private void Update()
+    {
+        if (Control != null && map != null && !PuzzleValues.IsCompleteOrFailed)
+        {
+            Control.OnFixedUpdate();
+        }
+    }
+
+    /// <summary>
+    /// True while a token moves or a pop runs; the board waits for it before it goes on.
+    /// </summary>
+    public bool IsBusy
+    {
+        get { return _runningPops > 0 || tokens.Values.Any(t => t.IsMoving); }
+    }
+
+    public HashSet<AbstractToken> Lock(HashSet<AbstractToken> set, string reason = "Lock")
+    {
+        foreach (var token in set)
+        {
+            MarkAsMoving(token, reason);
+        }
+        return set;
+    }
+
+    /// <summary>
+    /// The tokens at these points that a blast may hit: not already moving and not immune.
+    /// </summary>
+    public HashSet<AbstractToken> GetBombReadyTokensByPoints(IEnumerable<RectPoint> points)
+    {
+        var set = new HashSet<AbstractToken>();
+        foreach (var p in points)
+        {
+            AbstractToken token;
+            if (tokens.TryGetValue(p, out token) && !token.IsMoving && !token.IsImmuneToBombs)
+            {
+                set.Add(token);
+            }
+        }
+        return set;
+    }
+
+    /// <summary>
+    /// Pops the context's tokens, each with its delay from the host. A bomb among them adds the
+    /// tokens of its blast, and a token that can affect its neighbours lets them answer the pop.
+    /// Cells that the context names without a token are hit too.
+    /// </summary>
+    public Sequence PopTokens(PopContext context)
+    {
+        var queue = new Queue<AbstractToken>(context.tokens);
+        while (queue.Count > 0)
+        {
+            var token = queue.Dequeue();
+            if (token.IsBomb && !token.IsBombLocked)
+            {
+                var victims = token.SelectVictims();
+                context.points.AddRange(victims);
+                foreach (var victim in Lock(GetBombReadyTokensByPoints(victims)))
+                {
+                    if (context.tokens.Add(victim)) queue.Enqueue(victim);
+                }
+            }
+        }
+        if (context.affectNeighbours)
+        {
+            var neighbours = new HashSet<AbstractToken>();
+            foreach (var token in context.tokens.Where(t => t.CanAffectNeighbours))
+            {
+                foreach (var direction in AbstractToken.directions)
+                {
+                    AbstractToken neighbour;
+                    if (tokens.TryGetValue(token.Point + direction, out neighbour) && !context.tokens.Contains(neighbour))
+                    {
+                        neighbour.NeighbourPop(token, neighbours);
+                    }
+                }
+            }
+            foreach (var neighbour in Lock(neighbours))
+            {
+                context.tokens.Add(neighbour);
+            }
+        }
+
+        var sequence = DOTween.Sequence();
+        foreach (var token in context.tokens)
+        {
+            var delay = context.host == null ? 0 : Control.GetDelayToToken(context.host, token, context);
+            sequence.Insert(0, token.Pop(context, false, delay));
+        }
+        foreach (var p in context.points.Where(p => !tokens.ContainsKey(p) && Cells.ContainsKey(p)))
+        {
+            Cells[p].OnPop(context);
+        }
+        _runningPops++;
+        sequence.OnKill(() => _runningPops--);
+        return sequence;
+    }
+
+    /// <summary>
+    /// Swaps two neighbouring tokens as the player's move. A swap that lines up no match and
+    /// fires no bomb is swapped back and costs no move.
+    /// </summary>
+    public void SwapTokens(List<RectPoint> points)
+    {
+        var p1 = points[0];
+        var p2 = points[1];
+        if (allowChecks && !(AllowedPoints.Contains(p1) && AllowedPoints.Contains(p2))) return;
+        if (IsBusy || PuzzleValues.IsCompleteOrFailed || steps >= maxSteps) return;
+        AbstractToken t1, t2;
+        tokens.TryGetValue(p1, out t1);
+        tokens.TryGetValue(p2, out t2);
+        if (t1 == null || t2 == null || p1.DistanceFrom(p2) != 1) return;
+        if (!t1.IsInteractiveAndFree || !t2.IsInteractiveAndFree)
+        {
+            t1.CantGoShake(p2 - p1);
+            return;
+        }
+        Lock(new HashSet<AbstractToken> {t1, t2}, "Swap");
+        SwapTokensInModel(t1, t2);
+        MoveTokensTo(t1, t2).OnComplete(() =>
+        {
+            ClearMovingMark(t1, "Swap");
+            ClearMovingMark(t2, "Swap");
+            var bombs = new HashSet<AbstractToken>(new[] {t1, t2}.Where(t => t.IsNormalBomb));
+            if (bombs.Count == 0 && !Scanner.HasMatchAt(p1) && !Scanner.HasMatchAt(p2))
+            {
+                Lock(new HashSet<AbstractToken> {t1, t2}, "SwapBack");
+                SwapTokensInModel(t1, t2);
+                MoveTokensTo(t1, t2).OnComplete(() =>
+                {
+                    ClearMovingMark(t1, "SwapBack");
+                    ClearMovingMark(t2, "SwapBack");
+                });
+                return;
+            }
+            LastSwap.Clear();
+            LastSwap.AddRange(new[] {p2, p1});
+            StartMove("swap");
+            foreach (var listener in OnSwapListeners.ToList())
+            {
+                listener(p1, p2);
+            }
+            if (bombs.Count > 0)
+            {
+                PopTokens(new PopContext {host = bombs.First(), tokens = Lock(bombs)});
+            }
+        });
+    }
+
+    private Sequence MoveTokensTo(params AbstractToken[] moved)
+    {
+        var sequence = DOTween.Sequence();
+        foreach (var token in moved)
+        {
+            sequence.Join(token.transform.DOLocalMove(map[token.Point], simulationDurationPerCell));
+        }
+        return sequence;
+    }
+
+    public void SwapTokensInModel(AbstractToken t1, AbstractToken t2)
+    {
+        var p1 = t1.Point;
+        t1.Point = t2.Point;
+        t2.Point = p1;
+        tokens[t1.Point] = t1;
+        tokens[t2.Point] = t2;
+    }
+
+    /// <summary>
+    /// Counts a move; the move completes once the board is still again.
+    /// </summary>
+    public void StartMove(string source)
+    {
+        steps++;
+        _move = source;
+        UIController.SetSteps(steps, maxSteps);
+    }
+
+    /// <summary>
+    /// Runs the tokens queued for activation, once each; false when none was queued.
+    /// </summary>
+    public bool ActivateReadyTokens()
+    {
+        if (ReadyToActivateTokens.Count == 0) return false;
+        var ready = ReadyToActivateTokens.ToList();
+        ReadyToActivateTokens.Clear();
+        foreach (var token in ready)
+        {
+            token.Activate();
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Called when the board is still and nothing is left to pop: ends the move in progress, then
+    /// wins when every target is met or takes the out-of-moves path when no move is left.
+    /// </summary>
+    public void OnBoardStill()
+    {
+        if (_move != null)
+        {
+            var source = _move;
+            _move = null;
+            if (MoveCompletedEvent != null) MoveCompletedEvent(source);
+            if (ReadyToActivateTokens.Count > 0) return;
+        }
+        if (targets.All(t => PuzzleValues.GetValue(t.Type, t.tokenColor) >= t.amount))
+        {
+            PuzzleValues.IsComplete = true;
+            UIController.OnWin();
+            Control.ClearBombsOnWin();
+        }
+        else if (steps >= maxSteps)
+        {
+            PuzzleValues.SetFailed();
+            UIController.OnOutOfMoves();
+        }
+        else
+        {
+            Control.EnsureMoveAvailable();
+        }
+    }
+
+    /// <summary>
+    /// Moves the free colour tokens to other places of the board until it has no match and a
+    /// move is left.
+    /// </summary>
+    public void Shuffle(IShuffleController controller)
+    {
+        var free = tokens.Values.Where(t => t is AbstractColorToken && t.IsInteractiveAndFree && !t.IsFixed).ToList();
+        var points = free.Select(t => t.Point).ToList();
+        controller.OnShuffleStart();
+        for (var attempt = 0; attempt < 100; attempt++)
+        {
+            points.Shuffle();
+            for (var i = 0; i < free.Count; i++)
+            {
+                free[i].Point = points[i];
+                tokens[points[i]] = free[i];
+            }
+            if (Control.IsGoodBoard()) break;
+        }
+        foreach (var token in free)
+        {
+            controller.MoveToken(token);
+        }
+        controller.OnShuffleComplete();
+    }
 
     /// <summary>
     /// Builds the board map: grid point (0,0) is the bottom-left cell and the board is centred on
@@ -151,6 +434,7 @@ public class M3Core : Singleton<M3Core>
         AbstractToken token;
         if (!tokens.TryGetValue(p, out token)) return;
         tokens.Remove(p);
+        Gravity.TEST_MarkedForFallDown[p.X] = true;
         token.OnRemovedFromModel();
     }
 
@@ -159,6 +443,19 @@ public class M3Core : Singleton<M3Core>
         AbstractToken token;
         if (!tokens.TryGetValue(p, out token)) return;
         RemoveTokenFromModel(p);
+        DespawnToken(token);
+    }
+
+    /// <summary>
+    /// Takes the token off the board; the model loses it only if it still stands at the point.
+    /// </summary>
+    public void RemoveToken(RectPoint p, AbstractToken token)
+    {
+        AbstractToken current;
+        if (tokens.TryGetValue(p, out current) && current == token)
+        {
+            RemoveTokenFromModel(p);
+        }
         DespawnToken(token);
     }
 
@@ -248,6 +545,11 @@ public class M3Core : Singleton<M3Core>
         Mechanics.Clear();
         targets.Clear();
         Collectables.Clear();
+        GoingToPopAttempt.Clear();
+        ReadyToActivateTokens.Clear();
+        LastSwap.Clear();
+        steps = 0;
+        _move = null;
         PuzzleValues = new PuzzleValues();
         if (UIController != null)
         {

@@ -129,7 +129,7 @@ namespace MeldeFen.Match3.Code.Token
 
 		public virtual TokenColor Color
 		{
-			get { return TokenColor.All; }
+			get { return TokenColor.None; }
 			set
 			{
 			}
@@ -347,6 +347,14 @@ namespace MeldeFen.Match3.Code.Token
 			return ret;
 		}
 
+		/// <summary>
+		/// A neighbour of this token pops; a token that answers adds itself to the set.
+		/// </summary>
+		public void NeighbourPop(AbstractToken token, HashSet<AbstractToken> set)
+		{
+			OnNeighbourPop(token, set);
+		}
+
 		protected virtual void OnNeighbourPop(AbstractToken token, HashSet<AbstractToken> set)
 		{
 			// Moving tokens ignore neighbour pops. Only crate and snow covers react to an adjacent
@@ -495,7 +503,7 @@ namespace MeldeFen.Match3.Code.Token
 			get { return (!IsMoving && IsInteractive); }
 		}
 
-		public bool IsReadyForMatching
+		public virtual bool IsReadyForMatching
 		{
 			// A crate blocks matching. Ice, snow and chains do not.
 			get { return (Color != TokenColor.None) && !IsMoving && CrateLevel == 0; }
@@ -723,6 +731,14 @@ namespace MeldeFen.Match3.Code.Token
 			return _popSeq;
 		}
 
+		/// <summary>
+		/// The points that this token's pop hits; a bomb's blast reaches further.
+		/// </summary>
+		public virtual OrderedSet<RectPoint> SelectVictims()
+		{
+			return new OrderedSet<RectPoint> {Point};
+		}
+
 		protected virtual PuzzleTargetInst GetCollectableTarget()
 		{
 			return null;
@@ -760,7 +776,7 @@ namespace MeldeFen.Match3.Code.Token
 				}
 
 				if (OnRemovedByPopEvent != null) OnRemovedByPopEvent();
-				m3Core.RemoveByPoint(point);
+				m3Core.RemoveToken(point, this);
 			});
 		}
 
