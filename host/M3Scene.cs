@@ -9,10 +9,13 @@ using Assets.MeldeFen.Match3;
 using Assets.TK2DEasyBinding.Bindings;
 using Assets.TK2DEasyBinding.Core;
 using MeldeFen.Match3.Code;
+using MeldeFen.Match3.Code.Mechanic.Behaviour;
+using MeldeFen.Match3.Code.Mechanic.CustomMechanic;
 using MeldeFen.Match3.Code.Mechanic.Node;
 using MeldeFen.Match3.Code.Token;
 using Gamelogic.Grids;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace Host
 {
@@ -55,11 +58,12 @@ namespace Host
             }
 
             var root = new GameObject("M3");
-            new GameObject("MECHANICS").transform.parent = root.transform;
+            var mechanics = new GameObject("MECHANICS").transform;
+            mechanics.parent = root.transform;
             Core = root.AddComponent<M3Core>();
             foreach (var type in types.Where(t => typeof(AbstractMechanicBehaviour).IsAssignableFrom(t)))
             {
-                Engine.RegisterResource("Mechanics/" + type.Name, NodePrefab(type, prefabs));
+                Object.Instantiate(NodePrefab(type, prefabs), mechanics);
             }
 
             var uiRoot = new GameObject("M3UI");
@@ -80,8 +84,9 @@ namespace Host
         }
 
         /// <summary>
-        /// A node prefab whose fields hold blank pieces: a sprite with the children the code looks
-        /// up by name, a silent clip, or the token prefab that the field names.
+        /// A mechanic node, as the scene holds one under M3/MECHANICS. Its fields hold blank pieces:
+        /// a sprite with the children the code looks up by name, a silent clip, or the token
+        /// prefab that the field names.
         /// </summary>
         private static GameObject NodePrefab(Type type, M3Prefabs prefabs)
         {
@@ -91,6 +96,8 @@ namespace Host
             {
                 if (field.FieldType == typeof(Transform) && field.Name == "Cell")
                     field.SetValue(node, Piece(field.Name).gameObject.AddComponent<CellController>().transform);
+                else if (field.FieldType == typeof(Transform) && type == typeof(TopCoverMechanicNode))
+                    field.SetValue(node, Piece(field.Name).gameObject.AddComponent<TopCoverBehaviour>().transform);
                 else if (field.FieldType == typeof(Transform))
                     field.SetValue(node, Piece(field.Name));
                 else if (field.FieldType == typeof(Transform[]))
@@ -122,12 +129,18 @@ namespace Host
             var sprite = Engine.CreatePrefab("Sprite", piece.transform);
             sprite.AddComponent<tk2dSprite>();
             sprite.AddComponent<ParticleSystem>();
-            foreach (var child in new[] {"Center", "Arrow", "Text"})
+            foreach (var child in new[] {"Center", "Arrow", "Text", "Center/New/Divider", "Center/New/Shadow"})
             {
-                var go = Engine.CreatePrefab(child, piece.transform);
-                go.AddComponent<tk2dSprite>();
-                go.AddComponent<tk2dTextMesh>();
+                var parent = piece.transform;
+                foreach (var part in child.Split('/'))
+                {
+                    parent = parent.Find(part) ?? Engine.CreatePrefab(part, parent).transform;
+                }
+                parent.gameObject.AddComponent<tk2dSprite>();
             }
+            piece.transform.Find("Text").gameObject.AddComponent<tk2dTextMesh>();
+            piece.transform.Find("Text").gameObject.AddComponent<TMPro.TextMeshPro>();
+            Engine.CreatePrefab("Blanket", piece.transform).AddComponent<SpriteRenderer>();
             return piece.transform;
         }
 
@@ -191,14 +204,14 @@ namespace Host
         /// <summary>
         /// A finger on the board over the cell, as Input.mousePosition gives it.
         /// </summary>
-        private void Press(RectPoint p)
+        public void Press(RectPoint p)
         {
             Engine.MousePosition = Core.transform.TransformPoint(Core.map[p]);
             Launcher.boardUIItem.SimulateDown();
             Engine.Frame();
         }
 
-        private void Release(RectPoint p)
+        public void Release(RectPoint p)
         {
             Engine.MousePosition = Core.transform.TransformPoint(Core.map[p]);
             Launcher.boardUIItem.SimulateRelease();
@@ -256,7 +269,12 @@ namespace Host
                     if (token[key] > 0) text += "+" + key + token[key];
                 }
             }
-            if (cell["TileCell"] > 0) text += "/Tile" + cell["TileCell"];
+            foreach (var key in new[] {"TileCell", "Carpet", "PathCell", "CoverCell", "TreasureCell", "Generator", "TeleportEntry", "TeleportExit", "TopCoverCell", "ArrowCell"})
+            {
+                if (cell[key] > 0) text += "/" + key.Replace("Cell", "") + cell[key];
+            }
+            var dividers = cell.GetMechanic<CellDividersMechanic>();
+            if (dividers != null && dividers.BorderIndexes.Count > 0) text += "/Divider" + string.Join("", dividers.BorderIndexes);
             return text;
         }
     }

@@ -5,6 +5,7 @@ using Assets.MeldeFen.Match3;
 using Assets.Scripts.Json;
 using MeldeFen.Match3.Code.Mechanic;
 using MeldeFen.Match3.Code.Mechanic.Borders;
+using MeldeFen.Match3.Code.Mechanic.CustomMechanic;
 using MeldeFen.Match3.Code.Mechanic.IntMechanic;
 using MeldeFen.Match3.Code.Token;
 using Gamelogic.Grids;
@@ -36,6 +37,29 @@ public class CellController : MonoBehaviour
     public RectPoint Point { get; private set; }
 
     public bool IsInGameSelected { get; set; }
+
+    public bool IsForToolbarOnly { get; set; }
+
+    public int TreasureLevel
+    {
+        get { return this["TreasureCell"]; }
+    }
+
+    /// <summary>
+    /// Runs the action on each neighbouring cell, with the direction from that cell back to this
+    /// one.
+    /// </summary>
+    public void DoWhenBorders(Action<CellController, RectPoint> action)
+    {
+        foreach (var direction in BorderDirections)
+        {
+            CellController cell;
+            if (m3Core.Cells.TryGetValue(Point + direction, out cell))
+            {
+                action(cell, -direction);
+            }
+        }
+    }
 
     public M3Core Core
     {
@@ -74,6 +98,16 @@ public class CellController : MonoBehaviour
         _bordersHandler = new CellBordersHandler(this);
         _mechanics.Clear();
         _mechanics.Add(new TileCellIntMechanic(this));
+        _mechanics.Add(new CarpetCellIntMechanic(this));
+        _mechanics.Add(new PathCellIntMechanic(this));
+        _mechanics.Add(new CoverCellIntMechanic(this));
+        _mechanics.Add(new TreasureCellIntMechanic(this));
+        _mechanics.Add(new GeneratorCellIntMechanic(this));
+        _mechanics.Add(new TeleportEndCellIntMechanic(this, false));
+        _mechanics.Add(new TeleportEndCellIntMechanic(this, true));
+        _mechanics.Add(new TopCoverCellIntMechanic(this));
+        _mechanics.Add(new ArrowCellIntMechanic(this));
+        _mechanics.Add(new CellDividersMechanic(this));
     }
 
     public int this[string key]

@@ -6,6 +6,7 @@ using Assets.Scripts.Json;
 using MeldeFen.Match3;
 using MeldeFen.Match3.Code;
 using MeldeFen.Match3.Code.Control;
+using MeldeFen.Match3.Code.Core;
 using MeldeFen.Match3.Code.Json;
 using MeldeFen.Match3.Code.Localization;
 using MeldeFen.Match3.Code.Mechanic.Node;
@@ -15,6 +16,7 @@ using MeldeFen.Match3.Code.Mechanic.Token;
 using MeldeFen.Match3.Code.Puzzle;
 using MeldeFen.Match3.Code.Shuffle;
 using MeldeFen.Match3.Code.Standalone;
+using MeldeFen.Match3.Code.Teleporter;
 using MeldeFen.Match3.Code.Token;
 using MeldeFen.Match3.Token;
 using DG.Tweening;
@@ -74,6 +76,11 @@ public class M3Core : Singleton<M3Core>
     public readonly HashSet<AbstractToken> GoingToPopAttempt = new HashSet<AbstractToken>();
     public readonly HashSet<IActivatableMechanic> ReadyToActivateTokens = new HashSet<IActivatableMechanic>();
     public event Action<string> MoveCompletedEvent;
+    public event Action<string, AbstractToken> TopTokenAddedEvent;
+    public event Action<int, SomeState> MouseScrollEvent;
+
+    public TreasureController TreasureController;
+    public TeleportController TeleportController;
 
     /// <summary>
     /// The points of the last swap; a bomb made by the match it lines up stands on one of them.
@@ -100,6 +107,26 @@ public class M3Core : Singleton<M3Core>
         public bool affectNeighbours = true;
         public bool byTractor;
         public bool isDoubleRainbow;
+        public bool bySmartRocket;
+        public AbstractToken smartRocket;
+
+        public bool IsHostBomb()
+        {
+            return host != null && host.IsNormalBomb;
+        }
+    }
+
+    /// <summary>
+    /// Whether one editor input was already used, so that later handlers skip it.
+    /// </summary>
+    public class SomeState
+    {
+        public bool isDone;
+    }
+
+    public static bool IsShiftPressed()
+    {
+        return Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift);
     }
 
     public int side
@@ -110,6 +137,13 @@ public class M3Core : Singleton<M3Core>
     public void Init(string[] boosters)
     {
         _boosters = boosters ?? new string[0];
+        TreasureController = new TreasureController(this);
+        TeleportController = new TeleportController(this);
+    }
+
+    public void OnTopTokenAdded(string tokenName, AbstractToken token)
+    {
+        if (TopTokenAddedEvent != null) TopTokenAddedEvent(tokenName, token);
     }
 
     /// <summary>

@@ -171,6 +171,8 @@ namespace UnityEngine
         DownArrow = 274,
         RightArrow = 275,
         LeftArrow = 276,
+        RightShift = 303,
+        LeftShift = 304,
         Mouse0 = 323,
         Mouse1 = 324,
         Mouse2 = 325

@@ -25,6 +25,16 @@ namespace Game.Tests
         /// </summary>
         public static M3Scene Play(int steps, int redTarget, params string[] rows)
         {
+            return Play(steps, redTarget, null, rows);
+        }
+
+        public static M3Scene Play(int steps, int redTarget, System.Action<NewPuzzleJson> edit, params string[] rows)
+        {
+            return Play(1, steps, redTarget, edit, rows);
+        }
+
+        public static M3Scene Play(int seed, int steps, int redTarget, System.Action<NewPuzzleJson> edit, params string[] rows)
+        {
             var puzzle = new NewPuzzleJson {width = rows[0].Length, height = rows.Length, steps = steps, colors = 4};
             puzzle.targets.Add(new PuzzleTarget {type = PuzzleTargetType.CollectTokens, tokenColor = TokenColor.Red, amount = redTarget});
             for (var row = 0; row < rows.Length; row++)
@@ -37,17 +47,18 @@ namespace Game.Tests
                 else puzzle.tokens.Add(new JsonToken {x = x, y = y, name = "SimpleToken", color = (int)(c == 'C' ? TokenColor.Red : Colors[c]),
                     args = c == 'C' ? new JsonArgs {ints = {{"FixatorLevel", 1}}} : null});
             }
+            if (edit != null) edit(puzzle);
             var dir = NewFileUtils.persistentDataPath;
             File.WriteAllText(Path.Combine(dir, "test.json"), JsonFx.Json.JsonWriter.Serialize(puzzle));
             File.WriteAllText(Path.Combine(dir, "standalone-settings.json"),
                 JsonFx.Json.JsonWriter.Serialize(new StandaloneSettings {PuzzleName = "test", LoadColors = true}));
-            return M3Scene.Start(dir, 1);
+            return M3Scene.Start(dir, seed);
         }
 
-        private static readonly string[] Three = {"BGPB", "GPBG", "PBRP", "RRGB"};
+        public static readonly string[] Three = {"BGPB", "GPBG", "PBRP", "RRGB"};
         private static readonly string[] Four = {"BGPB", "GPBG", "PBRP", "RRGR"};
 
-        private static string Swap(M3Scene scene, int x1, int y1, int x2, int y2)
+        public static string Swap(M3Scene scene, int x1, int y1, int x2, int y2)
         {
             return scene.Run(new[] {"swap", x1.ToString(), y1.ToString(), x2.ToString(), y2.ToString()});
         }

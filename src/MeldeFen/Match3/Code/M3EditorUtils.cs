@@ -66,6 +66,8 @@ namespace MeldeFen.Match3.Code
             {
                 Core.Cells[new RectPoint(cell.x, cell.y)].LoadArgs(cell.args);
             }
+            Core.TreasureController.UpdateAll();
+            Core.TeleportController.UpdateTeleports();
             foreach (var token in puzzle.tokens)
             {
                 Core.AddByPoint(new RectPoint(token.x, token.y), Singleton<M3Prefabs>.Instance.GetTokenByName(token.name), token.GetColorObj(), token.args);
@@ -83,15 +85,21 @@ namespace MeldeFen.Match3.Code
         }
 
         /// <summary>
-        /// Keeps the goal of this type in step with the pieces of that type on the board: a
-        /// missing goal is added unless add is false, its amount follows the count unless count is
-        /// false, and a goal with nothing left to collect is dropped unless remove is false.
+        /// Keeps the goal of this type in step with the board. Goal tokens set its amount: a
+        /// missing goal is added unless add is false, its amount follows their count unless count
+        /// is false, and a goal with none left is dropped unless remove is false. Goal layers of
+        /// cells, which spread as the level is played, set its progress to the cells they cover.
         /// </summary>
         public static void UpdateTarget(PuzzleTargetType type, bool? add = null, bool? count = null, bool? remove = null)
         {
             var core = Singleton<M3Core>.Instance;
-            var n = core.tokens.Values.OfType<ICollectableMechanic>().Count(t => t.PuzzleTargetType == type)
-                    + core.Cells.Values.Count(c => c.IsCollectable(type));
+            var covered = core.Cells.Values.Count(c => c.IsCollectable(type));
+            if (covered > 0)
+            {
+                core.PuzzleValues.IncTarget(type, TokenColor.All, covered - core.PuzzleValues.GetValue(type));
+                return;
+            }
+            var n = core.tokens.Values.Count(t => t.IsCollectable(type));
             var target = core.targets.FirstOrDefault(t => t.Type == type);
             if (target == null && n > 0 && add != false)
             {

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
 using Assets.MeldeFen.Match3;
+using MeldeFen.Match3.Code.Mechanic.IntMechanic;
+using MeldeFen.Match3.Code.Mechanic.Node;
 using MeldeFen.Match3.Code.Token;
 using DG.Tweening;
 using Gamelogic.Extensions;
@@ -12,6 +15,8 @@ namespace MeldeFen.Match3.Code
     /// </summary>
     public class M3Gravity
     {
+        private static readonly Dictionary<string, int> Weights = new Dictionary<string, int>();
+
         private readonly M3Core _core;
         private bool[] _marked = new bool[0];
 
@@ -33,10 +38,22 @@ namespace MeldeFen.Match3.Code
         }
 
         /// <summary>
-        /// Fills the empty shown cells of the marked columns: a free token falls from above
-        /// (across holes, not across a hidden cell or a fixed token), and a column that is open
-        /// to its shown top-row cell gets new tokens from there. When no column can fill a cell,
-        /// a token slides in from a neighbouring column above. True if anything moved.
+        /// How often a generator makes this token: its "tFreq", or none while the board holds
+        /// the "maxOnField" that the level allows.
+        /// </summary>
+        public static void UpdateWeightOf(string typeName)
+        {
+            var core = M3Core.Instance;
+            var key = typeName + "Generator";
+            var max = core.GetMechanicValue(key, "maxOnField");
+            var onField = core.tokens.Values.Count(t => t.GetType().Name == typeName);
+            Weights[typeName] = max > 0 && onField >= max ? 0 : core.GetMechanicValue(key, "tFreq");
+        }
+
+        /// <summary>
+        /// Fills the empty shown cells of the marked columns from the cells above them; when no
+        /// column can fill a cell, a token slides in from a neighbouring column above. True if
+        /// anything moved.
         /// </summary>
         public bool Update()
         {
@@ -58,21 +75,39 @@ namespace MeldeFen.Match3.Code
             {
                 var p = new RectPoint(x, y);
                 if (!IsEmpty(p)) continue;
-                var source = FindSource(p);
+                bool open;
+                var column = Column(p, out open);
+                var source = column.Where(q => _core.tokens.ContainsKey(q)).Select(q => _core.tokens[q]).FirstOrDefault();
                 if (source != null)
                 {
                     Fall(source, p);
                     moved = true;
                 }
-                else if (IsOpenToTop(p))
+                else if (open)
                 {
-                    var token = _core.AddByPoint(p, Singleton<M3Prefabs>.Instance.GetTokenByName("SimpleToken"));
-                    token.transform.localPosition = _core.map[new RectPoint(x, _core.height + spawned++)];
+                    var top = column.Count == 0 ? p : column.Last();
+                    var name = TokenToMake(_core.Cells[top]);
+                    var token = _core.AddByPoint(p, Singleton<M3Prefabs>.Instance.GetTokenByName(name));
+                    token.transform.localPosition = _core.map[new RectPoint(top.X, _core.height + spawned++)];
+                    _core.OnTopTokenAdded(name, token);
                     Fall(token, p);
                     moved = true;
                 }
             }
             return moved;
+        }
+
+        /// <summary>
+        /// A generator's token, by the chance that its weight gives; else a simple token.
+        /// </summary>
+        private string TokenToMake(CellController top)
+        {
+            var generator = top.GetMechanic<GeneratorCellIntMechanic>();
+            if (generator == null || generator.IntValue == 0) return "SimpleToken";
+            var name = generator.TokenName;
+            if (!Weights.ContainsKey(name)) UpdateWeightOf(name);
+            var weight = Weights[name];
+            return weight > 0 && UnityEngine.Random.Range(0, weight) == 0 ? name : "SimpleToken";
         }
 
         private bool IsEmpty(RectPoint p)
@@ -81,32 +116,39 @@ namespace MeldeFen.Match3.Code
             return _core.Cells.TryGetValue(p, out cell) && cell.IsVisible && !_core.tokens.ContainsKey(p);
         }
 
-        private AbstractToken FindSource(RectPoint p)
+        /// <summary>
+        /// The shown cells above p that a token falling into p comes through, nearest first,
+        /// across holes and from a teleport exit on to its entry. The walk stops at a hidden cell,
+        /// a divider or a token that cannot fall; open tells whether it reached a shown top-row
+        /// cell that is no teleport exit, where new tokens come in.
+        /// </summary>
+        private List<RectPoint> Column(RectPoint p, out bool open)
         {
-            for (var q = p + RectPoint.North; q.Y < _core.height; q += RectPoint.North)
+            var column = new List<RectPoint>();
+            var q = p;
+            open = false;
+            while (true)
             {
                 CellController cell;
-                if (!_core.Cells.TryGetValue(q, out cell)) continue;
-                if (!cell.IsVisible) return null;
+                _core.Cells.TryGetValue(q, out cell);
+                var entry = cell == null ? null : _core.TeleportController.GetEntryOf(cell);
+                var next = entry != null ? entry.Point : q + RectPoint.North;
+                if (entry == null && next.Y >= _core.height)
+                {
+                    open = cell != null && cell["TeleportExit"] == 0;
+                    return column;
+                }
+                if (entry == null && CellDividersMechanicNode.IsThereBorderBetween(q, next)) return column;
+                CellController nextCell;
                 AbstractToken token;
-                if (!_core.tokens.TryGetValue(q, out token)) continue;
-                return CanFall(token) ? token : null;
+                if (_core.Cells.TryGetValue(next, out nextCell))
+                {
+                    if (!nextCell.IsVisible) return column;
+                    if (_core.tokens.TryGetValue(next, out token) && !CanFall(token)) return column;
+                    column.Add(next);
+                }
+                q = next;
             }
-            return null;
-        }
-
-        private bool IsOpenToTop(RectPoint p)
-        {
-            CellController top;
-            if (!_core.Cells.TryGetValue(new RectPoint(p.X, _core.height - 1), out top) || !top.IsVisible) return false;
-            for (var q = p + RectPoint.North; q.Y < _core.height; q += RectPoint.North)
-            {
-                CellController cell;
-                AbstractToken token;
-                if (_core.Cells.TryGetValue(q, out cell) && !cell.IsVisible) return false;
-                if (_core.tokens.TryGetValue(q, out token) && !CanFall(token)) return false;
-            }
-            return true;
         }
 
         private static bool CanFall(AbstractToken token)
@@ -121,7 +163,8 @@ namespace MeldeFen.Match3.Code
                 foreach (var side in new[] {RectPoint.West, RectPoint.East})
                 {
                     AbstractToken token;
-                    if (_core.tokens.TryGetValue(p + RectPoint.North + side, out token) && CanFall(token))
+                    var from = p + RectPoint.North + side;
+                    if (_core.tokens.TryGetValue(from, out token) && CanFall(token) && !IsEmpty(from + RectPoint.South))
                     {
                         Fall(token, p);
                         return true;
@@ -139,7 +182,11 @@ namespace MeldeFen.Match3.Code
             _core.MarkAsMoving(token, "Fall");
             var distance = (token.transform.localPosition - _core.map[to]).magnitude / _core.side;
             token.transform.DOLocalMove(_core.map[to], _core.simulationDurationPerCell * distance)
-                .OnComplete(() => _core.ClearMovingMark(token, "Fall"));
+                .OnComplete(() =>
+                {
+                    _core.ClearMovingMark(token, "Fall");
+                    token.OnVisualPositionChangedEvent(true, true);
+                });
         }
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.MeldeFen.Match3;
-using MeldeFen.Match3.Audio;
 using MeldeFen.Match3.Code.Mechanic.IntMechanic;
 using MeldeFen.Match3.Code.Token;
 using DG.Tweening;

@@ -1,6 +1,6 @@
 namespace MeldeFen.Match3.Code.Mechanic
 {
-    using Token;
+    using MeldeFen.Match3.Code.Token;
 
     /// <summary>
     /// Base for mechanics bound to one token, fixed at construction.

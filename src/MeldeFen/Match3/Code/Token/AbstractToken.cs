@@ -59,9 +59,12 @@ namespace MeldeFen.Match3.Code.Token
 			set { point = value; }
 		}
 
+		/// <summary>
+		/// The board the token stands on, or the scene's board for a token not yet put on one.
+		/// </summary>
 		public M3Core Core
 		{
-			get { return m3Core; }
+			get { return m3Core ?? Singleton<M3Core>.Instance; }
 		}
 
 		public M3Core.PopContext PopContext
@@ -97,6 +100,16 @@ namespace MeldeFen.Match3.Code.Token
 			return mechanics.OfType<T>().FirstOrDefault();
 		}
 
+		/// <summary>
+		/// True when this token, or a mechanic of it that is on, counts toward a goal of this type.
+		/// </summary>
+		public bool IsCollectable(PuzzleTargetType type)
+		{
+			var self = this as ICollectableMechanic;
+			return self != null && self.PuzzleTargetType == type
+				|| mechanics.OfType<AbstractIntMechanic>().Any(m => m.IntValue > 0 && m is ICollectableMechanic && ((ICollectableMechanic)m).PuzzleTargetType == type);
+		}
+
 		public bool ContainsMechanic(string key)
 		{
 			return GetMechanic(key) != null;
@@ -107,9 +120,11 @@ namespace MeldeFen.Match3.Code.Token
 		/// </summary>
 		protected virtual IEnumerable<IMechanic> CreateMechanics()
 		{
+			yield return new CrateIntMechanic(this);
 			yield return new IceIntMechanic(this);
 			yield return new SnowIntMechanic(this);
 			yield return new FixatorIntMechanic(this);
+			yield return new DirtIntMechanic(this);
 		}
 
 		public void OnAddedToModel()
@@ -316,7 +331,10 @@ namespace MeldeFen.Match3.Code.Token
 		{
 			foreach (var mechanic in mechanics)
 			{
-				mechanic.LoadArgs(args);
+				if (args.ints.ContainsKey(mechanic.MechanicKey + "Level") || args.mechArgs.ContainsKey(mechanic.MechanicKey))
+				{
+					mechanic.LoadArgs(args);
+				}
 			}
 			bool valIsInCrate = false;
 			args.flags.TryGetValue("IsInCrate", out valIsInCrate);

@@ -36,7 +36,7 @@ namespace MeldeFen.Match3.Code.Mechanic.IntMechanic
 			if (IntValue > 0)
 			{
 				--IntValue;
-				M3Core.Instance.TreasureController.RevealTreasure(Cell.Point);
+				M3Core.Instance.TreasureController.RevealTreasure(new[] {Cell.Point});
 			}
 			return true;
 		}

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.MeldeFen.Match3;
-using Assets.Scripts.Packages;
 using MeldeFen.Match3.Code.Json;
 using MeldeFen.Match3.Code.Mechanic.Node;
 using MeldeFen.Match3.Code.Pool;

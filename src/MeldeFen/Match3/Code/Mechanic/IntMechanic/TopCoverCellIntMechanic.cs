@@ -9,9 +9,7 @@ using MeldeFen.Match3.Code.Pool;
 using Gamelogic.Grids;
 using MeldeFen.Match3.Code.Mechanic.Node;
 using Assets.Scripts.Json;
-using MeldeFen.Match3.Code.Mechanic.UI;
 using MeldeFen.Match3.Code.Utils;
-using SimplePoolSystem;
 
 namespace MeldeFen.Match3.Code.Mechanic.IntMechanic
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using Assets.Scripts.Utils;
 using MeldeFen.Match3.Code.Token;
 using MeldeFen.Match3.Token;
-using MeldeFen.Utils;
 using Gamelogic.Extensions;
 
 namespace MeldeFen.Match3.Code.Mechanic.Token

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace MeldeFen.Utils
+namespace Assets.Scripts.Utils
 {
     public static class RandomUtils
     {
@@ -10,7 +10,7 @@ namespace MeldeFen.Utils
         /// Picks one item with a chance in proportion to its weight; items of weight 0 are never
         /// picked unless every weight is 0, when the first item is returned.
         /// </summary>
-        public static T Random<T>(IEnumerable<T> items, Func<T, int> weight)
+        public static T Random<T>(this IEnumerable<T> items, Func<T, int> weight)
         {
             var list = items.ToList();
             var total = list.Sum(weight);
