@@ -2,6 +2,7 @@
 // fields point at, the binding roots of the UI, and a blank placeholder prefab for every token class
 // and mechanic node.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -13,6 +14,7 @@ using MeldeFen.Match3.Code.Mechanic.Behaviour;
 using MeldeFen.Match3.Code.Mechanic.CustomMechanic;
 using MeldeFen.Match3.Code.Mechanic.Node;
 using MeldeFen.Match3.Code.Token;
+using MeldeFen.TK2DEasyBinding;
 using Gamelogic.Grids;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -55,6 +57,10 @@ namespace Host
                 var sprite = Engine.CreatePrefab("Sprite", Engine.CreatePrefab("Scaler", prefab.transform).transform).AddComponent<tk2dSprite>();
                 ((AbstractToken)prefab.AddComponent(type)).sprite = sprite;
                 prefabs.Prefabs.Add(prefab);
+            }
+            foreach (var prefab in prefabs.Prefabs.ToList())
+            {
+                Parts(prefab.GetComponent<AbstractToken>(), prefabs);
             }
 
             var root = new GameObject("M3");
@@ -107,9 +113,48 @@ namespace Host
                 else if (field.FieldType == typeof(AudioClip))
                     field.SetValue(node, new AudioClip {name = field.Name});
                 else if (typeof(AbstractToken).IsAssignableFrom(field.FieldType))
-                    field.SetValue(node, prefabs.GetTokenByName(field.Name) ?? BlankToken(field.Name, prefabs));
+                    field.SetValue(node, field.FieldType != typeof(AbstractToken)
+                        ? prefabs.Prefabs.Select(p => p.GetComponent(field.FieldType)).First(c => c != null)
+                        : prefabs.GetTokenByName(field.Name) ?? BlankToken(field.Name, prefabs));
             }
             return prefab;
+        }
+
+        /// <summary>
+        /// The parts a token prefab holds, as children: a blank object, sprite, text or slider
+        /// for each field of those kinds, and the prefab of a token class that a field names.
+        /// </summary>
+        private static void Parts(Component holder, M3Prefabs prefabs)
+        {
+            foreach (var field in holder.GetType().GetFields().Where(f => f.GetValue(holder) == null || f.FieldType.IsArray))
+            {
+                var type = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType;
+                if (typeof(AbstractToken).IsAssignableFrom(type) && !field.FieldType.IsArray)
+                    field.SetValue(holder, prefabs.Prefabs.Select(p => p.GetComponent(type)).FirstOrDefault(c => c != null));
+                else if (field.FieldType == typeof(AudioClip))
+                    field.SetValue(holder, new AudioClip {name = field.Name});
+                else if (field.FieldType == typeof(List<GameObject>))
+                    field.SetValue(holder, Enumerable.Range(0, 6).Select(i => Child(holder, field.Name + i, typeof(Transform)).gameObject).ToList());
+                else if (field.FieldType.IsArray && typeof(Component).IsAssignableFrom(type) && ((Array)field.GetValue(holder) ?? new object[0]).Length == 0)
+                {
+                    var items = Array.CreateInstance(type, 4);
+                    for (var i = 0; i < items.Length; i++) items.SetValue(Child(holder, field.Name + i, type), i);
+                    field.SetValue(holder, items);
+                }
+                else if (!field.FieldType.IsArray && (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject)))
+                {
+                    var child = Child(holder, field.Name, type == typeof(GameObject) ? typeof(Transform) : type);
+                    field.SetValue(holder, type == typeof(GameObject) ? (object)child.gameObject : child);
+                    if (child is SliderTk2D) Parts(child, prefabs);
+                }
+            }
+        }
+
+        private static Component Child(Component holder, string name, Type type)
+        {
+            var go = Engine.CreatePrefab(name, holder.transform);
+            go.AddComponent<tk2dSprite>();
+            return type == typeof(Transform) || type == typeof(tk2dSprite) || type == typeof(tk2dBaseSprite) ? go.GetComponent(type) : go.AddComponent(type);
         }
 
         /// <summary>

@@ -40,6 +40,21 @@ public class CellController : MonoBehaviour
 
     public bool IsForToolbarOnly { get; set; }
 
+    /// <summary>
+    /// The neighbouring cells in the order of BorderDirections; null where there is none.
+    /// </summary>
+    public CellController[] MainDirectionCells
+    {
+        get
+        {
+            return BorderDirections.Select(d =>
+            {
+                CellController cell;
+                return m3Core.Cells.TryGetValue(Point + d, out cell) ? cell : null;
+            }).ToArray();
+        }
+    }
+
     public int TreasureLevel
     {
         get { return this["TreasureCell"]; }

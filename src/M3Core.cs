@@ -64,6 +64,7 @@ public class M3Core : Singleton<M3Core>
     public readonly Dictionary<string, int> Collectables = new Dictionary<string, int>();
 
     public int steps;
+    public int EggCounter;
     public bool autoPlay;
     public bool hideFloadingText;
     public bool disableWaitingForShake;
@@ -80,6 +81,7 @@ public class M3Core : Singleton<M3Core>
     public event Action<int, SomeState> MouseScrollEvent;
 
     public TreasureController TreasureController;
+    public HoneyController HoneyController;
     public TeleportController TeleportController;
 
     /// <summary>
@@ -92,6 +94,7 @@ public class M3Core : Singleton<M3Core>
 
     public event Action<AbstractToken> ColorTokenPoppedEvent;
     public event Action CellSelectedInEditor;
+    public event Action ChangedNumbersOfColorsInEditor;
 
     private string[] _boosters = new string[0];
 
@@ -108,7 +111,17 @@ public class M3Core : Singleton<M3Core>
         public bool byTractor;
         public bool isDoubleRainbow;
         public bool bySmartRocket;
+        public bool byPickaxe;
         public AbstractToken smartRocket;
+        public TokenColor Color = TokenColor.None;
+
+        /// <summary>
+        /// The colour the pop is of: the one given to it (a rainbow's), else its host's.
+        /// </summary>
+        public TokenColor GetColor()
+        {
+            return Color != TokenColor.None || host == null ? Color : host.Color;
+        }
 
         public bool IsHostBomb()
         {
@@ -134,10 +147,69 @@ public class M3Core : Singleton<M3Core>
         get { return Control.Side; }
     }
 
+    public int Side
+    {
+        get { return side; }
+    }
+
+    public string GetLevelLabel()
+    {
+        return puzzleName;
+    }
+
+    /// <summary>
+    /// Where moves that a token adds fly to: the moves counter.
+    /// </summary>
+    public Vector3 GetStepsTarget()
+    {
+        return UIController.GetStepsTarget().position;
+    }
+
+    /// <summary>
+    /// Puts the booster that the key names (CellMechanicNode's boosters) on a free cell.
+    /// </summary>
+    public void AddBooster(string key)
+    {
+        var prefab = AbstractMechanicNode<CellMechanicNode>.Instance.GetBoosterByKey(key);
+        if (prefab != null) PutOnFreeCell(prefab.GetComponent<AbstractToken>());
+    }
+
+    /// <summary>
+    /// Puts a token of the class that the name gives on a free cell.
+    /// </summary>
+    public void AddBoosterByName(string tokenName)
+    {
+        PutOnFreeCell(Singleton<M3Prefabs>.Instance.GetTokenByName(tokenName));
+    }
+
+    /// <summary>
+    /// The booster takes the place of a random free colour token.
+    /// </summary>
+    private void PutOnFreeCell(AbstractToken prefab)
+    {
+        var free = tokens.Values.Where(t => t is AbstractColorToken && t.IsInteractiveAndFree).ToList();
+        if (prefab == null || free.Count == 0) return;
+        var point = free.RandomItem().Point;
+        RemoveByPoint(point);
+        AddByPoint(point, prefab).ShowAppearanceTween();
+    }
+
+    /// <summary>
+    /// The boosters chosen before the level go on the board once it is loaded.
+    /// </summary>
+    public void AddInitialBoosters()
+    {
+        foreach (var key in _boosters)
+        {
+            AddBooster(key);
+        }
+    }
+
     public void Init(string[] boosters)
     {
         _boosters = boosters ?? new string[0];
         TreasureController = new TreasureController(this);
+        HoneyController = new HoneyController(this);
         TeleportController = new TeleportController(this);
     }
 
@@ -287,6 +359,17 @@ public class M3Core : Singleton<M3Core>
             ClearMovingMark(t1, "Swap");
             ClearMovingMark(t2, "Swap");
             var bombs = new HashSet<AbstractToken>(new[] {t1, t2}.Where(t => t.IsNormalBomb));
+            var rainbow = (t1 as RainbowToken) ?? (t2 as RainbowToken);
+            var other = rainbow == t1 ? t2 : t1;
+            if (rainbow != null && (other.IsRainbow || RainbowToken.CanMatchWith(other)))
+            {
+                LastSwap.Clear();
+                StartMove("swap");
+                var victims = rainbow.SelectRainbowVictims(other);
+                victims.Add(rainbow);
+                PopTokens(new PopContext {host = rainbow, tokens = Lock(victims), Color = other.Color, isDoubleRainbow = other.IsRainbow});
+                return;
+            }
             if (bombs.Count == 0 && !Scanner.HasMatchAt(p1) && !Scanner.HasMatchAt(p2))
             {
                 Lock(new HashSet<AbstractToken> {t1, t2}, "SwapBack");
@@ -367,6 +450,9 @@ public class M3Core : Singleton<M3Core>
             var source = _move;
             _move = null;
             if (MoveCompletedEvent != null) MoveCompletedEvent(source);
+            // Honey spreads once a move, from one of the honey tokens.
+            var honey = tokens.Values.OfType<HoneyToken>().FirstOrDefault();
+            if (honey != null) ReadyToActivateTokens.Add(honey);
             if (ReadyToActivateTokens.Count > 0) return;
         }
         if (targets.All(t => PuzzleValues.GetValue(t.Type, t.tokenColor) >= t.amount))
@@ -420,6 +506,17 @@ public class M3Core : Singleton<M3Core>
     {
         var grid = RectGrid<CellController>.Rectangle(width, height);
         map = new RectMap(new Vector2(side, side)).WithWindow(new Rect(0, 0, 0, 0)).AlignMiddleCenter(grid).To3DXY();
+    }
+
+    public AbstractToken GetNotMovingToken(RectPoint p)
+    {
+        AbstractToken token;
+        return tokens.TryGetValue(p, out token) && !token.IsMoving ? token : null;
+    }
+
+    public void UpdateStepsView()
+    {
+        UIController.SetSteps(steps, maxSteps);
     }
 
     public bool IsNoCellOrHidden(RectPoint p)
@@ -514,9 +611,25 @@ public class M3Core : Singleton<M3Core>
         if (ColorTokenPoppedEvent != null) ColorTokenPoppedEvent(token);
     }
 
+    private readonly Dictionary<TokenColor, int> _colorWeights = new Dictionary<TokenColor, int>();
+
+    /// <summary>
+    /// How often new tokens come in this colour: 2, or 1 for a colour that a duplicator on the
+    /// board spreads.
+    /// </summary>
     public int GetColorWeight(TokenColor color)
     {
-        return 1;
+        int weight;
+        return _colorWeights.TryGetValue(color, out weight) ? weight : 2;
+    }
+
+    public void UpdateColorWeights()
+    {
+        _colorWeights.Clear();
+        foreach (var duplicator in tokens.Values.OfType<DuplicatorToken>())
+        {
+            _colorWeights[duplicator.DuplicatorColor] = 1;
+        }
     }
 
     public void AddJsonMechanic(string key, JsonMechanic mechanic)
@@ -581,6 +694,7 @@ public class M3Core : Singleton<M3Core>
         Collectables.Clear();
         GoingToPopAttempt.Clear();
         ReadyToActivateTokens.Clear();
+        HoneyController.Clear();
         LastSwap.Clear();
         steps = 0;
         _move = null;

@@ -25,9 +25,14 @@ namespace Assets.MeldeFen.Match3
             return Prefabs.Select(p => p.GetComponent<AbstractToken>()).FirstOrDefault(t => t != null && t.GetType().Name == name);
         }
 
+        /// <summary>
+        /// The goal's own picture, else the one named by its type and colour, else by its type.
+        /// </summary>
         public GameObject GetGOByTargetTypeInst(PuzzleTargetInst target, TokenColor color)
         {
-            return GetGOByName(target.Type + "_" + color) ?? GetGOByName(target.Type.ToString());
+            var icon = target.IconGO();
+            if (icon is Component) return ((Component)icon).gameObject;
+            return icon as GameObject ?? GetGOByName(target.Type + "_" + color) ?? GetGOByName(target.Type.ToString());
         }
     }
 }

@@ -1,4 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using MeldeFen.Match3.Code.Puzzle;
 using MeldeFen.Match3.Token;
+using Gamelogic.Extensions;
+using Gamelogic.Grids;
 
 namespace Assets.MeldeFen.Match3 {
 
@@ -11,5 +17,30 @@ namespace Assets.MeldeFen.Match3 {
 		public TokenColor				tokenColor;
 
 		public virtual PuzzleTargetType Type => type;
+
+		/// <summary>
+		/// The goal's picture, as PuzzleConsts names it for its kind; null for a kind it does not name.
+		/// </summary>
+		public virtual Func<object> IconGO => PuzzleConsts.GOs.ContainsKey(Type) ? PuzzleConsts.GOs[Type] : () => null;
+
+		/// <summary>
+		/// The cells of the goal's pieces on the board.
+		/// </summary>
+		public virtual IEnumerable<RectPoint> GetTargetPoints() {
+			var core = Singleton<M3Core>.Instance;
+			return core.tokens.Values.Where(t => t.IsCollectable(Type)).Select(t => t.Point)
+				.Concat(core.Cells.Values.Where(c => c.IsCollectable(Type)).Select(c => c.Point));
+		}
+
+		public virtual int CountTargets() {
+			return GetFromCoreTargets(Type);
+		}
+
+		/// <summary>
+		/// How many pieces of a goal of this kind stand on the board.
+		/// </summary>
+		protected int GetFromCoreTargets(PuzzleTargetType targetType) {
+			return Singleton<M3Core>.Instance.tokens.Values.Count(t => t.IsCollectable(targetType));
+		}
 	}
 }

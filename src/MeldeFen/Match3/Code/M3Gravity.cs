@@ -38,16 +38,15 @@ namespace MeldeFen.Match3.Code
         }
 
         /// <summary>
-        /// How often a generator makes this token: its "tFreq", or none while the board holds
-        /// the "maxOnField" that the level allows.
+        /// How often new tokens are of this class (one in "tFreq" of its level mechanic), or never
+        /// while the board holds the "maxOnField" that the level allows.
         /// </summary>
         public static void UpdateWeightOf(string typeName)
         {
             var core = M3Core.Instance;
-            var key = typeName + "Generator";
-            var max = core.GetMechanicValue(key, "maxOnField");
+            var max = core.GetMechanicValue(typeName, "maxOnField");
             var onField = core.tokens.Values.Count(t => t.GetType().Name == typeName);
-            Weights[typeName] = max > 0 && onField >= max ? 0 : core.GetMechanicValue(key, "tFreq");
+            Weights[typeName] = max > 0 && onField >= max ? 0 : core.GetMechanicValue(typeName, "tFreq");
         }
 
         /// <summary>
@@ -98,16 +97,24 @@ namespace MeldeFen.Match3.Code
         }
 
         /// <summary>
-        /// A generator's token, by the chance that its weight gives; else a simple token.
+        /// A generator cell makes its token one time in the "tFreq" of "TOKENGenerator"; any cell
+        /// makes a token class that the level names by the weight of that class; else a simple
+        /// token.
         /// </summary>
         private string TokenToMake(CellController top)
         {
             var generator = top.GetMechanic<GeneratorCellIntMechanic>();
-            if (generator == null || generator.IntValue == 0) return "SimpleToken";
-            var name = generator.TokenName;
-            if (!Weights.ContainsKey(name)) UpdateWeightOf(name);
-            var weight = Weights[name];
-            return weight > 0 && UnityEngine.Random.Range(0, weight) == 0 ? name : "SimpleToken";
+            if (generator != null && generator.IntValue > 0)
+            {
+                var frequency = _core.GetMechanicValue(generator.TokenName + "Generator", "tFreq");
+                if (frequency > 0 && UnityEngine.Random.Range(0, frequency) == 0) return generator.TokenName;
+            }
+            foreach (var name in _core.Mechanics.Keys.Where(k => Singleton<M3Prefabs>.Instance.GetTokenByName(k) != null).ToList())
+            {
+                UpdateWeightOf(name);
+                if (Weights[name] > 0 && UnityEngine.Random.Range(0, Weights[name]) == 0) return name;
+            }
+            return "SimpleToken";
         }
 
         private bool IsEmpty(RectPoint p)

@@ -1,7 +1,6 @@
 using Assets.MeldeFen.Match3;
 using Assets.Scripts.Json;
 using MeldeFen.Match3.Code;
-using MeldeFen.Match3.Code.Model;
 using MeldeFen.Match3.Code.Mechanic.IntMechanic;
 using MeldeFen.Match3.Code.Token;
 using DG.Tweening;
@@ -10,7 +9,6 @@ using Gamelogic.Extensions.Algorithms;
 using System.Collections.Generic;
 using UnityEngine;
 using MeldeFen.Match3.Code.Mechanic.Node;
-using MeldeFen.Match3.Code.Mechanic.Pop;
 using MeldeFen.Match3.Code.Pool;
 using MeldeFen.Match3.Code.Utils;
 

@@ -16,12 +16,20 @@ namespace MeldeFen.Match3.Token
         /// </summary>
         public override OrderedSet<RectPoint> SelectVictims()
         {
-            var set = new OrderedSet<RectPoint>() {Point};
+            return GetVictimsByPivot(Point);
+        }
+
+        /// <summary>
+        /// The blast of a BombMatch5 standing at the pivot.
+        /// </summary>
+        public static OrderedSet<RectPoint> GetVictimsByPivot(RectPoint pivot)
+        {
+            var set = new OrderedSet<RectPoint>() {pivot};
             BuildOneDirection(set,
-                new[] {Point + RectPoint.West, Point, Point + RectPoint.East},
+                new[] {pivot + RectPoint.West, pivot, pivot + RectPoint.East},
                 new[] {RectPoint.North, RectPoint.South});
             BuildOneDirection(set,
-                new[] {Point + RectPoint.North, Point, Point + RectPoint.South},
+                new[] {pivot + RectPoint.North, pivot, pivot + RectPoint.South},
                 new[] {RectPoint.West, RectPoint.East});
             return set;
         }

@@ -1,4 +1,5 @@
 using MeldeFen.Match3.Code;
+using MeldeFen.Match3.Code.Mechanic.Node;
 using MeldeFen.Match3.Code.Token;
 using UnityEngine;
 
@@ -19,7 +20,7 @@ namespace MeldeFen.Match3.Token
 		/// Stone breaks only by pickaxe or when the pop comes from a normal bomb; every other pop
 		/// is ignored.
 		/// </summary>
-		public override bool CanPop
+		public override bool CanBeRemovedByThisPop
 		{
 			get
 			{
@@ -27,17 +28,15 @@ namespace MeldeFen.Match3.Token
 			}
 		}
 		
-		protected override bool OnPop()
+		protected override void OnPop()
 		{
-			if (!CanPop)
+			if (!CanBeRemovedByThisPop)
 			{
-				return false;
+				return;
 			}
 			
-			m3Core.SoundController.Play(Sound.StoneCrack);
-			ShowDebrisTween(Assets.MeldeFen.Match3.M3Prefabs.Instance.debrisRock);
-
-			return true;
+			m3Core.SoundController.Play(StoneMechanicNode.Instance.StoneCrack);
+			ShowDebrisTween(StoneMechanicNode.Instance.RockDebris);
 		}
 	}
 }

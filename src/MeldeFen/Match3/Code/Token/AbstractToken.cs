@@ -40,6 +40,7 @@ namespace MeldeFen.Match3.Code.Token
 		private Sequence selectionSeq = null;
 		private Sequence _jumpSeq = null;
 		private Sequence _popSeq = null;
+		private int _pendingPops;
 		public int id = 0;
 
 		private bool isBombLocked = false;
@@ -115,6 +116,19 @@ namespace MeldeFen.Match3.Code.Token
 			return GetMechanic(key) != null;
 		}
 
+		public virtual void OnLostSelection()
+		{
+		}
+
+		/// <summary>
+		/// A token that generators make updates how often they make it, as the board's count of it
+		/// changed.
+		/// </summary>
+		protected void InitWithFrequencySetting()
+		{
+			M3Gravity.UpdateWeightOf(GetType().Name);
+		}
+
 		/// <summary>
 		/// The cover mechanics every token carries.
 		/// </summary>
@@ -135,6 +149,11 @@ namespace MeldeFen.Match3.Code.Token
 		public void OnRemovedFromModel()
 		{
 			if (OnRemovedFromModelEvent != null) OnRemovedFromModelEvent();
+			OnRemove();
+		}
+
+		protected virtual void OnRemove()
+		{
 		}
 
 		public void OnVisualPositionChangedEvent(bool isUpdateSelf, bool isUpdateAround, RectPoint[] points = null)
@@ -167,6 +186,7 @@ namespace MeldeFen.Match3.Code.Token
 				else
 				{
 					StopSelectionTween();
+					OnLostSelection();
 				}
 			}
 		}
@@ -182,6 +202,7 @@ namespace MeldeFen.Match3.Code.Token
 				_popSeq.Kill();
 
 			IsSelected = false;
+			_pendingPops = 0;
 			m3Core.ClearMovingMark(this, "Clear");
 			this.IsBombLocked = false;
 
@@ -327,7 +348,7 @@ namespace MeldeFen.Match3.Code.Token
 		/// Each mechanic reads its own key, and a missing key leaves its level alone. A true
 		/// IsInCrate or IsTokenFixed flag forces level 1 over any saved level.
 		/// </summary>
-		public void LoadArgs(JsonArgs args)
+		public virtual void LoadArgs(JsonArgs args)
 		{
 			foreach (var mechanic in mechanics)
 			{
@@ -683,6 +704,7 @@ namespace MeldeFen.Match3.Code.Token
 			}
 
 			popContext = context;
+			_pendingPops++;
 
 			IsSelected = false;
 
@@ -717,7 +739,7 @@ namespace MeldeFen.Match3.Code.Token
 				if (collectableTarget == null)
 				{
 					_popSeq.AppendCallback(() => m3Core.SoundController.PlayPop(this));
-					_popSeq.AppendCallback(() => this.ShowPopFx());
+					_popSeq.AppendCallback(() => this.ShopPopFx());
 				}
 				PlayPopTween(isCreatesBomb, tr, d, collectableTarget);
 			}
@@ -731,7 +753,11 @@ namespace MeldeFen.Match3.Code.Token
 					Debug.LogError("wtf, not moving");
 				}
 
-				m3Core.ClearMovingMark(this, "Token.Pop()");
+				// A host popped again through its parts stays locked until its last pop ends.
+				if (--_pendingPops == 0)
+				{
+					m3Core.ClearMovingMark(this, "Token.Pop()");
+				}
 			});
 
 			_popSeq.OnKill(() =>
@@ -803,7 +829,7 @@ namespace MeldeFen.Match3.Code.Token
 			m3Core.Pool.Despawn(tr);
 		}
 
-		public void ShowPopFx()
+		public void ShopPopFx()
         {
 			if (IsNormalBomb)
 			{

@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.MeldeFen.Match3;
 using MeldeFen.Match3.Code.Core;
-using MeldeFen.Match3.Code.Grid;
 using MeldeFen.Match3.Code.Mechanic;
 using MeldeFen.Match3.Code.Mechanic.Borders;
-using MeldeFen.Match3.Grid;
 using MeldeFen.Match3.Token;
 using Gamelogic.Extensions.Algorithms;
 using Gamelogic.Grids;
@@ -24,6 +22,11 @@ namespace MeldeFen.Match3.Code.Token
 		public Transform Debris;
 
 		private GooBordersHandler _gooBordersHandler;
+
+		/// <summary>
+		/// Set on honey that a jar just left; it spreads from the turn after.
+		/// </summary>
+		public bool justFromJar;
 		
 		public HoneyToken()
 		{
@@ -43,7 +46,7 @@ namespace MeldeFen.Match3.Code.Token
 		/// Any popping neighbour drags this honey into the pop set, unless the honey is still
 		/// moving.
 		/// </summary>
-		public override void OnNeighbourPop(HashSet<AbstractToken> set, List<AbstractToken> collateralBombs)
+		protected override void OnNeighbourPop(AbstractToken token, HashSet<AbstractToken> set)
 		{
 			if (IsMoving)
 			{
@@ -53,11 +56,11 @@ namespace MeldeFen.Match3.Code.Token
 			set.Add(this);
 		}
 		
-		protected override bool OnPop()
+		protected override void OnPop()
 		{
 			if (!CanPop)
 			{
-				return false;
+				return;
 			}
 
 			// Clearing any honey sets this flag, so the next Activate skips spreading once and
@@ -66,7 +69,6 @@ namespace MeldeFen.Match3.Code.Token
 			
 			m3Core.SoundController.Play(Splash);
 			ShowDebrisTween(Debris);
-			return true;
 		}
 
 		protected override void OnRemove()
@@ -94,6 +96,11 @@ namespace MeldeFen.Match3.Code.Token
 		
 		private bool ActivateHoney()
 		{
+			if (justFromJar)
+			{
+				justFromJar = false;
+				return false;
+			}
 			foreach (var direction in CellController.BorderDirections)
 			{
 				var candidatePoint = point + direction;
@@ -108,7 +115,7 @@ namespace MeldeFen.Match3.Code.Token
 					m3Core.RemoveByPoint(candidatePoint);
 
 					HoneyToken honeyToken = (HoneyToken) m3Core.AddByPoint(candidatePoint, 
-						M3Prefabs.Instance.GetByName("HoneyToken"));
+						M3Prefabs.Instance.GetTokenByName("HoneyToken"));
 					honeyToken.UpdateGooBorders();
 					honeyToken.UpdateGooBordersAround();
 					
@@ -162,6 +169,11 @@ namespace MeldeFen.Match3.Code.Token
 		public void UpdateTarget()
 		{
 			M3EditorUtils.UpdateTarget(PuzzleTargetType, false, true);
+		}
+
+		public bool CanChangeCollectableNumber
+		{
+			get { return false; }
 		}
 		
 		public void UpdateGooBordersAround()

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.MeldeFen.Match3;
 using Assets.Scripts.Json;
-using MeldeFen.Match3.Code.Mechanic.Board;
 using MeldeFen.Match3.Code.Mechanic.Token;
 using MeldeFen.Match3.Token;
 using DG.Tweening;

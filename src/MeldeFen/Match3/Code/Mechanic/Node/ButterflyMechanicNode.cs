@@ -11,6 +11,6 @@ namespace MeldeFen.Match3.Code.Mechanic.Node
     {
         public GameObject Ballons;
         [PoolIt]
-        public AbstractToken Token;
+        public ButterflyToken Token;
     }
 }

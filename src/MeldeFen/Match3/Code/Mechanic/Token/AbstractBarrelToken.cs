@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Assets;
 using Assets.MeldeFen.Match3;
-using Assets.Match3.Scripts.Utils;
 using Assets.Scripts.Json;
-using MeldeFen.Match3.Code.Factory.Mechanics.Bugs;
 using MeldeFen.Match3.Code.Mechanic.Node;
 using MeldeFen.Match3.Code.Token;
 using DG.Tweening;

@@ -7,7 +7,6 @@ using MeldeFen.Match3.Code.Mechanic.IntMechanic;
 using MeldeFen.Match3.Code.Mechanic.Node;
 using MeldeFen.Match3.Code.Pool;
 using MeldeFen.Match3.Code.Token;
-using MeldeFen.Match3.Controllers;
 using MeldeFen.Match3.Token;
 using Gamelogic.Extensions;
 using Gamelogic.Extensions.Algorithms;

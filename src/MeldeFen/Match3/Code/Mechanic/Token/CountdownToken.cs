@@ -39,7 +39,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Token {
       // Registers editor defaults for this mechanic; the counter then starts from the registered
       // "newValue" entry.
       Singleton<M3Core>.Instance.AddJsonMechanic(GetType().Name,
-          new JsonMechanic() {
+          new Json.JsonMechanic() {
             Values = new Dictionary<string, int>() {
               { "tFreq", 0 },
               { "newValue", InitValue }

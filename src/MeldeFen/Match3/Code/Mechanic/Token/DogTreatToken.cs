@@ -19,14 +19,14 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
             base.Init(_m3Core);
 
             // Registers default spawn values under the class name: "tFreq" 10 and "maxOnField" 3.
-            Core.AddJsonMechanic(GetType().Name, new JsonMechanic() { Values = new Dictionary<string, int> { { "tFreq", 10 }, { "maxOnField", 3 } } });
+            Core.AddJsonMechanic(GetType().Name, new Json.JsonMechanic() { Values = new Dictionary<string, int> { { "tFreq", 10 }, { "maxOnField", 3 } } });
         }
 
-        public override void InitColor(TokenColor? tokenColor, bool forceLoadColor = false)
+        public override void InitColor(TokenColor? tokenColor)
         {
-            // Saved colours apply only while the core is loading colours or the caller forces it;
-            // a null colour falls through to a random one.
-            if (Core.loadColors || forceLoadColor)
+            // Saved colours apply only while the core is loading colours; a null colour falls
+            // through to a random one.
+            if (Core.loadColors)
             {
                 if (tokenColor != null)
                 {

@@ -61,7 +61,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
             base.Init(m3CoreArg);
             // This registers a "tFreq" setting, initialised to 0, for this type with the core's
             // JSON mechanics.
-            Singleton<M3Core>.Instance.AddJsonMechanic(GetType().Name, new JsonMechanic
+            Singleton<M3Core>.Instance.AddJsonMechanic(GetType().Name, new Json.JsonMechanic
             {
                 Values = new Dictionary<string, int>
                 {

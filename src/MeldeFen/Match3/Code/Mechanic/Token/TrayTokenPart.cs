@@ -1,14 +1,9 @@
 using System.Collections.Generic;
-using Assets.TK2DEasyBinding.Bindings.Bindables;
 using DG.Tweening;
 using Gamelogic.Extensions.Algorithms;
 using Gamelogic.Extensions.Animation;
 using MeldeFen.Match3.Code;
-using MeldeFen.Match3.Code.Event;
-using MeldeFen.Match3.Code.GameEvent;
-using MeldeFen.Match3.Code.Logger;
 using MeldeFen.Match3.Code.Pool;
-using MeldeFen.Match3.Code.Save;
 using MeldeFen.Match3.Code.Token;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using UnityEngine;
