@@ -135,9 +135,11 @@ namespace Host
                     field.SetValue(holder, new AudioClip {name = field.Name});
                 else if (field.FieldType == typeof(List<GameObject>))
                     field.SetValue(holder, Enumerable.Range(0, 6).Select(i => Child(holder, field.Name + i, typeof(Transform)).gameObject).ToList());
-                else if (field.FieldType.IsArray && typeof(Component).IsAssignableFrom(type) && ((Array)field.GetValue(holder) ?? new object[0]).Length == 0)
+                else if (field.FieldType == typeof(List<Transform>))
+                    field.SetValue(holder, Enumerable.Range(0, 6).Select(i => Child(holder, field.Name + i, typeof(Transform)).transform).ToList());
+                else if (field.FieldType.IsArray && typeof(Component).IsAssignableFrom(type) && ((object[])field.GetValue(holder) ?? new object[0]).All(i => i == null))
                 {
-                    var items = Array.CreateInstance(type, 4);
+                    var items = Array.CreateInstance(type, Math.Max(4, ((Array)field.GetValue(holder) ?? new object[0]).Length));
                     for (var i = 0; i < items.Length; i++) items.SetValue(Child(holder, field.Name + i, type), i);
                     field.SetValue(holder, items);
                 }

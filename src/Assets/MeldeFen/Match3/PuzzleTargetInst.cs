@@ -24,11 +24,11 @@ namespace Assets.MeldeFen.Match3 {
 		public virtual Func<object> IconGO => PuzzleConsts.GOs.ContainsKey(Type) ? PuzzleConsts.GOs[Type] : () => null;
 
 		/// <summary>
-		/// The cells of the goal's pieces on the board.
+		/// The cells of the goal's pieces on the board, of its colour when it has one.
 		/// </summary>
 		public virtual IEnumerable<RectPoint> GetTargetPoints() {
 			var core = Singleton<M3Core>.Instance;
-			return core.tokens.Values.Where(t => t.IsCollectable(Type)).Select(t => t.Point)
+			return core.tokens.Values.Where(t => t.IsCollectable(Type) && (tokenColor == TokenColor.All || t.Color == tokenColor)).Select(t => t.Point)
 				.Concat(core.Cells.Values.Where(c => c.IsCollectable(Type)).Select(c => c.Point));
 		}
 
