@@ -209,6 +209,19 @@ public class CellController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The goals of the cell's mechanics and token follow the cell being edited.
+    /// </summary>
+    public void UpdateTargetOnToggle()
+    {
+        foreach (var mechanic in _mechanics.OfType<ICanUpdateTarget>())
+        {
+            mechanic.UpdateTarget();
+        }
+        var token = Token as ICanUpdateTarget;
+        if (token != null) token.UpdateTarget();
+    }
+
     public void UpdateView()
     {
         _bordersHandler.UpdateBorders();

@@ -535,7 +535,7 @@ public class M3Core : Singleton<M3Core>
         return cell;
     }
 
-    public AbstractToken AddByPoint(RectPoint p, AbstractToken prefab, TokenColor? color = null, JsonArgs args = null)
+    public AbstractToken AddByPoint(RectPoint p, AbstractToken prefab, TokenColor? color = null, JsonArgs args = null, bool needBornAnimation = false)
     {
         var token = Pool.Spawn(prefab.transform).GetComponent<AbstractToken>();
         token.transform.parent = transform;
@@ -549,6 +549,10 @@ public class M3Core : Singleton<M3Core>
             token.LoadArgs(args);
         }
         token.OnAddedToModel();
+        if (needBornAnimation)
+        {
+            token.ShowAppearanceTween();
+        }
         return token;
     }
 

@@ -3,7 +3,9 @@ using Assets.MeldeFen.Common.Utils;
 using Assets.MeldeFen.Match3;
 using Assets.Scripts.Json;
 using MeldeFen.Match3.Code.Json;
+using MeldeFen.Match3.Code.Mechanic.Token;
 using MeldeFen.Match3.Code.Token;
+using MeldeFen.Match3.Code.Utils;
 using MeldeFen.Match3.Token;
 using Gamelogic.Extensions;
 using Gamelogic.Grids;
@@ -114,6 +116,53 @@ namespace MeldeFen.Match3.Code
                 core.targets.Remove(target);
             }
             core.UpdateTargetsView();
+        }
+
+        public AbstractToken GetTokenByPoint(RectPoint p)
+        {
+            AbstractToken token;
+            Core.tokens.TryGetValue(p, out token);
+            return token;
+        }
+
+        public void RemoveTokenByPoint(RectPoint p)
+        {
+            Core.RemoveByPoint(p);
+        }
+
+        /// <summary>
+        /// Hides a shown cell with its token, or shows a hidden one with a new simple token.
+        /// </summary>
+        public void ToggleCell(CellController cell, RectPoint p)
+        {
+            if (cell.IsVisible)
+            {
+                RemoveTokenByPoint(p);
+                cell.IsVisible = false;
+            }
+            else
+            {
+                cell.IsVisible = true;
+                Core.AddByPoint(p, Singleton<M3Prefabs>.Instance.GetTokenByName("SimpleToken"));
+            }
+            cell.UpdateTargetOnToggle();
+            Core.UpdateCells();
+        }
+
+        public void RemoveCell(CellController cell, RectPoint p)
+        {
+            if (cell.IsVisible)
+            {
+                ToggleCell(cell, p);
+            }
+        }
+
+        public void ChangeColor(AbstractToken token, int shift)
+        {
+            var colorToken = token as AbstractColorToken;
+            if (colorToken == null) return;
+            colorToken.Color = colorToken.Color.ShiftColorBy(shift);
+            OnChange();
         }
 
         public void ClearSelection()

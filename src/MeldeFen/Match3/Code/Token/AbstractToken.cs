@@ -116,6 +116,17 @@ namespace MeldeFen.Match3.Code.Token
 			return GetMechanic(key) != null;
 		}
 
+		/// <summary>
+		/// The editor put this token on the board: its mechanics set up what the level needs.
+		/// </summary>
+		public virtual void RunOnEditorInsert()
+		{
+			foreach (var mechanic in mechanics.OfType<AbstractMechanic>())
+			{
+				mechanic.RunOnEditorInsert();
+			}
+		}
+
 		public virtual void OnLostSelection()
 		{
 		}
@@ -211,6 +222,7 @@ namespace MeldeFen.Match3.Code.Token
 				mechanic.Clear();
 			}
 			mechanics.Clear();
+			mechanics.AddRange(CreateMechanics());
 
 			var enumerator = parts.GetEnumerator();
 			while (enumerator.MoveNext())
