@@ -508,6 +508,12 @@ public class M3Core : Singleton<M3Core>
         map = new RectMap(new Vector2(side, side)).WithWindow(new Rect(0, 0, 0, 0)).AlignMiddleCenter(grid).To3DXY();
     }
 
+    public AbstractToken GetInteractiveToken(RectPoint p)
+    {
+        AbstractToken token;
+        return tokens.TryGetValue(p, out token) && token.IsInteractive ? token : null;
+    }
+
     public AbstractToken GetNotMovingToken(RectPoint p)
     {
         AbstractToken token;

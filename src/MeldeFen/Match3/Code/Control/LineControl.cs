@@ -1,3 +1,4 @@
+using MeldeFen.Match3.Token;
 using Gamelogic.Extensions;
 
 namespace MeldeFen.Match3.Code.Control
@@ -16,6 +17,15 @@ namespace MeldeFen.Match3.Code.Control
 
         private LineControl(M3Core core) : base(core)
         {
+        }
+
+        /// <summary>
+        /// The first part of the line tokens' sprite names for a colour, such as "Red" in
+        /// "Red_Horizontal".
+        /// </summary>
+        public string GetSpriteNameByColor(TokenColor color)
+        {
+            return color.ToString();
         }
     }
 }
