@@ -14,6 +14,7 @@ using MeldeFen.Match3.Code.Mechanic.Behaviour;
 using MeldeFen.Match3.Code.Mechanic.CustomMechanic;
 using MeldeFen.Match3.Code.Mechanic.Node;
 using MeldeFen.Match3.Code.Token;
+using MeldeFen.Match3.Code.Tutorial;
 using MeldeFen.TK2DEasyBinding;
 using Gamelogic.Grids;
 using UnityEngine;
@@ -62,6 +63,11 @@ namespace Host
             {
                 Parts(prefab.GetComponent<AbstractToken>(), prefabs);
             }
+            prefabs.instructorBlock = Engine.CreatePrefab("Instructor").AddComponent<InstructorController>();
+            prefabs.instructorFinger = Engine.CreatePrefab("Finger").AddComponent<FingerController>();
+            prefabs.instructorMask = Engine.CreatePrefab("Mask").transform;
+            Parts(prefabs.instructorBlock, prefabs);
+            Parts(prefabs.instructorFinger, prefabs);
 
             var root = new GameObject("M3");
             var mechanics = new GameObject("MECHANICS").transform;

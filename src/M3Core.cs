@@ -69,7 +69,7 @@ public class M3Core : Singleton<M3Core>
     public bool hideFloadingText;
     public bool disableWaitingForShake;
 
-    public bool allowChecks;
+    public bool allowChecks = true;
     public List<RectPoint> AllowedPoints = new List<RectPoint>();
     public List<Action<RectPoint, RectPoint>> OnSwapListeners = new List<Action<RectPoint, RectPoint>>();
     public List<Action> OnDownListeners = new List<Action>();
@@ -341,7 +341,8 @@ public class M3Core : Singleton<M3Core>
     {
         var p1 = points[0];
         var p2 = points[1];
-        if (allowChecks && !(AllowedPoints.Contains(p1) && AllowedPoints.Contains(p2))) return;
+        // A lesson turns allowChecks off to let only its guided swap through.
+        if (!allowChecks && !(AllowedPoints.Contains(p1) && AllowedPoints.Contains(p2))) return;
         if (IsBusy || PuzzleValues.IsCompleteOrFailed || steps >= maxSteps) return;
         AbstractToken t1, t2;
         tokens.TryGetValue(p1, out t1);

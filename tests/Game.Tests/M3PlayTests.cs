@@ -128,7 +128,7 @@ namespace Game.Tests
             Assert.Equal(0, scene.Core.steps);
 
             scene = Play(5, 10, Three);
-            scene.Core.allowChecks = true;
+            scene.Core.allowChecks = false;
             scene.Core.AllowedPoints.Add(new RectPoint(0, 0));
             Swap(scene, 2, 0, 2, 1);
             Assert.Equal(0, scene.Core.steps);

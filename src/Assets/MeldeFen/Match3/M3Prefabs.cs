@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using MeldeFen.Match3.Code.Token;
+using MeldeFen.Match3.Code.Tutorial;
 using MeldeFen.Match3.Token;
 using Gamelogic.Extensions;
 using UnityEngine;
@@ -14,6 +15,10 @@ namespace Assets.MeldeFen.Match3
     public class M3Prefabs : Singleton<M3Prefabs>
     {
         public List<GameObject> Prefabs = new List<GameObject>();
+
+        public InstructorController instructorBlock;
+        public FingerController instructorFinger;
+        public Transform instructorMask;
 
         public GameObject GetGOByName(string name)
         {
