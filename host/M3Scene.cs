@@ -55,6 +55,13 @@ namespace Host
             foreach (var type in types.Where(t => typeof(AbstractToken).IsAssignableFrom(t)))
             {
                 var prefab = Engine.CreatePrefab(type.Name);
+                // The children that token code finds by index or name: a gun's first four show
+                // its directions, a nut's "Nut" is its shell.
+                foreach (var name in typeof(GunToken).IsAssignableFrom(type) ? new[] {"Direction0", "Direction1", "Direction2", "Direction3"}
+                             : typeof(AbstractNutToken).IsAssignableFrom(type) ? new[] {"Nut"} : new string[0])
+                {
+                    Engine.CreatePrefab(name, prefab.transform);
+                }
                 var sprite = Engine.CreatePrefab("Sprite", Engine.CreatePrefab("Scaler", prefab.transform).transform).AddComponent<tk2dSprite>();
                 ((AbstractToken)prefab.AddComponent(type)).sprite = sprite;
                 prefabs.Prefabs.Add(prefab);
@@ -143,10 +150,14 @@ namespace Host
                     field.SetValue(holder, Enumerable.Range(0, 6).Select(i => Child(holder, field.Name + i, typeof(Transform)).gameObject).ToList());
                 else if (field.FieldType == typeof(List<Transform>))
                     field.SetValue(holder, Enumerable.Range(0, 6).Select(i => Child(holder, field.Name + i, typeof(Transform)).transform).ToList());
-                else if (field.FieldType.IsArray && typeof(Component).IsAssignableFrom(type) && ((object[])field.GetValue(holder) ?? new object[0]).All(i => i == null))
+                else if (field.FieldType.IsArray && (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject)) && ((object[])field.GetValue(holder) ?? new object[0]).All(i => i == null))
                 {
                     var items = Array.CreateInstance(type, Math.Max(4, ((Array)field.GetValue(holder) ?? new object[0]).Length));
-                    for (var i = 0; i < items.Length; i++) items.SetValue(Child(holder, field.Name + i, type), i);
+                    for (var i = 0; i < items.Length; i++)
+                    {
+                        var child = Child(holder, field.Name + i, type == typeof(GameObject) ? typeof(Transform) : type);
+                        items.SetValue(type == typeof(GameObject) ? (object)child.gameObject : child, i);
+                    }
                     field.SetValue(holder, items);
                 }
                 else if (!field.FieldType.IsArray && (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject)))
