@@ -110,7 +110,7 @@ namespace Game.Tests
         {
             var scene = Play(5, 10, p =>
             {
-                Put(p, 0, 0, "SmartRocketPackToken", null, TokenColor.Red);
+                Put(p, 0, 0, "SmartRocketPackToken", new JsonArgs {ints = {{"color", (int)TokenColor.Red}}});
                 p.targets.Add(new PuzzleTarget {type = PuzzleTargetType.CollectTokens, amount = 20, tokenColor = TokenColor.Blue});
             }, Three);
             Swap(scene, 2, 0, 2, 1);

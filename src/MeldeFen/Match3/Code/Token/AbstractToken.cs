@@ -960,20 +960,20 @@ namespace MeldeFen.Match3.Code.Token
 		}
 
 		/// <summary>
-		/// Gives the token its mechanics again when it comes out of the pool; the board is set on
-		/// the first call only.
+		/// Gives the token its mechanics again when it comes out of the pool. The board is set on
+		/// the first call only, and a new instance is cleared then, as a despawned one was.
 		/// </summary>
 		public virtual void Init(M3Core _m3Core)
 		{
+			if (m3Core == null)
+			{
+				m3Core = _m3Core;
+				Clear();
+			}
 			if (mechanics.Count == 0)
 			{
 				mechanics.AddRange(CreateMechanics());
 			}
-			if (m3Core != null)
-			{
-				return;
-			}
-			m3Core = _m3Core;
 		}
 
 		public JsonToken ToJson()
