@@ -53,6 +53,11 @@ namespace MeldeFen.Match3.Code.Mechanic.Node
                     core.tokens[other.Point] = other;
                     other.ResetTokenPosition();
                 }
+                else
+                {
+                    // The cell the dog leaves stays empty until gravity fills it.
+                    core.Gravity.TEST_MarkedForFallDown[dog.Point.X] = true;
+                }
                 dog.Point = next;
                 core.tokens[next] = dog;
                 dog.transform.DOLocalMove(core.map[next], core.simulationDurationPerCell);
