@@ -18,7 +18,7 @@ namespace Game.Tests
     /// </summary>
     public class M3MechanicTests
     {
-        private static void Cell(NewPuzzleJson puzzle, int x, int y, string key, Dictionary<string, int> values)
+        internal static void Cell(NewPuzzleJson puzzle, int x, int y, string key, Dictionary<string, int> values)
         {
             var cell = puzzle.cells.FirstOrDefault(c => c.x == x && c.y == y);
             if (cell == null) puzzle.cells.Add(cell = new NewJsonCell {x = x, y = y, args = new JsonArgs()});
@@ -32,7 +32,7 @@ namespace Game.Tests
             token.args.ints[key] = level;
         }
 
-        private static Dictionary<string, int> Level(int level)
+        internal static Dictionary<string, int> Level(int level)
         {
             return new Dictionary<string, int> {{"level", level}};
         }

@@ -17,7 +17,7 @@ namespace Game.Tests
     /// </summary>
     public class M3TokenTests
     {
-        private static void Put(NewPuzzleJson puzzle, int x, int y, string name, JsonArgs args = null, TokenColor color = TokenColor.None)
+        internal static void Put(NewPuzzleJson puzzle, int x, int y, string name, JsonArgs args = null, TokenColor color = TokenColor.None)
         {
             var token = puzzle.tokens.First(t => t.x == x && t.y == y);
             token.name = name;
