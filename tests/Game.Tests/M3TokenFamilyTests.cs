@@ -21,13 +21,18 @@ namespace Game.Tests
     {
         private static readonly string[] Waves = {"BBPG", "GGRP", "PPGR", "RRBB", "BBGG", "PPBB", "PPRG", "GGBR", "GBRG", "GBRR"};
 
+        /// <summary>
+        /// Puts a 2x2 token at (x,y); it makes the parts on the other three cells itself.
+        /// </summary>
+        private static void Big(NewPuzzleJson p, int x, int y, string name, JsonArgs args = null)
+        {
+            p.tokens.RemoveAll(t => t.x >= x && t.x <= x + 1 && t.y >= y && t.y <= y + 1 && t.x + t.y > x + y);
+            Put(p, x, y, name, args);
+        }
+
         private static M3Core PlayWaves(string name, JsonArgs args = null)
         {
-            var scene = Play(5, 10, p =>
-            {
-                p.tokens.RemoveAll(t => t.x < 2 && t.y < 2 && t.x + t.y > 0);
-                Put(p, 0, 0, name, args);
-            }, Waves);
+            var scene = Play(5, 10, p => Big(p, 0, 0, name, args), Waves);
             Swap(scene, 2, 2, 2, 3);
             return scene.Core;
         }
@@ -43,6 +48,9 @@ namespace Game.Tests
         [Fact]
         public void ABagOfLeavesBurstsOnItsThirdHitIntoTreasuresUnderCovers()
         {
+            var scene = Play(5, 10, p => Big(p, 0, 1, "BagOfLeaves"), Three);
+            Swap(scene, 2, 0, 2, 1);
+            Assert.Equal(2, scene.Core.tokens.Values.OfType<BagOfLeaves>().Single().Level);
             var core = PlayWaves("BagOfLeaves");
             Assert.DoesNotContain(core.tokens.Values, t => t is BagOfLeaves);
             Assert.Equal(4, core.Cells.Values.Count(c => c["TreasureCell"] > 0));
