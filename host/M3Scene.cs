@@ -13,6 +13,8 @@ using MeldeFen.Match3.Code;
 using MeldeFen.Match3.Code.Mechanic.Behaviour;
 using MeldeFen.Match3.Code.Mechanic.CustomMechanic;
 using MeldeFen.Match3.Code.Mechanic.Node;
+using MeldeFen.Match3.Code.Mechanic.Token.ResponsiveUI;
+using MeldeFen.Match3.Code.Mock;
 using MeldeFen.Match3.Code.Token;
 using MeldeFen.Match3.Code.Tutorial;
 using MeldeFen.TK2DEasyBinding;
@@ -89,7 +91,22 @@ namespace Host
             uiRoot.AddComponent<EasyBindingRoot>();
             uiRoot.AddComponent<EasyBinding>();
             UI = uiRoot.AddComponent<M3UIController>();
-            TargetsList(uiRoot.transform);
+            foreach (var list in new[] {"Targets", "TopItems", "UpItems", "BoardItems"})
+            {
+                ItemsList(uiRoot.transform, list);
+            }
+            foreach (var button in new[] {"PlusW", "MinusW", "PlusH", "MinusH", "Save", "Restart", "Exit", "ToggleSound"})
+            {
+                var go = new GameObject(button);
+                go.transform.parent = uiRoot.transform;
+                go.AddComponent<tk2dUIItem>();
+                go.AddComponent<tk2dOnClickBinding>().Path = "M3UIView." + button;
+            }
+            uiRoot.transform.Find("Save").gameObject.AddComponent<tk2dVisibilityBinding>().Path = "M3UIView.IsSaveVisible";
+            var sound = new GameObject("SoundText");
+            sound.transform.parent = uiRoot.transform;
+            sound.AddComponent<tk2dTextMesh>();
+            sound.AddComponent<tk2dTextBinding>().Path = "M3UIView.SoundText";
 
             Launcher = new GameObject("M3Launcher").AddComponent<M3Launcher>();
             Launcher.m3Core = Core;
@@ -121,6 +138,8 @@ namespace Host
                     field.SetValue(node, Piece(field.Name));
                 else if (field.FieldType == typeof(Transform[]))
                     field.SetValue(node, Enumerable.Range(0, 16).Select(i => Piece(field.Name + i)).ToArray());
+                else if (field.FieldType == typeof(GameObject))
+                    field.SetValue(node, Icon(field.Name));
                 else if (field.FieldType == typeof(Material))
                     field.SetValue(node, new Material());
                 else if (field.FieldType == typeof(AudioClip))
@@ -185,6 +204,21 @@ namespace Host
             return (AbstractToken)prefab.AddComponent(prefabs.GetTokenByName("EmptyToken").GetType());
         }
 
+        /// <summary>
+        /// A picture; the editor's setting icons carry the control that changes their setting.
+        /// </summary>
+        private static GameObject Icon(string name)
+        {
+            var icon = Piece(name).gameObject;
+            var controls = new Dictionary<string, Type>
+            {
+                {"ColorsIcon", typeof(ColorsResponsiveUIElement)}, {"HeightIcon", typeof(HeightResponsiveUIElement)},
+                {"WidthIcon", typeof(WidthResponsiveUIElement)}, {"MovesLeftIcon", typeof(MovesResponsiveUIElement)}
+            };
+            if (controls.ContainsKey(name)) icon.AddComponent(controls[name]);
+            return icon;
+        }
+
         private static Transform Piece(string name)
         {
             var piece = Engine.CreatePrefab(name);
@@ -209,28 +243,33 @@ namespace Host
         }
 
         /// <summary>
-        /// The list bound to M3UIView.Targets: a row per goal with its text, a tick and its
-        /// picture.
+        /// A list bound to M3UIView.NAME: a row per item with its value or title, a selectable
+        /// button with its highlight under "0,0", a tick and its picture.
         /// </summary>
-        private static void TargetsList(Transform parent)
+        private static void ItemsList(Transform parent, string name)
         {
-            var row = Engine.CreatePrefab("TargetRow");
+            var row = Engine.CreatePrefab(name + "Row");
             var layout = row.AddComponent<tk2dUILayout>();
             layout.bMin = new Vector3(0, -2, 0);
             layout.bMax = new Vector3(5, 0, 0);
-            var text = Engine.CreatePrefab("Value", row.transform);
-            text.AddComponent<tk2dTextMesh>();
-            text.AddComponent<tk2dTextBinding>().Path = "Value";
+            foreach (var text in new[] {"Value", "Title"})
+            {
+                var go = Engine.CreatePrefab(text, row.transform);
+                go.AddComponent<tk2dTextMesh>();
+                go.AddComponent<tk2dTextBinding>().Path = text;
+            }
             var button = Engine.CreatePrefab("Button", row.transform);
             button.AddComponent<tk2dUIItem>();
             button.AddComponent<tk2dOnClickBinding>().Path = "OnClick";
+            button.AddComponent<SelectableUIItem>();
+            Engine.CreatePrefab("0,0", button.transform).AddComponent<MeshRenderer>().enabled = false;
             Engine.CreatePrefab("Check", row.transform).AddComponent<tk2dVisibilityBinding>().Path = "IsChecked";
             Engine.CreatePrefab("Sprite", row.transform);
 
-            var list = new GameObject("Targets");
+            var list = new GameObject(name);
             list.transform.parent = parent;
             var items = list.AddComponent<tk2dItemsBinding>();
-            items.Path = "M3UIView.Targets";
+            items.Path = "M3UIView." + name;
             items.PrefabItem = layout;
             items.ScrollableArea = list.AddComponent<tk2dUIScrollableArea>();
         }
@@ -255,9 +294,40 @@ namespace Host
                     Press(Point(words, 1));
                     Release(Point(words, 1));
                     return Settle();
+                case "tool":
+                    Core.EditorUtils.SelectTool(words.Length > 1 ? words[1] : null);
+                    return "tool: " + Core.EditorUtils.Tool + "\n";
+                case "key":
+                    var modifier = words.Length > 2 ? (words[2] == "shift" ? KeyCode.LeftShift : KeyCode.LeftControl) : KeyCode.None;
+                    if (modifier != KeyCode.None) Engine.HoldKey(modifier);
+                    Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+                    Engine.Frame();
+                    if (modifier != KeyCode.None) Engine.ReleaseKey(modifier);
+                    return Settle();
+                case "click":
+                    Click(words[1], words.Length > 2 ? int.Parse(words[2]) : 0);
+                    return Settle();
+                case "undo":
+                case "redo":
+                    Click("M3UIView.TopItems", words[0] == "undo" ? 0 : 1);
+                    return Settle();
                 default:
                     return "unknown command: " + words[0] + "\n";
             }
+        }
+
+        /// <summary>
+        /// Clicks the button bound to the path, or the button of the row at that index of the
+        /// list bound to it.
+        /// </summary>
+        public void Click(string path, int index = 0)
+        {
+            var list = UI.GetComponentsInChildren<tk2dItemsBinding>(true).FirstOrDefault(l => l.Path == path);
+            var button = list != null
+                ? list.transform.GetChild(index).Find("Button")
+                : UI.GetComponentsInChildren<tk2dOnClickBinding>(true).First(b => b.Path == path).transform;
+            button.GetComponent<tk2dUIItem>().SimulateClick();
+            Engine.Frame();
         }
 
         private static RectPoint Point(string[] words, int at)

@@ -1,5 +1,4 @@
 using System.Linq;
-using Assets.PictureController.Sprite;
 using MeldeFen.Match3.Code.Mock;
 using UnityEngine;
 using UnityEngine.UI;

@@ -213,6 +213,16 @@ public class M3Core : Singleton<M3Core>
         TeleportController = new TeleportController(this);
     }
 
+    public void OnChangedNumbersOfColorsInEditor()
+    {
+        if (ChangedNumbersOfColorsInEditor != null) ChangedNumbersOfColorsInEditor();
+    }
+
+    public void OnCellSelectedInEditor()
+    {
+        if (CellSelectedInEditor != null) CellSelectedInEditor();
+    }
+
     public void OnTopTokenAdded(string tokenName, AbstractToken token)
     {
         if (TopTokenAddedEvent != null) TopTokenAddedEvent(tokenName, token);
@@ -240,6 +250,10 @@ public class M3Core : Singleton<M3Core>
         if (Control != null && map != null && !PuzzleValues.IsCompleteOrFailed)
         {
             Control.OnFixedUpdate();
+        }
+        if (EditorUtils != null && TechUtils is EditorUITechUtils)
+        {
+            EditorUtils.Update();
         }
     }
 
@@ -542,8 +556,12 @@ public class M3Core : Singleton<M3Core>
         return cell;
     }
 
+    /// <summary>
+    /// Puts a new token from the prefab at the point, in place of the one there.
+    /// </summary>
     public AbstractToken AddByPoint(RectPoint p, AbstractToken prefab, TokenColor? color = null, JsonArgs args = null, bool needBornAnimation = false)
     {
+        RemoveByPoint(p);
         var token = Pool.Spawn(prefab.transform).GetComponent<AbstractToken>();
         token.transform.parent = transform;
         token.Point = p;

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.MeldeFen.Match3;
 using Assets.TK2DEasyBinding.Bindings;
+using Assets.TK2DEasyBinding.Core;
+using MeldeFen.Match3.Code;
 using Gamelogic.Extensions;
 using Gamelogic.Grids;
 using MeldeFen.Match3;
@@ -34,6 +36,52 @@ public class M3UIController : Singleton<M3UIController>, IM3UIController
     public string State;
 
     private float _pitch = 1f;
+    private bool _soundOff;
+
+    private readonly ResponsiveMovesWrappedItem _moves = new ResponsiveMovesWrappedItem();
+    private readonly ResponsiveColorsWrappedItem _colors = new ResponsiveColorsWrappedItem();
+    private readonly ResponsiveWidthWrappedItem _width = new ResponsiveWidthWrappedItem();
+    private readonly ResponsiveHeightWrappedItem _height = new ResponsiveHeightWrappedItem();
+
+    /// <summary>
+    /// The editor's controls: undo and redo in the top items, the board and level settings as
+    /// lists, and the buttons of M3UIView.
+    /// </summary>
+    private void Start()
+    {
+        var binding = EasyBinding.Instance;
+        undo = binding.InsertItem(() => M3UIView.TopItems, 0, new M3UIButtonViewItem {Title = "Undo", OnClick = () => Editor.Commands.Undo()});
+        redo = binding.InsertItem(() => M3UIView.TopItems, 1, new M3UIButtonViewItem {Title = "Redo", OnClick = () => Editor.Commands.Redo()});
+        undo.GameObject.gameObject.SetActive(false);
+        redo.GameObject.gameObject.SetActive(false);
+        binding.SetOnClick(() => M3UIView.PlusW, () => ChangeW(1));
+        binding.SetOnClick(() => M3UIView.MinusW, () => ChangeW(-1));
+        binding.SetOnClick(() => M3UIView.PlusH, () => ChangeH(1));
+        binding.SetOnClick(() => M3UIView.MinusH, () => ChangeH(-1));
+        binding.SetOnClick(() => M3UIView.Save, () =>
+        {
+            Editor.SavePuzzle();
+            binding.SetVisible(() => M3UIView.IsSaveVisible, false);
+        });
+        binding.SetOnClick(() => M3UIView.Restart, () => Editor.LoadPuzzle(Singleton<M3Core>.Instance.puzzleName));
+        binding.SetOnClick(() => M3UIView.Exit, () => Singleton<M3Launcher>.Instance.Back());
+        binding.SetOnClick(() => M3UIView.ToggleSound, ToggleSound);
+        binding.SetText(() => M3UIView.SoundText, "Sound on");
+        binding.SetVisible(() => M3UIView.IsSaveVisible, false);
+    }
+
+    private static M3EditorUtils Editor
+    {
+        get { return Singleton<M3Core>.Instance.EditorUtils; }
+    }
+
+    private void ToggleSound()
+    {
+        _soundOff = !_soundOff;
+        var source = GetComponent<AudioSource>();
+        if (source != null) source.mute = _soundOff;
+        EasyBinding.Instance.SetText(() => M3UIView.SoundText, _soundOff ? "Sound off" : "Sound on");
+    }
 
     /// <summary>
     /// Puts a copy of prefab, scaled by scale, into go's "Sprite" child (or into go when it has
@@ -85,19 +133,42 @@ public class M3UIController : Singleton<M3UIController>, IM3UIController
     {
     }
 
+    /// <summary>
+    /// After an edit: a board of a new size is built again, the settings lists and the goals show
+    /// the new values, and Save is offered.
+    /// </summary>
     public void OnChange()
     {
         var core = Singleton<M3Core>.Instance;
+        if (core.Puzzle != null && (core.width != core.Puzzle.width || core.height != core.Puzzle.height))
+        {
+            core.EditorUtils.Rebuild();
+        }
         SetSteps(CurrentStep, core.maxSteps);
         core.UpdateTargetsView();
+        _moves.UpdateValue(core.maxSteps.ToString());
+        _colors.UpdateValue(core.colors.ToString());
+        _width.UpdateValue();
+        _height.UpdateValue();
+        EasyBinding.Instance.SetVisible(() => M3UIView.IsSaveVisible, true);
     }
 
     public void OnBack()
     {
     }
 
+    /// <summary>
+    /// A loaded puzzle shows its settings; there is nothing to save or undo yet.
+    /// </summary>
     public void OnLoad()
     {
+        var core = Singleton<M3Core>.Instance;
+        _moves.UpdateValue(core.maxSteps.ToString());
+        _colors.UpdateValue(core.colors.ToString());
+        _width.UpdateValue();
+        _height.UpdateValue();
+        core.EditorUtils.Commands.Clear();
+        EasyBinding.Instance.SetVisible(() => M3UIView.IsSaveVisible, false);
     }
 
     public void Clear()
@@ -209,6 +280,7 @@ public class M3UIController : Singleton<M3UIController>, IM3UIController
     {
         var core = Singleton<M3Core>.Instance;
         core.colors = Mathf.Clamp(core.colors + value, 1, MaxColors);
+        core.OnChangedNumbersOfColorsInEditor();
         OnChange();
     }
 

@@ -2,7 +2,6 @@ using System.Linq.Expressions;
 using Assets.MeldeFen.Match3;
 using Assets.TK2DEasyBinding.Bindings;
 using MeldeFen.Match3.Code.Mechanic.Node;
-using MeldeFen.TK2DEasyBinding.Attributes;
 using UnityEngine;
 using Gamelogic.Extensions;
 using Gamelogic.Extensions.Example;

@@ -1,14 +1,18 @@
+using System.Collections.Generic;
 using System.Linq;
 using Assets.MeldeFen.Common.Utils;
 using Assets.MeldeFen.Match3;
 using Assets.Scripts.Json;
 using MeldeFen.Match3.Code.Json;
+using MeldeFen.Match3.Code.M3EditorUI;
+using MeldeFen.Match3.Code.Mechanic;
 using MeldeFen.Match3.Code.Mechanic.Token;
 using MeldeFen.Match3.Code.Token;
 using MeldeFen.Match3.Code.Utils;
 using MeldeFen.Match3.Token;
 using Gamelogic.Extensions;
 using Gamelogic.Grids;
+using UnityEngine;
 
 namespace MeldeFen.Match3.Code
 {
@@ -20,6 +24,14 @@ namespace MeldeFen.Match3.Code
         public readonly M3Core Core;
 
         public CellController CurrentCell;
+
+        public readonly CommandManager Commands = new CommandManager();
+
+        /// <summary>
+        /// The toolbar item in hand: a token class, a token or cell mechanic key, or one of the
+        /// edits RemoveToken, RemoveCell, ToggleCell and RemoveCellMechanics; null for none.
+        /// </summary>
+        public string Tool;
 
         public M3EditorUtils(M3Core core)
         {
@@ -34,14 +46,62 @@ namespace MeldeFen.Match3.Code
         /// </summary>
         public void LoadPuzzle(string name)
         {
-            var folder = Core.StandaloneSettings == null ? null : Core.StandaloneSettings.PuzzlesPersistentDataPath;
-            var path = string.IsNullOrEmpty(folder) ? name + ".json" : folder + "/" + name + ".json";
-            var puzzle = FileUtils_M3Core.LoadAndDeserialize<NewPuzzleJson>(path);
+            var puzzle = FileUtils_M3Core.LoadAndDeserialize<NewPuzzleJson>(PuzzlePath(name));
             if (puzzle == null)
             {
-                UnityEngine.Debug.LogError("No puzzle " + path);
+                UnityEngine.Debug.LogError("No puzzle " + PuzzlePath(name));
                 return;
             }
+            Build(puzzle, name);
+        }
+
+        private string PuzzlePath(string name)
+        {
+            var folder = Core.StandaloneSettings == null ? null : Core.StandaloneSettings.PuzzlesPersistentDataPath;
+            return string.IsNullOrEmpty(folder) ? name + ".json" : folder + "/" + name + ".json";
+        }
+
+        /// <summary>
+        /// Writes the board back as its puzzle file: each cell's and token's ToJson, the goals,
+        /// the moves, the colours and the level's mechanics.
+        /// </summary>
+        public void SavePuzzle()
+        {
+            FileUtils_M3Core.SafeWriteToFile(ToPuzzleJson(), PuzzlePath(Core.puzzleName));
+            Commands.Clear();
+        }
+
+        public NewPuzzleJson ToPuzzleJson()
+        {
+            var puzzle = new NewPuzzleJson
+            {
+                width = Core.width, height = Core.height, steps = Core.maxSteps, colors = Core.colors,
+                mechanics = new Dictionary<string, JsonMechanic>(Core.Mechanics)
+            };
+            for (var x = 0; x < Core.Puzzle.width; x++)
+            for (var y = 0; y < Core.Puzzle.height; y++)
+            {
+                if (!Core.Cells.ContainsKey(new RectPoint(x, y))) puzzle.emptyCells.Add(new NewJsonCell {x = x, y = y});
+            }
+            puzzle.cells.AddRange(Core.Cells.Values.Select(c => c.ToJson()));
+            puzzle.tokens.AddRange(Core.tokens.Values.Select(t => t.ToJson()));
+            puzzle.targets.AddRange(Core.targets.Select(t => new PuzzleTarget {type = t.Type, amount = t.amount, tokenColor = t.tokenColor}));
+            return puzzle;
+        }
+
+        /// <summary>
+        /// Builds the board again at its new size, keeping what stands inside it.
+        /// </summary>
+        public void Rebuild()
+        {
+            var puzzle = ToPuzzleJson();
+            puzzle.cells.RemoveAll(c => c.x >= Core.width || c.y >= Core.height);
+            puzzle.tokens.RemoveAll(t => t.x >= Core.width || t.y >= Core.height);
+            Build(puzzle, Core.puzzleName);
+        }
+
+        private void Build(NewPuzzleJson puzzle, string name)
+        {
             Core.Clear();
             Core.Puzzle = puzzle;
             Core.puzzleName = name;
@@ -84,6 +144,7 @@ namespace MeldeFen.Match3.Code
             Core.UIController.SetLevelText(name);
             Core.UIController.SetSteps(0, Core.maxSteps);
             Core.UpdateTargetsView();
+            Core.UIController.OnLoad();
         }
 
         /// <summary>
@@ -125,9 +186,13 @@ namespace MeldeFen.Match3.Code
             return token;
         }
 
+        /// <summary>
+        /// The token gives way to an empty one, so the cell stays without a piece and nothing falls
+        /// into it.
+        /// </summary>
         public void RemoveTokenByPoint(RectPoint p)
         {
-            Core.RemoveByPoint(p);
+            Core.AddByPoint(p, Singleton<M3Prefabs>.Instance.GetTokenByName("EmptyToken"));
         }
 
         /// <summary>
@@ -137,7 +202,7 @@ namespace MeldeFen.Match3.Code
         {
             if (cell.IsVisible)
             {
-                RemoveTokenByPoint(p);
+                Core.RemoveByPoint(p);
                 cell.IsVisible = false;
             }
             else
@@ -168,6 +233,102 @@ namespace MeldeFen.Match3.Code
         public void ClearSelection()
         {
             CurrentCell = null;
+        }
+
+        public void SelectTool(string tool)
+        {
+            Tool = tool;
+            ClearSelection();
+        }
+
+        /// <summary>
+        /// A press on a cell in the editor: the tool in hand is used there through an undoable
+        /// command; with no tool the cell becomes the current one, which the hotkeys act on.
+        /// </summary>
+        public void OnCellPressed(RectPoint p)
+        {
+            CellController cell;
+            if (!Core.Cells.TryGetValue(p, out cell)) return;
+            CurrentCell = cell;
+            Core.OnCellSelectedInEditor();
+            if (Tool == null) return;
+            switch (Tool)
+            {
+                case "RemoveToken":
+                    Commands.ExecuteCmd(new RemoveTokenCommand {_currentPoint = p});
+                    break;
+                case "RemoveCell":
+                    Commands.ExecuteCmd(new RemoveCellCommand(cell, p));
+                    break;
+                case "ToggleCell":
+                    Commands.ExecuteCmd(new ToggleCellCommand(cell, p));
+                    break;
+                case "RemoveCellMechanics":
+                    Commands.ExecuteCmd(new RemoveCellMechanicsCommand(cell, p));
+                    break;
+                default:
+                    var args = new JsonArgs();
+                    if (cell.GetMechanic(Tool) != null)
+                    {
+                        args.mechArgs[Tool] = new Dictionary<string, int> {{"level", 1}};
+                        Commands.ExecuteCmd(new InsertCellCommand(p, new NewJsonCell {x = p.X, y = p.Y, args = args}));
+                        break;
+                    }
+                    var isTokenClass = Singleton<M3Prefabs>.Instance.GetTokenByName(Tool) != null;
+                    if (!isTokenClass) args.ints[Tool + "Level"] = 1;
+                    Commands.ExecuteCmd(new InsertTokenCommand
+                    {
+                        _lastJsonToken = new JsonToken {x = p.X, y = p.Y, name = isTokenClass ? Tool : "EmptyToken", args = args},
+                        _currentPoint = p
+                    });
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The editor's keys, read each frame. With a list item selected, = and - change its value.
+        /// On the current cell: Delete removes its token, C and Shift+C change its colour, the
+        /// arrows raise the divider on that side (lower it with Shift), and for the mechanic of the
+        /// tool in hand T toggles (ShiftToggle with Shift), R rotates, Page Up and Page Down page,
+        /// and = and - step it with Shift or Ctrl.
+        /// </summary>
+        public void Update()
+        {
+            var shift = M3Core.IsShiftPressed();
+            var ctrl = Input.GetKey(KeyCode.LeftControl);
+            var step = Input.GetKeyDown(KeyCode.Equals) ? 1 : Input.GetKeyDown(KeyCode.Minus) ? -1 : 0;
+            var selected = Singleton<M3UIController>.Instance.SelectedUIItem;
+            if (selected != null)
+            {
+                if (step != 0) selected.ChangeValue(step);
+                return;
+            }
+            if (CurrentCell == null) return;
+            var p = CurrentCell.Point;
+            if (Input.GetKeyDown(KeyCode.Delete)) Commands.ExecuteCmd(new RemoveTokenCommand {_currentPoint = p});
+            if (Input.GetKeyDown(KeyCode.C)) Commands.ExecuteCmd(new ChangeTokenColorCommand(p, shift ? -1 : 1));
+            var arrows = new[] {KeyCode.UpArrow, KeyCode.RightArrow, KeyCode.DownArrow, KeyCode.LeftArrow};
+            for (var i = 0; i < arrows.Length; i++)
+            {
+                if (Input.GetKeyDown(arrows[i]))
+                    Commands.ExecuteCmd(new ChangeDividerLevelCommand(p, p + CellController.BorderDirections[i], shift ? -1 : 1));
+            }
+            var token = CurrentCell.Token;
+            var mechanic = (CurrentCell.GetMechanic(Tool ?? "") ?? (token == null ? null : token.GetMechanic(Tool ?? ""))) as AbstractMechanic;
+            if (mechanic == null) return;
+            if (Input.GetKeyDown(KeyCode.T))
+            {
+                if (shift) mechanic.ShiftToggle();
+                else ((IMechanic)mechanic).Toggle();
+            }
+            if (Input.GetKeyDown(KeyCode.R)) ((IMechanic)mechanic).Rotate();
+            if (Input.GetKeyDown(KeyCode.PageUp)) mechanic.OnPageUp();
+            if (Input.GetKeyDown(KeyCode.PageDown)) mechanic.OnPageDown();
+            if (step > 0 && shift) mechanic.OnShiftPlus();
+            if (step < 0 && shift) mechanic.OnShiftMinus();
+            if (step > 0 && ctrl) mechanic.OnCtrlPlus();
+            if (step < 0 && ctrl) mechanic.OnCtrlMinus();
+            if (step != 0 && (shift || ctrl)) OnChange();
         }
 
         public void OnChange()

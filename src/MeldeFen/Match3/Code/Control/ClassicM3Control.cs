@@ -209,7 +209,8 @@ namespace MeldeFen.Match3.Code.Control
         /// <summary>
         /// A press selects the token under the finger. Releasing on a neighbour swaps the two,
         /// releasing further away swaps toward it along the longer axis, and two taps on one cell
-        /// within half a second fire the bomb there.
+        /// within half a second fire the bomb there. With the editor's helpers shown, a tap is
+        /// also a press on the cell in the editor.
         /// </summary>
         public void OnDown(RectPoint point, Vector3 position)
         {
@@ -230,6 +231,10 @@ namespace MeldeFen.Match3.Code.Control
             OnTokenSelected(from, false);
             if (point == from)
             {
+                if (Core.TechUtils is EditorUITechUtils)
+                {
+                    Core.EditorUtils.OnCellPressed(point);
+                }
                 if (_lastTap == point && Time.time - _lastTapTime < 0.5f)
                 {
                     _lastTap = null;

@@ -3,7 +3,6 @@ using Assets.MeldeFen.Match3;
 using Assets.TK2DEasyBinding.Bindings;
 using MeldeFen.Match3.Code.Mechanic.Node;
 using MeldeFen.Match3.Code.Mock;
-using MeldeFen.TK2DEasyBinding.Attributes;
 using UnityEngine;
 
 

@@ -1,10 +1,7 @@
 using System.Linq.Expressions;
 using Assets.MeldeFen.Match3;
-using Assets.MeldeFen.UI;
 using Assets.TK2DEasyBinding.Bindings;
-using MeldeFen.Common.Code.Utils;
 using MeldeFen.Match3.Code.Mechanic.Node;
-using MeldeFen.TK2DEasyBinding.Attributes;
 using Gamelogic.Extensions;
 using UnityEngine;
 
