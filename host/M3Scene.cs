@@ -294,6 +294,13 @@ namespace Host
                     Press(Point(words, 1));
                     Release(Point(words, 1));
                     return Settle();
+                case "auto":
+                    for (var i = int.Parse(words[1]); i > 0 && !Core.PuzzleValues.IsCompleteOrFailed; i--)
+                    {
+                        Core.Control.NextMove();
+                        Settle();
+                    }
+                    return Render();
                 case "tool":
                     Core.EditorUtils.SelectTool(words.Length > 1 ? words[1] : null);
                     return "tool: " + Core.EditorUtils.Tool + "\n";
@@ -303,6 +310,12 @@ namespace Host
                     Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
                     Engine.Frame();
                     if (modifier != KeyCode.None) Engine.ReleaseKey(modifier);
+                    return Settle();
+                case "wheel":
+                    Engine.HoldKey(KeyCode.LeftShift);
+                    Engine.ScrollMouse(float.Parse(words[1]));
+                    Engine.Frame();
+                    Engine.ReleaseKey(KeyCode.LeftShift);
                     return Settle();
                 case "click":
                     Click(words[1], words.Length > 2 ? int.Parse(words[2]) : 0);

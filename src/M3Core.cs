@@ -213,6 +213,11 @@ public class M3Core : Singleton<M3Core>
         TeleportController = new TeleportController(this);
     }
 
+    public void OnMouseScroll(int delta)
+    {
+        if (MouseScrollEvent != null) MouseScrollEvent(delta, new SomeState());
+    }
+
     public void OnChangedNumbersOfColorsInEditor()
     {
         if (ChangedNumbersOfColorsInEditor != null) ChangedNumbersOfColorsInEditor();

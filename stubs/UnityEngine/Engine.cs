@@ -245,6 +245,12 @@ namespace UnityEngine
             Input.Press(key);
         }
 
+        /// <summary>The mouse wheel turns by delta during the next frame.</summary>
+        public static void ScrollMouse(float delta)
+        {
+            Input.Scroll(delta);
+        }
+
         /// <summary>The key goes down on the next frame and stays held until ReleaseKey.</summary>
         public static void HoldKey(KeyCode key)
         {

@@ -58,9 +58,18 @@ namespace UnityEngine
             return Up.Contains(KeyCode.Mouse0 + button);
         }
 
+        private static float _scroll;
+        private static float _nextScroll;
+
+        /// <summary>"Mouse ScrollWheel" gives the wheel turned this frame; other axes stay 0.</summary>
         public static float GetAxis(string axisName)
         {
-            return 0f;
+            return axisName == "Mouse ScrollWheel" ? _scroll : 0f;
+        }
+
+        internal static void Scroll(float delta)
+        {
+            _nextScroll = delta;
         }
 
         internal static void Press(KeyCode key)
@@ -82,6 +91,8 @@ namespace UnityEngine
         // Called at the start of each frame: what was asked since the last frame happens now.
         internal static void BeginFrame()
         {
+            _scroll = _nextScroll;
+            _nextScroll = 0;
             Down.Clear();
             Up.Clear();
             foreach (KeyCode key in ReleaseAfter)
@@ -113,6 +124,7 @@ namespace UnityEngine
 
         internal static void ResetState()
         {
+            _scroll = _nextScroll = 0;
             Held.Clear();
             Down.Clear();
             Up.Clear();

@@ -290,13 +290,19 @@ namespace MeldeFen.Match3.Code
         /// On the current cell: Delete removes its token, C and Shift+C change its colour, the
         /// arrows raise the divider on that side (lower it with Shift), and for the mechanic of the
         /// tool in hand T toggles (ShiftToggle with Shift), R rotates, Page Up and Page Down page,
-        /// and = and - step it with Shift or Ctrl.
+        /// and = and - step it with Shift or Ctrl. Shift with the mouse wheel goes to whatever
+        /// listens to M3Core.MouseScrollEvent.
         /// </summary>
         public void Update()
         {
             var shift = M3Core.IsShiftPressed();
             var ctrl = Input.GetKey(KeyCode.LeftControl);
             var step = Input.GetKeyDown(KeyCode.Equals) ? 1 : Input.GetKeyDown(KeyCode.Minus) ? -1 : 0;
+            var wheel = Input.GetAxis("Mouse ScrollWheel");
+            if (wheel != 0 && shift)
+            {
+                Core.OnMouseScroll(wheel > 0 ? 1 : -1);
+            }
             var selected = Singleton<M3UIController>.Instance.SelectedUIItem;
             if (selected != null)
             {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Assets.MeldeFen.Match3;
 using MeldeFen.Match3.Code.Token;
 using Gamelogic.Grids;
 
@@ -26,6 +27,36 @@ namespace MeldeFen.Match3.Code
         {
             public RectPoint one;
             public RectPoint direction;
+
+            /// <summary>
+            /// The other cell of the swap.
+            /// </summary>
+            public RectPoint GetKeyPoint()
+            {
+                return one + direction;
+            }
+
+            /// <summary>
+            /// How far the swap's cells are from the nearest piece of the goal.
+            /// </summary>
+            public int GetDistanceToTarget(PuzzleTargetInst target)
+            {
+                return Distance(target, one, GetKeyPoint());
+            }
+
+            /// <summary>
+            /// How far the bomb at one is from the nearest piece of the goal.
+            /// </summary>
+            public int GetBombDistanceToTarget(PuzzleTargetInst target)
+            {
+                return Distance(target, one);
+            }
+
+            private static int Distance(PuzzleTargetInst target, params RectPoint[] from)
+            {
+                var points = target.GetTargetPoints().ToList();
+                return points.Count == 0 ? int.MaxValue : points.Min(p => from.Min(f => f.DistanceFrom(p)));
+            }
         }
 
         public ScannerResult ScanFor2()

@@ -311,7 +311,13 @@ namespace MeldeFen.Match3.Code.Control
         public void OnLoadUIMockup() { }
         public void UpdateRainbowView() { }
         public NewPuzzleJson CreateEmptyPuzzle() { return new NewPuzzleJson(); }
-        public void NextMove() { }
+        /// <summary>
+        /// Auto-play: one move chosen for the player.
+        /// </summary>
+        public void NextMove()
+        {
+            AutoPlayUtils.NextMoveImpl();
+        }
 
         private RectPoint? _down;
         private RectPoint? _lastTap;

@@ -127,6 +127,15 @@ namespace MeldeFen.Match3.Code.Token
 			}
 		}
 
+		/// <summary>
+		/// The swaps of this token with each neighbour that could move.
+		/// </summary>
+		public IEnumerable<M3Scanner.ScannerResult> GetNeighbourResults()
+		{
+			return directions.Where(d => m3Core.tokens.ContainsKey(point + d) && m3Core.tokens[point + d].IsInteractiveAndFree)
+				.Select(d => new M3Scanner.ScannerResult {one = point, direction = d});
+		}
+
 		public virtual void OnLostSelection()
 		{
 		}

@@ -1,4 +1,7 @@
+using System.Linq;
+using MeldeFen.Match3.Code.Mechanic.Token;
 using MeldeFen.Match3.Token;
+using Gamelogic.Extensions;
 using Gamelogic.Grids;
 
 namespace MeldeFen.Match3.Code.Utils
@@ -11,13 +14,16 @@ namespace MeldeFen.Match3.Code.Utils
         };
 
         /// <summary>
-        /// The colour that many steps further round Red, Green, Blue, Purple, Yellow, Orange.
+        /// The colour that many steps further round the level's colours, in the order of
+        /// AbstractColorToken.ColorList; a colour the level does not use goes round all six.
         /// </summary>
         public static TokenColor ShiftColorBy(this TokenColor color, int shift)
         {
-            const int count = TokenColor.Orange - TokenColor.Red + 1;
-            var index = ((color - TokenColor.Red + shift) % count + count) % count;
-            return TokenColor.Red + index;
+            var colors = AbstractColorToken.ColorList.Take(Singleton<M3Core>.Instance.colors).ToList();
+            if (!colors.Contains(color)) colors = AbstractColorToken.ColorList;
+            var index = colors.IndexOf(color);
+            if (index < 0) return color;
+            return colors[((index + shift) % colors.Count + colors.Count) % colors.Count];
         }
     }
 }
