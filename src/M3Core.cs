@@ -624,9 +624,11 @@ public class M3Core : Singleton<M3Core>
         DespawnToken(token);
     }
 
+    /// <summary>
+    /// A token goes back to the pool as it is; it is cleared when it comes out again.
+    /// </summary>
     private void DespawnToken(AbstractToken token)
     {
-        token.Clear();
         Pool.Despawn(token.transform);
     }
 

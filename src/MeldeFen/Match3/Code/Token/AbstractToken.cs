@@ -969,20 +969,16 @@ namespace MeldeFen.Match3.Code.Token
 		}
 
 		/// <summary>
-		/// Gives the token its mechanics again when it comes out of the pool. The board is set on
-		/// the first call only, and a new instance is cleared then, as a despawned one was.
+		/// A token coming out of the pool, or made new, starts in the state its Clear sets. The
+		/// board is set on the first call only.
 		/// </summary>
 		public virtual void Init(M3Core _m3Core)
 		{
 			if (m3Core == null)
 			{
 				m3Core = _m3Core;
-				Clear();
 			}
-			if (mechanics.Count == 0)
-			{
-				mechanics.AddRange(CreateMechanics());
-			}
+			Clear();
 		}
 
 		public JsonToken ToJson()
