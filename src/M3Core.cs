@@ -90,6 +90,7 @@ public class M3Core : Singleton<M3Core>
     public readonly List<RectPoint> LastSwap = new List<RectPoint>();
 
     private string _move;
+    private bool _endChecksPending = true;
     private int _runningPops;
 
     public event Action<AbstractToken> ColorTokenPoppedEvent;
@@ -441,6 +442,7 @@ public class M3Core : Singleton<M3Core>
     {
         steps++;
         _move = source;
+        _endChecksPending = true;
         UIController.SetSteps(steps, maxSteps);
     }
 
@@ -465,6 +467,8 @@ public class M3Core : Singleton<M3Core>
     /// </summary>
     public void OnBoardStill()
     {
+        // The checks run once after each move and once after a load, not on every still frame.
+        if (!_endChecksPending) return;
         if (_move != null)
         {
             var source = _move;
@@ -475,6 +479,7 @@ public class M3Core : Singleton<M3Core>
             if (honey != null) ReadyToActivateTokens.Add(honey);
             if (ReadyToActivateTokens.Count > 0) return;
         }
+        _endChecksPending = false;
         if (targets.All(t => PuzzleValues.GetValue(t.Type, t.tokenColor) >= t.amount))
         {
             PuzzleValues.IsComplete = true;
@@ -734,6 +739,7 @@ public class M3Core : Singleton<M3Core>
         LastSwap.Clear();
         steps = 0;
         _move = null;
+        _endChecksPending = true;
         PuzzleValues = new PuzzleValues();
         if (UIController != null)
         {
