@@ -140,7 +140,7 @@ public class CellController : MonoBehaviour
     /// </summary>
     public bool IsCollectable(PuzzleTargetType type)
     {
-        return _mechanics.OfType<AbstractIntMechanic>().Any(m => m.IntValue > 0 && m is ICollectableMechanic && ((ICollectableMechanic)m).PuzzleTargetType == type);
+        return _mechanics.OfType<AbstractIntMechanic>().Any(m => m.Collects(type));
     }
 
     public IMechanic GetMechanic(string key)

@@ -108,7 +108,7 @@ namespace MeldeFen.Match3.Code.Token
 		{
 			var self = this as ICollectableMechanic;
 			return self != null && self.PuzzleTargetType == type
-				|| mechanics.OfType<AbstractIntMechanic>().Any(m => m.IntValue > 0 && m is ICollectableMechanic && ((ICollectableMechanic)m).PuzzleTargetType == type);
+				|| mechanics.OfType<AbstractIntMechanic>().Any(m => m.Collects(type));
 		}
 
 		public bool ContainsMechanic(string key)

@@ -8,10 +8,7 @@ namespace MeldeFen.Match3.Code.Utils
 {
     public static class M3Common
     {
-        public static readonly RectPoint[] NeighbourDirections =
-        {
-            RectPoint.North, RectPoint.East, RectPoint.South, RectPoint.West
-        };
+        public static readonly RectPoint[] NeighbourDirections = CellController.BorderDirections;
 
         /// <summary>
         /// The colour that many steps further round the level's colours, in the order of

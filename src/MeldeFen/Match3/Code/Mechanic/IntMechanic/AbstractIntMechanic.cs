@@ -1,3 +1,4 @@
+using Assets.MeldeFen.Match3;
 using Assets.Scripts.Json;
 using MeldeFen.Match3.Code.Token;
 using Gamelogic.Extensions;
@@ -24,6 +25,15 @@ namespace MeldeFen.Match3.Code.Mechanic.IntMechanic
         protected abstract void UpdateMechanicView();
 
         protected abstract void LoadArgsInternal(JsonArgs args);
+
+        /// <summary>
+        /// True when the mechanic is on and counts toward a goal of this type.
+        /// </summary>
+        public bool Collects(PuzzleTargetType type)
+        {
+            var collectable = this as ICollectableMechanic;
+            return IntValue > 0 && collectable != null && collectable.PuzzleTargetType == type;
+        }
 
         public virtual int ValuesLimit
         {

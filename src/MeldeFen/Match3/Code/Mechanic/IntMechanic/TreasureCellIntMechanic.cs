@@ -13,10 +13,7 @@ namespace MeldeFen.Match3.Code.Mechanic.IntMechanic
     /// </summary>
     public class TreasureCellIntMechanic : AbstractCellIntMechanic
     {
-        public static readonly RectPoint[] TreasureDirections =
-        {
-            RectPoint.North, RectPoint.East, RectPoint.South, RectPoint.West
-        };
+        public static readonly RectPoint[] TreasureDirections = CellController.BorderDirections;
 
         private int _treasureDirection;
 
