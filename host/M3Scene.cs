@@ -12,11 +12,15 @@ using Assets.TK2DEasyBinding.Core;
 using MeldeFen.Match3.Code;
 using MeldeFen.Match3.Code.Mechanic.Behaviour;
 using MeldeFen.Match3.Code.Mechanic.CustomMechanic;
+using MeldeFen.Match3.Code.Control;
 using MeldeFen.Match3.Code.Mechanic.Node;
+using MeldeFen.Match3.Code.Mechanic.Token.LineBomb;
 using MeldeFen.Match3.Code.Mechanic.Token.ResponsiveUI;
 using MeldeFen.Match3.Code.Mock;
 using MeldeFen.Match3.Code.Token;
 using MeldeFen.Match3.Code.Tutorial;
+using MeldeFen.M3Line.Code;
+using MeldeFen.Match3.Token;
 using MeldeFen.TK2DEasyBinding;
 using Gamelogic.Grids;
 using UnityEngine;
@@ -37,7 +41,10 @@ namespace Host
             return dir == null ? "." : dir.FullName;
         }
 
-        public static M3Scene Start(string dataDir, int? seed = null)
+        /// <summary>
+        /// With line set, the launcher's IsLine is ticked and level is its TestLevel.
+        /// </summary>
+        public static M3Scene Start(string dataDir, int? seed = null, bool line = false, int level = 10)
         {
             Engine.Reset();
             if (seed.HasValue) Engine.Seed(seed.Value);
@@ -45,6 +52,8 @@ namespace Host
             Engine.PersistentDataPath = Path.GetFullPath(dataDir);
             var scene = new M3Scene();
             scene.Build();
+            scene.Launcher.IsLine = line;
+            scene.Launcher.TestLevel = level;
             Engine.RunFrames(2);
             return scene;
         }
@@ -56,17 +65,7 @@ namespace Host
             var prefabs = new GameObject("M3Prefabs").AddComponent<M3Prefabs>();
             foreach (var type in types.Where(t => typeof(AbstractToken).IsAssignableFrom(t)))
             {
-                var prefab = Engine.CreatePrefab(type.Name);
-                // The children that token code finds by index or name: a gun's first four show
-                // its directions, a nut's "Nut" is its shell.
-                foreach (var name in typeof(GunToken).IsAssignableFrom(type) ? new[] {"Direction0", "Direction1", "Direction2", "Direction3"}
-                             : typeof(AbstractNutToken).IsAssignableFrom(type) ? new[] {"Nut"} : new string[0])
-                {
-                    Engine.CreatePrefab(name, prefab.transform);
-                }
-                var sprite = Engine.CreatePrefab("Sprite", Engine.CreatePrefab("Scaler", prefab.transform).transform).AddComponent<tk2dSprite>();
-                ((AbstractToken)prefab.AddComponent(type)).sprite = sprite;
-                prefabs.Prefabs.Add(prefab);
+                prefabs.Prefabs.Add(TokenPrefab(type, type.Name));
             }
             foreach (var prefab in prefabs.Prefabs.ToList())
             {
@@ -84,7 +83,7 @@ namespace Host
             Core = root.AddComponent<M3Core>();
             foreach (var type in types.Where(t => typeof(AbstractMechanicBehaviour).IsAssignableFrom(t)))
             {
-                Object.Instantiate(NodePrefab(type, prefabs), mechanics);
+                Object.Instantiate(NodePrefab(type, prefabs, types), mechanics);
             }
 
             var uiRoot = new GameObject("M3UI");
@@ -115,8 +114,32 @@ namespace Host
             Launcher.soundController = new GameObject("Sound").AddComponent<M3SoundController>();
             Launcher.Boosters = new string[0];
             Launcher.M3LineRoot = new GameObject("M3LineRoot");
+            var lineUI = new GameObject("M3LineUI").AddComponent<M3LineUIController>();
+            lineUI.transform.parent = Launcher.M3LineRoot.transform;
+            lineUI.DamageText = new GameObject("DamageText").AddComponent<tk2dTextMesh>();
+            lineUI.DamageText.transform.parent = lineUI.transform;
+            lineUI.EnemySpot = new GameObject("EnemySpot").transform;
+            lineUI.EnemySpot.parent = lineUI.transform;
             Launcher.M3ClassicRoot = new GameObject("M3ClassicRoot");
             Launcher.M3LineEnemiesPanel = new GameObject("M3LineEnemiesPanel");
+        }
+
+        /// <summary>
+        /// A blank token prefab of the class, with the children that token code looks up.
+        /// </summary>
+        private static GameObject TokenPrefab(Type type, string name)
+        {
+            var prefab = Engine.CreatePrefab(name);
+            // The children that token code finds by index or name: a gun's first four show its
+            // directions, a nut's "Nut" is its shell.
+            foreach (var child in typeof(GunToken).IsAssignableFrom(type) ? new[] {"Direction0", "Direction1", "Direction2", "Direction3"}
+                         : typeof(AbstractNutToken).IsAssignableFrom(type) ? new[] {"Nut"} : new string[0])
+            {
+                Engine.CreatePrefab(child, prefab.transform);
+            }
+            var sprite = Engine.CreatePrefab("Sprite", Engine.CreatePrefab("Scaler", prefab.transform).transform).AddComponent<tk2dSprite>();
+            ((AbstractToken)prefab.AddComponent(type)).sprite = sprite;
+            return prefab;
         }
 
         /// <summary>
@@ -124,10 +147,20 @@ namespace Host
         /// a sprite with the children the code looks up by name, a silent clip, or the token
         /// prefab that the field names.
         /// </summary>
-        private static GameObject NodePrefab(Type type, M3Prefabs prefabs)
+        private static GameObject NodePrefab(Type type, M3Prefabs prefabs, List<Type> types)
         {
             var prefab = Engine.CreatePrefab(type.Name);
             var node = prefab.AddComponent(type);
+            if (node is LineMechanicNode line)
+            {
+                line.Heroes = Heroes(prefabs);
+                foreach (var enemyType in types.Where(t => typeof(EnemyController).IsAssignableFrom(t)))
+                {
+                    var enemy = (EnemyController)Engine.CreatePrefab(enemyType.Name).AddComponent(enemyType);
+                    Parts(enemy, prefabs);
+                    line.Enemies.Add(enemy);
+                }
+            }
             foreach (var field in type.GetFields())
             {
                 if (field.FieldType == typeof(Transform) && field.Name == "Cell")
@@ -150,6 +183,25 @@ namespace Host
                         : prefabs.GetTokenByName(field.Name) ?? BlankToken(field.Name, prefabs));
             }
             return prefab;
+        }
+
+        /// <summary>
+        /// The first five heroes of GameBalance's arrivals, each of one colour with a line bomb of
+        /// another kind, and a base attack of 10.
+        /// </summary>
+        private static List<HeroController> Heroes(M3Prefabs prefabs)
+        {
+            var bonuses = new[] {typeof(HorLineBombToken), typeof(VertLineBombToken), typeof(CrossLineBombToken), typeof(XLineBombToken), typeof(AreaLineBombToken)};
+            return GameBalance.heroesArrival.Take(bonuses.Length).Select((arrival, i) =>
+            {
+                var hero = Engine.CreatePrefab(arrival.Value).AddComponent<HeroController>();
+                hero.ArrivesAtLevel = arrival.Key;
+                hero.Attack = 10;
+                hero.Bonus = TokenPrefab(bonuses[i], arrival.Value + "Bonus").GetComponent<AbstractLineBonus>();
+                Parts(hero.Bonus, prefabs);
+                hero.Bonus.SimplySetColor(TokenColor.Red + i);
+                return hero;
+            }).ToList();
         }
 
         /// <summary>
@@ -284,6 +336,15 @@ namespace Host
                     Press(Point(words, 1));
                     Release(Point(words, 3));
                     return Settle();
+                case "drag":
+                    Press(Point(words, 1));
+                    for (var i = 3; i + 3 < words.Length; i += 2)
+                    {
+                        Engine.MousePosition = Core.transform.TransformPoint(Core.map[Point(words, i)]);
+                        Engine.Frame();
+                    }
+                    Release(Point(words, words.Length - 2));
+                    return Settle();
                 case "tap":
                     Press(Point(words, 1));
                     Release(Point(words, 1));
@@ -392,6 +453,11 @@ namespace Host
                 sb.AppendLine(string.Join(" ", cells));
             }
             sb.AppendLine("Moves: " + UI.CurrentStep + "/" + UI.MaxSteps + (UI.State == null ? "" : " " + UI.State));
+            if (Core.Control is LineControl line)
+            {
+                sb.AppendLine("Heroes: " + string.Join(", ", line.Heroes.Select(h => h.name + " " + h.Bonus.Color + " attack " + h.GetAttack())));
+                sb.AppendLine("Enemies: " + string.Join(", ", line.Enemies.Select(e => e.GetType().Name + " " + e.Health + "/" + e.MaxHealth)));
+            }
             var list = UI.transform.Find("Targets");
             var rows = Enumerable.Range(0, list.childCount).Select(list.GetChild).Where(r => r.gameObject.activeSelf).ToList();
             for (var i = 0; i < rows.Count && i < Core.targets.Count; i++)
@@ -409,6 +475,7 @@ namespace Host
             if (!cell.IsVisible) return "##";
             var token = cell.Token;
             var text = token == null ? "empty" : token.GetType().Name.Replace("Token", "") + ":" + token.Color;
+            if (token is AbstractLineBonus bonus) text += "L" + bonus.Level;
             if (token != null)
             {
                 foreach (var key in new[] {"Ice", "Snow", "Fixator", "Crate", "Dirt"})

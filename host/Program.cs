@@ -10,17 +10,21 @@ namespace Host
         {
             if (args.Length == 0 || args[0] != "m3")
             {
-                Console.Error.WriteLine("usage: host m3 [--data DIR] [--seed N]");
+                Console.Error.WriteLine("usage: host m3 [--line [--level N]] [--data DIR] [--seed N]");
                 return 2;
             }
-            var data = Path.Combine(M3Scene.RepoRoot(), "data");
+            // Line mode reads its own settings and puzzle from data/line unless --data names a folder.
+            var lineMode = Array.IndexOf(args, "--line") > 0;
+            var data = Path.Combine(M3Scene.RepoRoot(), lineMode ? "data/line" : "data");
             int? seed = null;
+            var level = 10;
             for (var i = 1; i < args.Length - 1; i++)
             {
                 if (args[i] == "--data") data = args[i + 1];
                 if (args[i] == "--seed") seed = int.Parse(args[i + 1]);
+                if (args[i] == "--level") level = int.Parse(args[i + 1]);
             }
-            var scene = M3Scene.Start(data, seed);
+            var scene = M3Scene.Start(data, seed, lineMode, level);
             Console.Write(scene.Render());
             string line;
             while ((line = Console.ReadLine()) != null)

@@ -1,8 +1,6 @@
 using Assets.TK2DEasyBinding.Bindings;
-using Assets.Tools;
 using MeldeFen.Match3.Code;
 using MeldeFen.Match3.Code.Control;
-using MeldeFen.Lang;
 using MeldeFen.M3Line.Code;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using UnityEngine;
@@ -41,7 +39,7 @@ public class EnemyWrappedItems : MyWrappedItems<EnemyController>
         colorEnemy.OnClickInUI();
         // The path relies on the cloned picture named "Sprite1(Clone)" holding a ColorSprite
         // child; the copied icon is recoloured to match.
-        binding.gameObject.transform.Find("Sprite1(Clone)/ColorSprite").GetComponent<tk2dBaseSprite>().SetSprite(AbstractMonoView<LineControl>.Instance.GetSpriteNameByColor(colorEnemy.Color));
+        binding.gameObject.transform.Find("Sprite1(Clone)/ColorSprite").GetComponent<tk2dBaseSprite>().SetSprite(LineControl.Instance.GetSpriteNameByColor(colorEnemy.Color));
         // Notifies the UI controller that the level data changed.
         Singleton<M3Core>.Instance.UIController.OnChange();
     }

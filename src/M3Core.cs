@@ -236,13 +236,23 @@ public class M3Core : Singleton<M3Core>
 
     /// <summary>
     /// A press on the board goes to the control as the cell under the finger, and so does the
-    /// release.
+    /// release; in between, each other cell that the finger moves onto is a drag there.
     /// </summary>
     public void InitMouseHandlers(tk2dUIItem boardUIItem)
     {
-        boardUIItem.OnDown += () => Control.OnDown(PointUnderMouse(), Input.mousePosition);
-        boardUIItem.OnRelease += () => Control.OnUp(PointUnderMouse(), Input.mousePosition);
+        boardUIItem.OnDown += () =>
+        {
+            _dragPoint = PointUnderMouse();
+            Control.OnDown(_dragPoint.Value, Input.mousePosition);
+        };
+        boardUIItem.OnRelease += () =>
+        {
+            _dragPoint = null;
+            Control.OnUp(PointUnderMouse(), Input.mousePosition);
+        };
     }
+
+    private RectPoint? _dragPoint;
 
     private RectPoint PointUnderMouse()
     {
@@ -253,6 +263,11 @@ public class M3Core : Singleton<M3Core>
 
     private void Update()
     {
+        if (_dragPoint.HasValue && PointUnderMouse() != _dragPoint.Value)
+        {
+            _dragPoint = PointUnderMouse();
+            Control.OnDrag(_dragPoint.Value);
+        }
         if (Control != null && map != null && !PuzzleValues.IsCompleteOrFailed)
         {
             Control.OnFixedUpdate();
@@ -531,6 +546,16 @@ public class M3Core : Singleton<M3Core>
     {
         var grid = RectGrid<CellController>.Rectangle(width, height);
         map = new RectMap(new Vector2(side, side)).WithWindow(new Rect(0, 0, 0, 0)).AlignMiddleCenter(grid).To3DXY();
+    }
+
+    /// <summary>
+    /// The colour tokens where a piece can be put: bombs among them only with withBombs, and only
+    /// the ones that stand free and unfixed with onlyFree.
+    /// </summary>
+    public List<AbstractToken> GetTokensForBonusPosition(bool withBombs, bool onlyFree)
+    {
+        return tokens.Values.Where(t => t is AbstractColorToken && (withBombs || !t.IsBomb)
+            && (!onlyFree || t.IsInteractiveAndFree && !t.IsFixed)).ToList();
     }
 
     public AbstractToken GetInteractiveToken(RectPoint p)

@@ -79,6 +79,7 @@ public class M3Launcher : Singleton<M3Launcher>
     public void SetUpControl()
     {
         m3Core.Control = IsLine ? (IControl) LineControl.Instance : new ClassicM3Control(m3Core);
+        if (IsLine) LineControl.Instance.Level = TestLevel;
     }
 
     public void LoadStandaloneSettings()

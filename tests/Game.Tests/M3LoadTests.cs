@@ -16,10 +16,10 @@ namespace Game.Tests
         /// The shipped data copied to the persistent folder (which the program finds once per
         /// run), with settings that name this puzzle.
         /// </summary>
-        public static string Data(string puzzle, bool loadColors = true)
+        public static string Data(string puzzle, bool loadColors = true, string folder = "data")
         {
             var dir = NewFileUtils.persistentDataPath;
-            foreach (var file in Directory.GetFiles(Path.Combine(M3Scene.RepoRoot(), "data")))
+            foreach (var file in Directory.GetFiles(Path.Combine(M3Scene.RepoRoot(), folder)))
                 System.IO.File.Copy(file, Path.Combine(dir, Path.GetFileName(file)), true);
             var settings = new StandaloneSettings {PuzzleName = puzzle, LoadColors = loadColors};
             File.WriteAllText(Path.Combine(dir, "standalone-settings.json"), JsonFx.Json.JsonWriter.Serialize(settings));

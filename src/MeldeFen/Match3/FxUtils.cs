@@ -2,7 +2,7 @@ using DG.Tweening;
 using MeldeFen.Match3.Code.Mechanic.Node;
 using UnityEngine;
 
-namespace MeldeFen.Match3
+namespace Assets.MeldeFen.Match3
 {
     public static class FxUtils
     {

@@ -85,7 +85,9 @@ namespace MeldeFen.Match3.Code
             }
             puzzle.cells.AddRange(Core.Cells.Values.Select(c => c.ToJson()));
             puzzle.tokens.AddRange(Core.tokens.Values.Select(t => t.ToJson()));
-            puzzle.targets.AddRange(Core.targets.Select(t => new PuzzleTarget {type = t.Type, amount = t.amount, tokenColor = t.tokenColor}));
+            // A goal keeps the args that the file gave it, such as the line mode's enemies.
+            puzzle.targets.AddRange(Core.targets.Select(t => new PuzzleTarget {type = t.Type, amount = t.amount, tokenColor = t.tokenColor,
+                argsList = Core.Puzzle.targets.Where(p => p.type == t.Type && p.tokenColor == t.tokenColor).SelectMany(p => p.argsList).ToList()}));
             return puzzle;
         }
 

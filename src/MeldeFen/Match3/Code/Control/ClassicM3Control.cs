@@ -73,7 +73,7 @@ namespace MeldeFen.Match3.Code.Control
         /// sparing the colours that the puzzle file gives when keepFixedColors is set, and a board
         /// with no move is shuffled in place.
         /// </summary>
-        public void OnPuzzleLoaded()
+        public virtual void OnPuzzleLoaded()
         {
             RemoveMatchesBy3(Core.loadColors);
             if (!IsGoodBoard())
@@ -121,7 +121,7 @@ namespace MeldeFen.Match3.Code.Control
         /// Runs once a frame: waits while anything moves, lets tokens fall, pops the matches,
         /// runs the queued activations, and tells the board when it is still.
         /// </summary>
-        public void OnFixedUpdate()
+        public virtual void OnFixedUpdate()
         {
             if (Core.IsBusy || Core.Gravity.Update()) return;
             Update_Pop();
@@ -156,7 +156,7 @@ namespace MeldeFen.Match3.Code.Control
             }
         }
 
-        public bool IsCreatesBomb(List<AbstractToken> list, AbstractToken host)
+        public virtual bool IsCreatesBomb(List<AbstractToken> list, AbstractToken host)
         {
             return list.Count >= 4;
         }
@@ -164,7 +164,7 @@ namespace MeldeFen.Match3.Code.Control
         /// <summary>
         /// BombMatch4 to BombMatch7 by the size of the group, on the host's cell.
         /// </summary>
-        public AbstractBomb CreateBomb(List<AbstractToken> list, AbstractToken host, List<AbstractToken> collateralBombs)
+        public virtual AbstractBomb CreateBomb(List<AbstractToken> list, AbstractToken host, List<AbstractToken> collateralBombs)
         {
             var node = AbstractMechanicNode<ClassicM3MechanicNode>.Instance;
             var prefabs = new[] {node.BombMatch4, node.BombMatch5, node.BombMatch6, node.BombMatch7};
@@ -212,7 +212,7 @@ namespace MeldeFen.Match3.Code.Control
         /// within half a second fire the bomb there. With the editor's helpers shown, a tap is
         /// also a press on the cell in the editor.
         /// </summary>
-        public void OnDown(RectPoint point, Vector3 position)
+        public virtual void OnDown(RectPoint point, Vector3 position)
         {
             if (Core.IsBusy) return;
             foreach (var listener in Core.OnDownListeners.ToList())
@@ -223,7 +223,7 @@ namespace MeldeFen.Match3.Code.Control
             OnTokenSelected(point, true);
         }
 
-        public void OnUp(RectPoint point, Vector3 position)
+        public virtual void OnUp(RectPoint point, Vector3 position)
         {
             if (!_down.HasValue) return;
             var from = _down.Value;
@@ -252,7 +252,7 @@ namespace MeldeFen.Match3.Code.Control
             SetUpWaitingForShake();
         }
 
-        public void OnDrag(RectPoint point)
+        public virtual void OnDrag(RectPoint point)
         {
         }
 
@@ -294,7 +294,7 @@ namespace MeldeFen.Match3.Code.Control
             _hint.Join(Core.tokens[swap.one + swap.direction].Shake(shaking));
         }
 
-        public void Clear()
+        public virtual void Clear()
         {
             StopHintAnimation();
             _down = null;
@@ -319,7 +319,7 @@ namespace MeldeFen.Match3.Code.Control
             AutoPlayUtils.NextMoveImpl();
         }
 
-        private RectPoint? _down;
+        protected RectPoint? _down;
         private RectPoint? _lastTap;
         private float _lastTapTime;
         private float _hintTime = float.MaxValue;
