@@ -33,6 +33,7 @@ namespace Host
         public M3Core Core;
         public M3UIController UI;
         public M3Launcher Launcher;
+        public TutorialController Lesson;
 
         public static string RepoRoot()
         {
@@ -328,6 +329,8 @@ namespace Host
 
         public string Run(string[] words)
         {
+            // With no puzzle loaded the board has no cells: its commands show the empty board.
+            if (Core.map == null && new[] {"swap", "drag", "tap", "double", "auto", "lesson"}.Contains(words[0])) return Render();
             switch (words[0])
             {
                 case "show":
@@ -380,6 +383,12 @@ namespace Host
                     return Settle();
                 case "click":
                     Click(words[1], words.Length > 2 ? int.Parse(words[2]) : 0);
+                    return Settle();
+                case "lesson":
+                    // The caller's part: new NAME(new TutorialController()).StartStep1().
+                    Lesson = new TutorialController();
+                    var lesson = Activator.CreateInstance(typeof(TutorialController).Assembly.GetType(typeof(TutorialController).Namespace + "." + words[1]), Lesson);
+                    lesson.GetType().GetMethod("StartStep1").Invoke(lesson, null);
                     return Settle();
                 case "undo":
                 case "redo":
@@ -457,6 +466,11 @@ namespace Host
             {
                 sb.AppendLine("Heroes: " + string.Join(", ", line.Heroes.Select(h => h.name + " " + h.Bonus.Color + " attack " + h.GetAttack())));
                 sb.AppendLine("Enemies: " + string.Join(", ", line.Enemies.Select(e => e.GetType().Name + " " + e.Health + "/" + e.MaxHealth)));
+            }
+            if (Lesson != null && Lesson.Instructor != null)
+            {
+                sb.AppendLine("Lesson: " + Lesson.Instructor.TextMesh.text);
+                if (!Core.allowChecks) sb.AppendLine("Allowed: " + string.Join(", ", Core.AllowedPoints.Select(p => p.X + " " + p.Y)));
             }
             var list = UI.transform.Find("Targets");
             var rows = Enumerable.Range(0, list.childCount).Select(list.GetChild).Where(r => r.gameObject.activeSelf).ToList();

@@ -268,7 +268,8 @@ public class M3Core : Singleton<M3Core>
             _dragPoint = PointUnderMouse();
             Control.OnDrag(_dragPoint.Value);
         }
-        if (Control != null && map != null && !PuzzleValues.IsCompleteOrFailed)
+        // After a win the board goes on until the bombs left have gone off and it is still.
+        if (Control != null && map != null && !PuzzleValues.IsFailed && !PuzzleValues.AllBombsCleared)
         {
             Control.OnFixedUpdate();
         }
@@ -482,6 +483,12 @@ public class M3Core : Singleton<M3Core>
     /// </summary>
     public void OnBoardStill()
     {
+        // After a win the bombs left go off, until none is left.
+        if (PuzzleValues.IsComplete)
+        {
+            Control.ClearBombsOnWin();
+            return;
+        }
         // The checks run once after each move and once after a load, not on every still frame.
         if (!_endChecksPending) return;
         if (_move != null)

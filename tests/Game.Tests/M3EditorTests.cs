@@ -110,13 +110,27 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AutoPlayMakesMovesUntilTheLevelEnds()
+        public void ATokenInsertedInTheEditorSwitchesOnNoMechanicItDoesNotHave()
         {
-            var scene = M3Scene.Start(M3LoadTests.Data("classic_01"), 1);
-            Do(scene, "auto 40");
-            Assert.True(scene.Core.PuzzleValues.IsCompleteOrFailed);
-            Assert.True(scene.Core.steps <= scene.Core.maxSteps);
-            Assert.Contains(scene.UI.State, new[] {"Win", "OutOfMoves"});
+            var scene = Play(5, 10, Three);
+            Do(scene, "tool ConeToken");
+            Do(scene, "tap 0 3");
+            Assert.False(scene.Core.Mechanics.ContainsKey("Dirt"));
+        }
+
+        /// <summary>
+        /// At the win the bombs left go off (and those they make), and the board refills until it
+        /// is full and still.
+        /// </summary>
+        [Fact]
+        public void AutoPlayWinsAndTheBombsLeftGoOffUntilTheBoardIsFull()
+        {
+            var scene = M3Scene.Start(M3LoadTests.Data("classic_01"), 3);
+            var text = Do(scene, "auto 40");
+            Assert.Equal("Win", scene.UI.State);
+            Assert.True(scene.Core.PuzzleValues.AllBombsCleared);
+            Assert.DoesNotContain("empty", text);
+            Assert.DoesNotContain("Bomb", text);
         }
     }
 }

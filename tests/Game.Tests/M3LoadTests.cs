@@ -63,6 +63,14 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WithNoPuzzleLoadedTheBoardCommandsShowTheEmptyBoard()
+        {
+            var scene = M3Scene.Start(Data("missing"));
+            Assert.Null(scene.Core.map);
+            Assert.Equal(scene.Render(), scene.Run(new[] {"swap", "0", "0", "1", "0"}));
+        }
+
+        [Fact]
         public void WithoutLoadColorsTheTokensGetRandomColoursOfTheLevelsPalette()
         {
             UnityEngine.Engine.Seed(7);

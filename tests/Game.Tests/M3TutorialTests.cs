@@ -1,6 +1,5 @@
-using MeldeFen.Match3.Code.Tutorial;
+using Host;
 using Xunit;
-using static Game.Tests.M3PlayTests;
 
 namespace Game.Tests
 {
@@ -9,15 +8,16 @@ namespace Game.Tests
         [Fact]
         public void TheMatchLessonLetsOnlyItsGuidedSwapThroughAndThenFreesTheBoard()
         {
-            var scene = Play(5, 10, "BGPBG", "GPBBR", "PBGRP", "BGPRG", "PPBPG");
-            var controller = new TutorialController();
-            new LearnHowToMatch3(controller).StartStep1();
-            Swap(scene, 2, 0, 2, 1);
+            var scene = M3Scene.Start(M3LoadTests.Data("lessons_01", true, "data/lessons"));
+            var text = scene.Run(new[] {"lesson", "LearnHowToMatch3"});
+            Assert.Contains("Lesson: Learn/learn_match3_1", text);
+            Assert.Contains("Allowed: 4 3, 3 3", text);
+            scene.Run(new[] {"swap", "6", "5", "7", "5"});
             Assert.Equal(0, scene.Core.steps);
-            Swap(scene, 4, 3, 3, 3);
+            text = scene.Run(new[] {"swap", "4", "3", "3", "3"});
             Assert.Equal(1, scene.Core.steps);
-            Assert.True(scene.Core.allowChecks);
-            Assert.Equal("Learn/learn_match3_2", controller.Instructor.TextMesh.text);
+            Assert.Contains("Lesson: Learn/learn_match3_2", text);
+            Assert.DoesNotContain("Allowed:", text);
         }
     }
 }

@@ -191,7 +191,7 @@ namespace MeldeFen.Match3.Code.Control
         {
             AbstractToken bomb;
             if (!Core.tokens.TryGetValue(point, out bomb) || !bomb.IsBomb || !bomb.IsInteractiveAndFree) return;
-            if (Core.IsBusy || Core.steps >= Core.maxSteps) return;
+            if (Core.IsBusy || Core.PuzzleValues.IsCompleteOrFailed || Core.steps >= Core.maxSteps) return;
             Core.StartMove("bomb");
             Core.PopTokens(new M3Core.PopContext {host = bomb, tokens = Core.Lock(new HashSet<AbstractToken> {bomb})});
         }
@@ -203,7 +203,10 @@ namespace MeldeFen.Match3.Code.Control
             {
                 Core.PopTokens(new M3Core.PopContext {tokens = Core.Lock(bombs)});
             }
-            Core.PuzzleValues.AllBombsCleared = true;
+            else
+            {
+                Core.PuzzleValues.AllBombsCleared = true;
+            }
         }
 
         /// <summary>

@@ -117,11 +117,12 @@ namespace MeldeFen.Match3.Code.Token
 		}
 
 		/// <summary>
-		/// The editor put this token on the board: its mechanics set up what the level needs.
+		/// The editor put this token on the board: the mechanics it has (not those at level 0) set up
+		/// what the level needs.
 		/// </summary>
 		public virtual void RunOnEditorInsert()
 		{
-			foreach (var mechanic in mechanics.OfType<AbstractMechanic>())
+			foreach (var mechanic in mechanics.OfType<AbstractMechanic>().Where(m => !(m is AbstractIntMechanic i) || i.IntValue > 0))
 			{
 				mechanic.RunOnEditorInsert();
 			}
