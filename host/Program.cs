@@ -8,9 +8,10 @@ namespace Host
     {
         public static int Main(string[] args)
         {
+            if (args.Length > 0 && args[0] == "game") return Game(args);
             if (args.Length == 0 || args[0] != "m3")
             {
-                Console.Error.WriteLine("usage: host m3 [--line [--level N]] [--data DIR] [--seed N]");
+                Console.Error.WriteLine("usage: host m3 [--line [--level N]] [--data DIR] [--seed N]\n       host game [--save DIR] [--seed N]");
                 return 2;
             }
             // Line mode reads its own settings and puzzle from data/line unless --data names a folder.
@@ -26,15 +27,37 @@ namespace Host
             }
             var scene = M3Scene.Start(data, seed, lineMode, level);
             Console.Write(scene.Render());
+            return Commands(scene.Run);
+        }
+
+        /// <summary>
+        /// Runs each line of standard input as a command until quit, printing what it returns.
+        /// </summary>
+        private static int Commands(Func<string[], string> run)
+        {
             string line;
             while ((line = Console.ReadLine()) != null)
             {
                 var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length == 0) continue;
                 if (words[0] == "quit") break;
-                Console.Write(scene.Run(words));
+                Console.Write(run(words));
             }
             return 0;
+        }
+
+        private static int Game(string[] args)
+        {
+            string save = null;
+            int? seed = null;
+            for (var i = 1; i < args.Length - 1; i++)
+            {
+                if (args[i] == "--save") save = args[i + 1];
+                if (args[i] == "--seed") seed = int.Parse(args[i + 1]);
+            }
+            GameScene.Start(save, seed);
+            Console.Write(GameScene.Render());
+            return Commands(GameScene.Run);
         }
     }
 }

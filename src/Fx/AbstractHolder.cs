@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Fx;
 using PathologicalGames;
 using Assets.TK2DEasyBinding.Core;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Fx;
 using PathologicalGames;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using UnityEngine.SceneManagement;
@@ -95,9 +94,9 @@ namespace Fx
         /// <summary>
         /// Fades to black and stays black, so a later FadeOut is needed to reveal the scene.
         /// </summary>
-        public void FadeIn(System.Action action)
+        public void FadeIn(System.Action action, float duration = ShortDuration)
         {
-            FadeInOut(action, ShortDuration, true);
+            FadeInOut(action, duration, true);
         }
 
         public void FadeOut()

@@ -28,6 +28,23 @@ namespace I2.Loc
             set { currentLanguage = value; }
         }
 
+        /// <summary>
+        /// English, then each language that has a table, in the order they were added.
+        /// </summary>
+        public static List<string> GetAllLanguages()
+        {
+            var languages = new List<string> {"English"};
+            foreach (var language in Translations.Keys)
+            {
+                if (!languages.Contains(language))
+                {
+                    languages.Add(language);
+                }
+            }
+
+            return languages;
+        }
+
         public static string GetTranslation(string term)
         {
             if (term == null)

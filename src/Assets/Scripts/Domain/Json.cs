@@ -146,7 +146,7 @@ namespace Assets.Scripts.Domain
         /// </summary>
         public List<string> GetOpenFloorKeys()
         {
-            var indexData = MeldeFen.TK2DEasyBinding.MonoView.AbstractLazySingleton<State.StateHolder>.Instance.Index;
+            var indexData = global::MeldeFen.TK2DEasyBinding.MonoView.AbstractLazySingleton<State.StateHolder>.Instance.Index;
             var rlt = new List<string>();
             foreach (var key in FloorStates.Keys)
             {

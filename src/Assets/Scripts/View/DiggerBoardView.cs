@@ -1,12 +1,8 @@
 using System;
 using Assets.MeldeFen.Common.Utils;
 using Assets.Scripts.View.Attribute;
-using Core;
-using Assets.Scripts.RollReward;
-using MeldeFen.Match3.Code.Inventor;
 using MeldeFen.Match3.Code.Mock;
 using MeldeFen.Match3.Code.Puzzle;
-using MeldeFen.Match3.JsonUtil;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using System.Linq.Expressions;
 
@@ -31,7 +27,7 @@ namespace Assets.Scripts.View {
         /// </summary>
         public override bool OnBackButton() {
             Close();
-            Attribute.Views.Get<global::View.TitleViewHandler>().Open();
+            Attribute.Views.Get<TitleViewHandler>().Open();
             return true;
         }
 

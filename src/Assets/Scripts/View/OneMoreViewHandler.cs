@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq.Expressions;
+using Analytics;
+using Assets.Scripts.Domain;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using DG.Tweening;
 using Gamelogic.Extensions;
@@ -25,6 +28,77 @@ namespace Assets.Scripts.View
     [BindingValue("OneMoreView")]
     public class OneMoreViewHandler : MyViewHandler<OneMoreViewHandler>
     {
+
+        protected static Dictionary<string, int> solutionOnLevels
+        {
+            get { return InputController.save.solutionOnLevels; }
+        }
+
+        protected static string levelName
+        {
+            
+            get  { return AbstractLazySingleton<Settings>.Instance.GetLevelName();}
+
+        }
+        
+        protected static string baseLevelName
+        {
+            
+            get  { return AbstractLazySingleton<Settings>.Instance.GetBaseLevelName();}
+
+        }
+
+        protected static JsonPuzzle puzzle
+        {
+            get{ return AbstractLazySingleton<State.StateHolder>.Instance.HopoverPuzzle;}
+        }
+
+        public void AddOneWalkthroughStep()
+        {
+            if (!HasSolution)
+            {
+                solutionOnLevels.Add(levelName, 0);
+            }
+
+            solutionOnLevels[levelName] =
+                Mathf.Clamp(solutionOnLevels[levelName] + 1, 0,
+                    puzzle.solution.Count + Singleton<InputController>.Instance.GetNotJumpingMapEntities().Count);
+
+            print("current solution state: " + solutionOnLevels[levelName]);
+            
+            Constants.UpdateHintsText();
+
+            AbstractLazySingleton<State.StateHolder>.Instance.SaveGame();
+            
+
+            GATracker.Instance.LogEvent("In-Game Store", "Purchase", "HopoverWalkthroughStep", 1);
+
+             GATracker.Instance.LogEvent("ItemsUsed", "HopoverWalkthroughStep", AbstractLazySingleton<Settings>.Instance.levelNumber.ToString("D5"), 1);
+
+        }
+
+        public bool HasSolutionAndAlreadyOpened
+        {
+            get { return HasSolution && solutionOnLevels[levelName] > Singleton<InputController>.Instance.GetNotJumpingMapEntities().Count; }
+        }
+
+        public bool HasSolution
+        {
+            get { return solutionOnLevels.ContainsKey(levelName); }
+            
+        }
+
+        public bool HasSolutionOnStep(int stepNumber)
+        {
+            return HasSolution && solutionOnLevels[levelName] >= stepNumber;
+        }
+
+        public static void ShowWalkthrough()
+        {
+            var input = Singleton<InputController>.Instance;
+
+            input.HighlightSolutionStep();
+        }
 
         protected override Expression<Func<object>> propertyExpression
         {

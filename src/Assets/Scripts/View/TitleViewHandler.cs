@@ -1,14 +1,11 @@
 using Analytics;
 using Assets.Scripts.View.Attribute;
-using Assets.Scripts.View.Binding;
-using Assets.Scripts.View.ExpressionHelper;
 using Assets.Scripts.View.Handler;
 using Audio;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using DG.Tweening;
 using Fx;
 using I2.Loc;
-using Model;
 using State;
 using System;
 using System.Linq.Expressions;

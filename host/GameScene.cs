@@ -1,0 +1,247 @@
+// The wider game built in code, as its Unity scenes would hold it: a builder for each scene the code
+// loads by name, and a blank placeholder prefab for each view it loads from Resources/Core, with one
+// binding per key of the view's key class.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using Assets.MeldeFen.Common.Utils;
+using Assets.Scripts;
+using Assets.Scripts.View;
+using Assets.TK2DEasyBinding.Bindings;
+using Assets.TK2DEasyBinding.Core;
+using MeldeFen.TK2DEasyBinding.MonoView;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using View;
+using View.MonoView;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+    public static class GameScene
+    {
+        public const string FirstScene = "TitleScene";
+
+        /// <summary>
+        /// The scenes by the names the code loads; each builder makes the scene's objects.
+        /// </summary>
+        public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
+        {
+            {FirstScene, BuildTitle}
+        };
+
+        /// <summary>
+        /// The views that load from Resources/Core/NAME, with their key classes.
+        /// </summary>
+        public static readonly Dictionary<string, Type> Views = new Dictionary<string, Type>
+        {
+            {"TitleView", typeof(TitleVM)}, {"MessageView", typeof(MessageView)}, {"SettingsView", typeof(SettingsView)},
+            {"LanguageSelectView", typeof(LanguageSelectView)}, {"ResourceEmitterView", typeof(ResourceEmitterBindingView)}
+        };
+
+        /// <summary>
+        /// Keys bound to a list, with the class of its items (a binding per public field).
+        /// </summary>
+        public static readonly Dictionary<string, Type> Lists = new Dictionary<string, Type>
+        {
+            {"LanguageSelectView.Languages", typeof(LanguageItem)}
+        };
+
+        /// <summary>
+        /// Keys shown as text besides those ending in Text; Is and Has keys are visibility,
+        /// Sprite and Color keys set those, and the others are buttons.
+        /// </summary>
+        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate"};
+
+        /// <summary>
+        /// Starts the game as the player would: the persistent data folder (a new temporary one
+        /// when saveDir is null), the bundled text assets from data/Resources, the prefabs, then
+        /// the first scene.
+        /// </summary>
+        public static void Start(string saveDir, int? seed = null)
+        {
+            Engine.Reset();
+            if (seed.HasValue) Engine.Seed(seed.Value);
+            Engine.IsEditor = true;
+            Engine.PersistentDataPath = Path.GetFullPath(saveDir ?? Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N")));
+            // A new process in Unity: NewFileUtils looks for its folders again.
+            typeof(NewFileUtils).GetField("_persistentDataPaths", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            var resources = Path.Combine(M3Scene.RepoRoot(), "data", "Resources");
+            foreach (var file in Directory.GetFiles(resources, "*.json", SearchOption.AllDirectories))
+            {
+                var name = Path.ChangeExtension(Path.GetRelativePath(resources, file), null).Replace('\\', '/');
+                Engine.RegisterResource(name, new TextAsset(File.ReadAllText(file)));
+            }
+            foreach (var view in Views)
+            {
+                Engine.RegisterResource("Core/" + view.Key, ViewPrefab(view.Key, view.Value));
+            }
+            var black = Engine.CreatePrefab("BlackView");
+            black.AddComponent<tk2dSprite>();
+            Engine.RegisterResource("Core/BlackView", black);
+            foreach (var scene in Scenes)
+            {
+                Engine.RegisterScene(scene.Key, scene.Value);
+            }
+            SceneManager.LoadScene(FirstScene);
+            Settle();
+        }
+
+        /// <summary>
+        /// What every scene holds: the binding root, the UI audio and the back key.
+        /// </summary>
+        public static void BuildCommon()
+        {
+            var ui = new GameObject("UI");
+            ui.AddComponent<EasyBindingRoot>();
+            ui.AddComponent<EasyBinding>();
+            var audio = new GameObject("tk2dUIAudioManager");
+            audio.AddComponent<AudioSource>();
+            audio.AddComponent<tk2dUIAudioManager>();
+            new GameObject("KeyListener").AddComponent<KeyListener>();
+        }
+
+        private static void BuildTitle()
+        {
+            BuildCommon();
+            var title = (GameObject)Object.Instantiate(Resources.Load("Core/TitleView"));
+            title.AddComponent<EasyBindingRoot>();
+            title.GetComponent<TitleViewHandler>().BgMusic = new AudioClip {name = "BgMusic"};
+        }
+
+        /// <summary>
+        /// A view prefab: its handler (NAME or NAMEHandler), the root visibility binding
+        /// KEYS.IsVisible, and a child with one binding for each other key.
+        /// </summary>
+        public static GameObject ViewPrefab(string name, Type keys)
+        {
+            var prefab = Engine.CreatePrefab(name);
+            var handler = (MonoAchetype)prefab.AddComponent(keys.Assembly.GetTypes().First(t => t.Name == name + "Handler" || t.Name == name && typeof(MonoAchetype).IsAssignableFrom(t)));
+            handler.Path = name;
+            prefab.AddComponent<tk2dVisibilityBinding>().Path = keys.Name + ".IsVisible";
+            foreach (var key in keys.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.Name != "IsVisible"))
+            {
+                Bind(prefab.transform, key.Name, keys.Name + "." + key.Name);
+            }
+            foreach (var field in handler.GetType().GetFields().Where(f => f.FieldType == typeof(tk2dBaseSprite)))
+            {
+                field.SetValue(handler, Engine.CreatePrefab(field.Name, prefab.transform).AddComponent<tk2dSprite>());
+            }
+            return prefab;
+        }
+
+        private static void Bind(Transform parent, string key, string path)
+        {
+            var go = Engine.CreatePrefab(key, parent);
+            if (Lists.ContainsKey(path))
+            {
+                var row = Engine.CreatePrefab(key + "Row");
+                var layout = row.AddComponent<tk2dUILayout>();
+                foreach (var field in Lists[path].GetFields())
+                {
+                    Bind(row.transform, field.Name, field.Name);
+                }
+                var items = go.AddComponent<tk2dItemsBinding>();
+                items.PrefabItem = layout;
+                items.Path = path;
+            }
+            else if (key.StartsWith("Is") || key.StartsWith("Has"))
+                go.AddComponent<tk2dVisibilityBinding>().Path = path;
+            else if (key.EndsWith("Sprite"))
+            {
+                go.AddComponent<tk2dSprite>();
+                go.AddComponent<tk2dSpriteBinding>().Path = path;
+            }
+            else if (key.EndsWith("Color"))
+            {
+                go.AddComponent<tk2dSprite>();
+                go.AddComponent<tk2dColorBinding>().Path = path;
+            }
+            else if (key.EndsWith("Text") || TextKeys.Contains(key))
+            {
+                go.AddComponent<tk2dTextMesh>();
+                go.AddComponent<tk2dTextBinding>().Path = path;
+            }
+            else
+            {
+                go.AddComponent<tk2dUIItem>();
+                go.AddComponent<tk2dOnClickBinding>().Path = path;
+            }
+        }
+
+        /// <summary>
+        /// Runs two seconds of frames: the fades, the view tweens and a scene load end in that time.
+        /// </summary>
+        public static void Settle()
+        {
+            Engine.RunSeconds(2);
+        }
+
+        public static string Run(string[] words)
+        {
+            switch (words[0])
+            {
+                case "show":
+                    return Render();
+                case "click":
+                    Click(words[1], words.Length > 2 ? int.Parse(words[2]) : 0);
+                    return Render();
+                case "key":
+                    Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+                    Settle();
+                    return Render();
+                default:
+                    return "unknown command: " + words[0] + "\n";
+            }
+        }
+
+        /// <summary>
+        /// Clicks the button bound to the path in an open view, or row I of the list bound to it.
+        /// </summary>
+        public static void Click(string path, int index = 0)
+        {
+            var list = Object.FindObjectsOfType<tk2dItemsBinding>().FirstOrDefault(l => l.Path == path);
+            var button = list != null
+                ? list.ItemBindings[index].Bindings.Root.GetComponentInChildren<tk2dUIItem>()
+                : Object.FindObjectsOfType<tk2dOnClickBinding>().First(b => b.Path == path).GetComponent<tk2dUIItem>();
+            button.SimulateClick();
+            Settle();
+        }
+
+        /// <summary>
+        /// The scene's name, then each open view: its texts, sprites, lists and visibility flags.
+        /// </summary>
+        public static string Render()
+        {
+            var sb = new StringBuilder();
+            sb.AppendLine("Scene: " + SceneManager.GetActiveScene().name);
+            foreach (var view in Object.FindObjectsOfType<MonoAchetype>().Where(v => Views.ContainsKey(v.Path ?? "")))
+            {
+                sb.AppendLine("View: " + view.Path);
+                foreach (var binding in view.GetComponentsInChildren<tk2dBinding>(true).Where(b => b.gameObject != view.gameObject && (b is tk2dItemsBinding || b.GetComponentInParent<tk2dItemsBinding>() == null)))
+                {
+                    var text = Text(binding);
+                    if (text != null) sb.AppendLine("  " + binding.Path + ": " + text);
+                }
+            }
+            return sb.ToString();
+        }
+
+        private static string Text(tk2dBinding binding)
+        {
+            if (binding is tk2dVisibilityBinding) return binding.gameObject.activeSelf ? "visible" : "hidden";
+            if (binding is tk2dTextBinding) return (string)binding.Value();
+            if (binding is tk2dSpriteBinding)
+            {
+                var sprite = binding.GetComponent<tk2dBaseSprite>().CurrentSprite;
+                return sprite == null ? "" : sprite.name;
+            }
+            if (binding is tk2dItemsBinding items)
+                return string.Join(", ", items.ItemBindings.Select(i => string.Join(" ", i.Bindings.Root.GetComponentsInChildren<tk2dBinding>().Select(Text).Where(t => t != null))));
+            return null;
+        }
+    }
+}

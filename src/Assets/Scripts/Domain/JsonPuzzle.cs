@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Assets.Scripts.Domain
+{
+    public class JsonPuzzle
+    {
+        public List<int[]> solution = new List<int[]>();
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+using Platform.SavedGame;
+
+namespace Assets.Scripts.Domain
+{
+    /// <summary>
+    /// The player's save. A fresh install starts from these values.
+    /// </summary>
+    public class JsonSave : ISave
+    {
+        public List<string> completed = new List<string>();
+        public int currentM3Puzzle = 1;
+        public int lives = 5;
+        public int hints;
+        public int bunldeVersionCode;
+        public bool isMusicOff;
+        public bool isSoundOff;
+        public DateTime cloudTimestamp;
+
+        public long Version { get; set; }
+
+        public bool IsCloudSaveEnabled { get; set; }
+
+        public void SetCloudTimestamp(DateTime timestamp)
+        {
+            cloudTimestamp = timestamp;
+        }
+    }
+}

@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using Assets.Scripts.Domain;
+using Host;
+using JsonFx.Json;
+using State;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class GameStartTests
+    {
+        private static string NewSaveDir(JsonSave save = null)
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            if (save != null) File.WriteAllText(Path.Combine(dir, "save.json"), JsonWriter.Serialize(save));
+            return dir;
+        }
+
+        private static JsonSave SavedFile(string dir)
+        {
+            return JsonReader.Deserialize<JsonSave>(File.ReadAllText(Path.Combine(dir, "save.json")));
+        }
+
+        [Fact]
+        public void FirstRunShowsTheNewSaveAndWritesIt()
+        {
+            var dir = NewSaveDir();
+            GameScene.Start(dir);
+            var screen = GameScene.Render();
+            Assert.Contains("TitleVM.M3Puzzle: 1\n", screen);
+            Assert.Contains("TitleVM.M3Lives: 5\n", screen);
+            Assert.DoesNotContain("View: MessageView", screen);
+            var saved = SavedFile(dir);
+            Assert.Equal(1, saved.bunldeVersionCode);
+            Assert.Equal(1, saved.Version);
+        }
+
+        [Fact]
+        public void SoundButtonIsSavedAndReadOnTheNextRun()
+        {
+            var dir = NewSaveDir();
+            GameScene.Start(dir);
+            GameScene.Click("TitleVM.OpenSettings");
+            GameScene.Click("SettingsView.SoundButton");
+            Assert.True(SavedFile(dir).isSoundOff);
+
+            GameScene.Start(dir);
+            Assert.True(StateHolder.Instance.Save.isSoundOff);
+            GameScene.Click("TitleVM.OpenSettings");
+            Assert.Contains("SettingsView.IsSoundOff: visible", GameScene.Render());
+        }
+
+        [Fact]
+        public void SaveWithMostVersionsWinsAndEachSaveCountsUp()
+        {
+            var dir = NewSaveDir(new JsonSave {Version = 7, hints = 4, bunldeVersionCode = 1});
+            GameScene.Start(dir);
+            Assert.Equal(4, StateHolder.Instance.Save.hints);
+            StateHolder.Instance.SaveGame();
+            Assert.Equal(8, SavedFile(dir).Version);
+        }
+
+        [Fact]
+        public void UpdateWithProgressOffersAHint()
+        {
+            var save = new JsonSave {hints = 2};
+            save.completed.Add("1");
+            var dir = NewSaveDir(save);
+            GameScene.Start(dir);
+            Assert.Contains("MessageView.Text: thank_you_for_update", GameScene.Render());
+            GameScene.Click("MessageView.Click");
+            Assert.Equal(3, SavedFile(dir).hints);
+            Assert.Equal(1, SavedFile(dir).bunldeVersionCode);
+            Assert.DoesNotContain("View: MessageView", GameScene.Render());
+        }
+
+        [Fact]
+        public void PastTheLastPuzzleNewLevelsAreComingSoon()
+        {
+            var dir = NewSaveDir(new JsonSave {currentM3Puzzle = 4, bunldeVersionCode = 1});
+            GameScene.Start(dir);
+            GameScene.Click("TitleVM.PlayM3");
+            var screen = GameScene.Render();
+            Assert.Contains("Scene: TitleScene", screen);
+            Assert.Contains("MessageView.Text: new_levels_coming_soon", screen);
+        }
+
+        [Fact]
+        public void EscapeClosesTheTopmostViewFirst()
+        {
+            GameScene.Start(NewSaveDir());
+            GameScene.Click("TitleVM.OpenSettings");
+            GameScene.Click("SettingsView.LanguageButton");
+            GameScene.Run(new[] {"key", "Escape"});
+            var screen = GameScene.Render();
+            Assert.Contains("View: SettingsView", screen);
+            Assert.DoesNotContain("View: LanguageSelectView", screen);
+            GameScene.Run(new[] {"key", "Escape"});
+            screen = GameScene.Render();
+            Assert.Contains("View: TitleView", screen);
+            Assert.DoesNotContain("View: SettingsView", screen);
+        }
+
+        [Fact]
+        public void LanguagePickSetsTheLanguage()
+        {
+            I2.Loc.LocalizationManager.AddTranslation("Deutsch", "completed_text", "{0}% geschafft");
+            GameScene.Start(NewSaveDir());
+            GameScene.Click("TitleVM.OpenSettings");
+            GameScene.Click("SettingsView.LanguageButton");
+            GameScene.Click("LanguageSelectView.Languages", 1);
+            Assert.Equal("Deutsch", I2.Loc.LocalizationManager.CurrentLanguage);
+            Assert.Contains("SettingsView.LanguageSprite: Deutsch", GameScene.Render());
+        }
+
+        [Fact]
+        public void ResetProgressStartsANewSave()
+        {
+            var dir = NewSaveDir(new JsonSave {currentM3Puzzle = 3, bunldeVersionCode = 1, Version = 5});
+            GameScene.Start(dir);
+            GameScene.Click("TitleVM.OpenSettings");
+            GameScene.Click("SettingsView.ResetGameProgress");
+            Assert.Equal(1, SavedFile(dir).currentM3Puzzle);
+            Assert.Equal(6, SavedFile(dir).Version);
+            GameScene.Click("SettingsView.Back");
+            Assert.Contains("TitleVM.M3Puzzle: 1\n", GameScene.Render());
+        }
+    }
+}
