@@ -21,8 +21,8 @@ public class Prefabs : Singleton<Prefabs>
     public Transform tutorialFinger;
     public Transform helmet;
 
-    public CellController cell;
-    public CellController hexCell;
+    public Assets.Scripts.Grid.CellController cell;
+    public Assets.Scripts.Grid.CellController hexCell;
     public Transform hexGridPart;
 
     public MapEntity cat;

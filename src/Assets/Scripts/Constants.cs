@@ -78,6 +78,21 @@ namespace Assets.Scripts
             return sequence.SetDelay(delay);
         }
 
+        /// <summary>
+        /// Sets every sprite and text under the transform to the alpha at once.
+        /// </summary>
+        public static void FadeTransformNow(Transform transform, float alpha)
+        {
+            foreach (var sprite in transform.GetComponentsInChildren<tk2dBaseSprite>())
+            {
+                SetAlpha(sprite, alpha);
+            }
+            foreach (var label in transform.GetComponentsInChildren<tk2dTextMesh>())
+            {
+                SetAlpha(label, alpha);
+            }
+        }
+
         public static Tween Fade(tk2dBaseSprite sprite, float endValue, float duration)
         {
             return sprite.DOFade(endValue, duration);

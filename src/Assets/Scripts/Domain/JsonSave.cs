@@ -17,6 +17,7 @@ namespace Assets.Scripts.Domain
         public bool isMusicOff;
         public bool isSoundOff;
         public DateTime cloudTimestamp;
+        public Dictionary<string, SleepyList> sleepyLists = new Dictionary<string, SleepyList>();
 
         public long Version { get; set; }
 
