@@ -9,9 +9,11 @@ using System.Reflection;
 using System.Text;
 using Assets.MeldeFen.Common.Utils;
 using Assets.Scripts;
+using Assets.Scripts.Grid;
 using Assets.Scripts.View;
 using Assets.TK2DEasyBinding.Bindings;
 using Assets.TK2DEasyBinding.Core;
+using Gamelogic.Grids;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -30,7 +32,7 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
         {
-            {FirstScene, BuildTitle}
+            {FirstScene, BuildTitle}, {"HopoverScene", HopoverScene.Build}
         };
 
         /// <summary>
@@ -39,7 +41,8 @@ namespace Host
         public static readonly Dictionary<string, Type> Views = new Dictionary<string, Type>
         {
             {"TitleView", typeof(TitleVM)}, {"MessageView", typeof(MessageView)}, {"SettingsView", typeof(SettingsView)},
-            {"LanguageSelectView", typeof(LanguageSelectView)}, {"ResourceEmitterView", typeof(ResourceEmitterBindingView)}
+            {"LanguageSelectView", typeof(LanguageSelectView)}, {"ResourceEmitterView", typeof(ResourceEmitterBindingView)},
+            {"BoardView", typeof(BoardView)}
         };
 
         /// <summary>
@@ -189,6 +192,10 @@ namespace Host
                 case "click":
                     Click(words[1], words.Length > 2 ? int.Parse(words[2]) : 0);
                     return Render();
+                case "jump":
+                    HopoverScene.Jump(new RectPoint(int.Parse(words[1]), int.Parse(words[2])), new RectPoint(int.Parse(words[3]), int.Parse(words[4])));
+                    Settle();
+                    return Render();
                 case "key":
                     Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
                     Settle();
@@ -212,7 +219,8 @@ namespace Host
         }
 
         /// <summary>
-        /// The scene's name, then each open view: its texts, sprites, lists and visibility flags.
+        /// The scene's name, then each open view: its texts, sprites, lists and visibility flags,
+        /// and the hop-over board where the scene has one.
         /// </summary>
         public static string Render()
         {
@@ -227,6 +235,7 @@ namespace Host
                     if (text != null) sb.AppendLine("  " + binding.Path + ": " + text);
                 }
             }
+            if (Object.FindObjectOfType<GridBuilder>() != null) sb.Append(HopoverScene.Render());
             return sb.ToString();
         }
 

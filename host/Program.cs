@@ -1,6 +1,8 @@
 // The host: does Unity's part for one scene, then reads commands from standard input.
 using System;
 using System.IO;
+using Assets.Scripts;
+using UnityEngine.SceneManagement;
 
 namespace Host
 {
@@ -11,7 +13,7 @@ namespace Host
             if (args.Length > 0 && args[0] == "game") return Game(args);
             if (args.Length == 0 || args[0] != "m3")
             {
-                Console.Error.WriteLine("usage: host m3 [--line [--level N]] [--data DIR] [--seed N]\n       host game [--save DIR] [--seed N]");
+                Console.Error.WriteLine("usage: host m3 [--line [--level N]] [--data DIR] [--seed N]\n       host game [--save DIR] [--seed N] [--hopover N]");
                 return 2;
             }
             // Line mode reads its own settings and puzzle from data/line unless --data names a folder.
@@ -50,12 +52,20 @@ namespace Host
         {
             string save = null;
             int? seed = null;
+            var level = 0;
             for (var i = 1; i < args.Length - 1; i++)
             {
                 if (args[i] == "--save") save = args[i + 1];
                 if (args[i] == "--seed") seed = int.Parse(args[i + 1]);
+                if (args[i] == "--hopover") level = int.Parse(args[i + 1]);
             }
             GameScene.Start(save, seed);
+            if (level > 0)
+            {
+                Settings.Instance.levelNumber = level;
+                SceneManager.LoadScene("HopoverScene");
+                GameScene.Settle();
+            }
             Console.Write(GameScene.Render());
             return Commands(GameScene.Run);
         }
