@@ -12,11 +12,15 @@ using Assets.Scripts;
 using Assets.Scripts.View;
 using Assets.TK2DEasyBinding.Bindings;
 using Assets.TK2DEasyBinding.Core;
+using Items.Common;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using View;
+using View.M3;
+using View.M3.DLS;
 using View.MonoView;
+using View.Shop;
 using Object = UnityEngine.Object;
 
 namespace Host
@@ -30,7 +34,7 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
         {
-            {FirstScene, BuildTitle}
+            {FirstScene, BuildTitle}, {"HopoverLevelsScene", BuildLevels}
         };
 
         /// <summary>
@@ -39,7 +43,16 @@ namespace Host
         public static readonly Dictionary<string, Type> Views = new Dictionary<string, Type>
         {
             {"TitleView", typeof(TitleVM)}, {"MessageView", typeof(MessageView)}, {"SettingsView", typeof(SettingsView)},
-            {"LanguageSelectView", typeof(LanguageSelectView)}, {"ResourceEmitterView", typeof(ResourceEmitterBindingView)}
+            {"LanguageSelectView", typeof(LanguageSelectView)}, {"ResourceEmitterView", typeof(ResourceEmitterBindingView)},
+            {"LevelsView", typeof(LevelsView)}, {"ShopView", typeof(ShopView)}
+        };
+
+        /// <summary>
+        /// The inspector values of a view prefab beside its bindings.
+        /// </summary>
+        public static readonly Dictionary<string, Action<GameObject>> Inspector = new Dictionary<string, Action<GameObject>>
+        {
+            {"ShopView", SetShopPacks}
         };
 
         /// <summary>
@@ -54,7 +67,7 @@ namespace Host
         /// Keys shown as text besides those ending in Text; Is and Has keys are visibility,
         /// Sprite and Color keys set those, and the others are buttons.
         /// </summary>
-        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate"};
+        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate", "Hints", "Coins"};
 
         /// <summary>
         /// Starts the game as the player would: the persistent data folder (a new temporary one
@@ -77,7 +90,9 @@ namespace Host
             }
             foreach (var view in Views)
             {
-                Engine.RegisterResource("Core/" + view.Key, ViewPrefab(view.Key, view.Value));
+                var prefab = ViewPrefab(view.Key, view.Value);
+                if (Inspector.ContainsKey(view.Key)) Inspector[view.Key](prefab);
+                Engine.RegisterResource("Core/" + view.Key, prefab);
             }
             var black = Engine.CreatePrefab("BlackView");
             black.AddComponent<tk2dSprite>();
@@ -110,6 +125,39 @@ namespace Host
             var title = (GameObject)Object.Instantiate(Resources.Load("Core/TitleView"));
             title.AddComponent<EasyBindingRoot>();
             title.GetComponent<TitleViewHandler>().BgMusic = new AudioClip {name = "BgMusic"};
+        }
+
+        private static void BuildLevels()
+        {
+            BuildCommon();
+            ((GameObject)Object.Instantiate(Resources.Load("Core/LevelsView"))).AddComponent<EasyBindingRoot>();
+        }
+
+        /// <summary>
+        /// The shop's rows (a label and a button each) and its packs: each sku with the products
+        /// it grants, children of the view.
+        /// </summary>
+        private static void SetShopPacks(GameObject prefab)
+        {
+            var row = Engine.CreatePrefab("ShopItem");
+            var item = row.AddComponent<ShopItem>();
+            row.AddComponent<tk2dUIItem>();
+            Engine.CreatePrefab("Sku", row.transform).AddComponent<tk2dTextMesh>();
+            var shop = prefab.GetComponent<ShopViewHandler>();
+            shop.Items = Engine.CreatePrefab("ShopItems", prefab.transform).AddComponent<ShopItems>();
+            shop.Items.Prefab = item;
+            shop.Items.Layout = ItemsLayout.Vertical;
+            var products = Engine.CreatePrefab("Products", prefab.transform).transform;
+            shop.Prizes = new List<ShopPrizeTuple>
+            {
+                Pack("hints_pack", products, typeof(DLSHints2), typeof(DLSCoins100)),
+                Pack("boosters_pack", products, typeof(DLSRainbowBombs), typeof(DLSRainbowBomb), typeof(DLSLives1Hour))
+            };
+        }
+
+        private static ShopPrizeTuple Pack(string sku, Transform parent, params Type[] products)
+        {
+            return new ShopPrizeTuple {sku = sku, products = products.Select(t => (DLSProduct)Engine.CreatePrefab(t.Name, parent).AddComponent(t)).ToList()};
         }
 
         /// <summary>
@@ -199,14 +247,18 @@ namespace Host
         }
 
         /// <summary>
-        /// Clicks the button bound to the path in an open view, or row I of the list bound to it.
+        /// Clicks the button bound to the path in an open view, or row I of the list bound to it,
+        /// or row I of the rows under the object of that name.
         /// </summary>
         public static void Click(string path, int index = 0)
         {
             var list = Object.FindObjectsOfType<tk2dItemsBinding>().FirstOrDefault(l => l.Path == path);
+            var rows = GameObject.Find(path);
             var button = list != null
                 ? list.ItemBindings[index].Bindings.Root.GetComponentInChildren<tk2dUIItem>()
-                : Object.FindObjectsOfType<tk2dOnClickBinding>().First(b => b.Path == path).GetComponent<tk2dUIItem>();
+                : rows != null
+                    ? rows.transform.GetChild(index).GetComponentInChildren<tk2dUIItem>()
+                    : Object.FindObjectsOfType<tk2dOnClickBinding>().First(b => b.Path == path).GetComponent<tk2dUIItem>();
             button.SimulateClick();
             Settle();
         }
@@ -225,6 +277,10 @@ namespace Host
                 {
                     var text = Text(binding);
                     if (text != null) sb.AppendLine("  " + binding.Path + ": " + text);
+                }
+                foreach (var row in view.GetComponentsInChildren<ItemController>())
+                {
+                    sb.AppendLine("  " + row.transform.parent.name + ": " + string.Join(" ", row.GetComponentsInChildren<tk2dTextMesh>().Select(t => t.text)));
                 }
             }
             return sb.ToString();

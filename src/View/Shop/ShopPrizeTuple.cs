@@ -3,18 +3,12 @@ using System.Collections.Generic;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using DG.Tweening;
 using View.M3.DLS;
-using GameData;
 using Soomla;
 using UnityEngine;
-using Assets.Scripts.Common;
-using Assets.Scripts.Model.Messages;
 using Boomlagoon.JSON;
-using MeldeFen.TK2DEasyBinding.MonoView.Buttons;
-using Game;
 using Gamelogic.Extensions;
 using I2.Loc;
 using JsonFx.Json;
-using Tree.Code;
 
 namespace View.Shop
 {

@@ -13,6 +13,10 @@ namespace Assets.Scripts.Domain
         public int currentM3Puzzle = 1;
         public int lives = 5;
         public int hints;
+        public int coins;
+        public int purchases;
+        public Dictionary<string, int> Boosters = new Dictionary<string, int>();
+        public DateTime unlimitedLivesTillDate;
         public int bunldeVersionCode;
         public bool isMusicOff;
         public bool isSoundOff;
@@ -21,6 +25,16 @@ namespace Assets.Scripts.Domain
         public long Version { get; set; }
 
         public bool IsCloudSaveEnabled { get; set; }
+
+        public void AddHints(int amount)
+        {
+            hints += amount;
+        }
+
+        public double UnlimitedLivesSecondsLeft()
+        {
+            return (unlimitedLivesTillDate - DateTime.UtcNow).TotalSeconds;
+        }
 
         public void SetCloudTimestamp(DateTime timestamp)
         {

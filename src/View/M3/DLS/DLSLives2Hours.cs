@@ -1,8 +1,5 @@
 using Assets.Scripts;
-using Assets.Scripts.Extensions;
-using MeldeFen.TK2DEasyBinding.MonoView.Buttons;
 using DarkTonic.MasterAudio;
-using View.M3.HowToPlay.SaleHowToPlay;
 
 namespace View.M3.DLS
 {

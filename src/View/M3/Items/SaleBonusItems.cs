@@ -1,11 +1,9 @@
 using Items.Common;
 using UnityEngine;
-using Assets.Scripts.Common;
 using DG.Tweening;
 using Gamelogic.Extensions;
 using I2.Loc;
 using View.M3.DLS;
-using Activity = View.M3.DLS.Activity;
 
 
 namespace View.M3.Items
