@@ -44,7 +44,7 @@ namespace Host
         {
             {"TitleView", typeof(TitleVM)}, {"MessageView", typeof(MessageView)}, {"SettingsView", typeof(SettingsView)},
             {"LanguageSelectView", typeof(LanguageSelectView)}, {"ResourceEmitterView", typeof(ResourceEmitterBindingView)},
-            {"LevelsView", typeof(LevelsView)}, {"ShopView", typeof(ShopView)}
+            {"LevelsView", typeof(LevelsView)}, {"ShopView", typeof(ShopView)}, {"PauseView", typeof(PauseView)}
         };
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Action<GameObject>> Inspector = new Dictionary<string, Action<GameObject>>
         {
-            {"ShopView", SetShopPacks}
+            {"ShopView", SetShopPacks}, {"PauseView", SetPauseButtons}
         };
 
         /// <summary>
@@ -153,6 +153,23 @@ namespace Host
                 Pack("hints_pack", products, typeof(DLSHints2), typeof(DLSCoins100)),
                 Pack("boosters_pack", products, typeof(DLSRainbowBombs), typeof(DLSRainbowBomb), typeof(DLSLives1Hour))
             };
+        }
+
+        /// <summary>
+        /// The pause's backdrop, the resume button's place that the other buttons slide out
+        /// from, its camera anchor and the sound buttons.
+        /// </summary>
+        private static void SetPauseButtons(GameObject prefab)
+        {
+            Engine.CreatePrefab("BlackBG", prefab.transform).AddComponent<tk2dSprite>();
+            Engine.CreatePrefab("ResumeButton", Engine.CreatePrefab("UpperLeft", prefab.transform).transform);
+            var pause = prefab.GetComponent<PauseViewHandler>();
+            pause.Anchor = prefab.AddComponent<tk2dCameraAnchor>();
+            pause.Buttons = new[] {"Levels", "Restart"}.Select(name => prefab.transform.Find(name)).ToArray();
+            foreach (var key in new[] {"SoundButton", "MusicButton", "IsSoundOff", "IsMusicOff"})
+            {
+                Bind(prefab.transform, key, "SettingsView." + key);
+            }
         }
 
         private static ShopPrizeTuple Pack(string sku, Transform parent, params Type[] products)

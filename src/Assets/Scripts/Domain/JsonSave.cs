@@ -17,6 +17,7 @@ namespace Assets.Scripts.Domain
         public int purchases;
         public Dictionary<string, int> Boosters = new Dictionary<string, int>();
         public DateTime unlimitedLivesTillDate;
+        public Dictionary<string, int> solutionOnLevels = new Dictionary<string, int>();
         public int bunldeVersionCode;
         public bool isMusicOff;
         public bool isSoundOff;
@@ -29,6 +30,16 @@ namespace Assets.Scripts.Domain
         public void AddHints(int amount)
         {
             hints += amount;
+        }
+
+        /// <summary>
+        /// With enough hints, takes them and runs the callback; else nothing is spent.
+        /// </summary>
+        public void TrySpendHints(int amount, Action onSpent)
+        {
+            if (hints < amount) return;
+            hints -= amount;
+            onSpent();
         }
 
         public double UnlimitedLivesSecondsLeft()
