@@ -9,9 +9,11 @@ using System.Reflection;
 using System.Text;
 using Assets.MeldeFen.Common.Utils;
 using Assets.Scripts;
+using Assets.Scripts.Grid;
 using Assets.Scripts.View;
 using Assets.TK2DEasyBinding.Bindings;
 using Assets.TK2DEasyBinding.Core;
+using Gamelogic.Grids;
 using Items.Common;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using UnityEngine;
@@ -34,7 +36,7 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
         {
-            {FirstScene, BuildTitle}, {"HopoverLevelsScene", BuildLevels}
+            {FirstScene, BuildTitle}, {"HopoverScene", HopoverScene.Build}, {"HopoverLevelsScene", BuildLevels}
         };
 
         /// <summary>
@@ -44,7 +46,8 @@ namespace Host
         {
             {"TitleView", typeof(TitleVM)}, {"MessageView", typeof(MessageView)}, {"SettingsView", typeof(SettingsView)},
             {"LanguageSelectView", typeof(LanguageSelectView)}, {"ResourceEmitterView", typeof(ResourceEmitterBindingView)},
-            {"LevelsView", typeof(LevelsView)}, {"ShopView", typeof(ShopView)}, {"PauseView", typeof(PauseView)}
+            {"BoardView", typeof(BoardView)}, {"LevelsView", typeof(LevelsView)}, {"ShopView", typeof(ShopView)},
+            {"PauseView", typeof(PauseView)}
         };
 
         /// <summary>
@@ -254,6 +257,10 @@ namespace Host
                 case "click":
                     Click(words[1], words.Length > 2 ? int.Parse(words[2]) : 0);
                     return Render();
+                case "jump":
+                    HopoverScene.Jump(new RectPoint(int.Parse(words[1]), int.Parse(words[2])), new RectPoint(int.Parse(words[3]), int.Parse(words[4])));
+                    Settle();
+                    return Render();
                 case "key":
                     Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
                     Settle();
@@ -281,7 +288,8 @@ namespace Host
         }
 
         /// <summary>
-        /// The scene's name, then each open view: its texts, sprites, lists and visibility flags.
+        /// The scene's name, then each open view: its texts, sprites, lists and visibility flags,
+        /// and the hop-over board where the scene has one.
         /// </summary>
         public static string Render()
         {
@@ -300,6 +308,7 @@ namespace Host
                     sb.AppendLine("  " + row.transform.parent.name + ": " + string.Join(" ", row.GetComponentsInChildren<tk2dTextMesh>().Select(t => t.text)));
                 }
             }
+            if (Object.FindObjectOfType<GridBuilder>() != null) sb.Append(HopoverScene.Render());
             return sb.ToString();
         }
 
