@@ -13,6 +13,11 @@ namespace Assets.Scripts.Domain
         public int currentM3Puzzle = 1;
         public int lives = 5;
         public int hints;
+        public int coins;
+        public int purchases;
+        public Dictionary<string, int> Boosters = new Dictionary<string, int>();
+        public DateTime unlimitedLivesTillDate;
+        public Dictionary<string, int> solutionOnLevels = new Dictionary<string, int>();
         public int bunldeVersionCode;
         public bool isMusicOff;
         public bool isSoundOff;
@@ -22,6 +27,26 @@ namespace Assets.Scripts.Domain
         public long Version { get; set; }
 
         public bool IsCloudSaveEnabled { get; set; }
+
+        public void AddHints(int amount)
+        {
+            hints += amount;
+        }
+
+        /// <summary>
+        /// With enough hints, takes them and runs the callback; else nothing is spent.
+        /// </summary>
+        public void TrySpendHints(int amount, Action onSpent)
+        {
+            if (hints < amount) return;
+            hints -= amount;
+            onSpent();
+        }
+
+        public double UnlimitedLivesSecondsLeft()
+        {
+            return (unlimitedLivesTillDate - DateTime.UtcNow).TotalSeconds;
+        }
 
         public void SetCloudTimestamp(DateTime timestamp)
         {
