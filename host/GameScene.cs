@@ -47,7 +47,7 @@ namespace Host
             {"TitleView", typeof(TitleVM)}, {"MessageView", typeof(MessageView)}, {"SettingsView", typeof(SettingsView)},
             {"LanguageSelectView", typeof(LanguageSelectView)}, {"ResourceEmitterView", typeof(ResourceEmitterBindingView)},
             {"BoardView", typeof(BoardView)}, {"LevelsView", typeof(LevelsView)}, {"ShopView", typeof(ShopView)},
-            {"PauseView", typeof(PauseView)}
+            {"PauseView", typeof(PauseView)}, {"DiggerBoardView", typeof(DiggerBoardView)}, {"LoadingView", typeof(LoadingView)}
         };
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Action<GameObject>> Inspector = new Dictionary<string, Action<GameObject>>
         {
-            {"ShopView", SetShopPacks}, {"PauseView", SetPauseButtons}
+            {"ShopView", SetShopPacks}, {"PauseView", SetPauseButtons}, {"DiggerBoardView", p => p.AddComponent<DiggerGameController>()}
         };
 
         /// <summary>
@@ -70,18 +70,18 @@ namespace Host
         /// Keys shown as text besides those ending in Text; Is and Has keys are visibility,
         /// Sprite and Color keys set those, and the others are buttons.
         /// </summary>
-        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate", "Hints", "Coins"};
+        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate", "Hints", "Coins", "CloudSaveHopover", "CloudSaveM3"};
 
         /// <summary>
         /// Starts the game as the player would: the persistent data folder (a new temporary one
         /// when saveDir is null), the bundled text assets from data/Resources, the prefabs, then
         /// the first scene.
         /// </summary>
-        public static void Start(string saveDir, int? seed = null)
+        public static void Start(string saveDir, int? seed = null, bool device = false)
         {
             Engine.Reset();
             if (seed.HasValue) Engine.Seed(seed.Value);
-            Engine.IsEditor = true;
+            Engine.IsEditor = !device;
             Engine.PersistentDataPath = Path.GetFullPath(saveDir ?? Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N")));
             // A new process in Unity: NewFileUtils looks for its folders again.
             typeof(NewFileUtils).GetField("_persistentDataPaths", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -128,6 +128,10 @@ namespace Host
             var title = (GameObject)Object.Instantiate(Resources.Load("Core/TitleView"));
             title.AddComponent<EasyBindingRoot>();
             title.GetComponent<TitleViewHandler>().BgMusic = new AudioClip {name = "BgMusic"};
+            var part = Engine.CreatePrefab("HexGridPart");
+            part.AddComponent<tk2dSprite>();
+            part.AddComponent<DiggerPartController>();
+            new GameObject("Prefabs").AddComponent<Prefabs>().hexGridPart = part.transform;
         }
 
         private static void BuildLevels()
@@ -309,6 +313,9 @@ namespace Host
                 }
             }
             if (Object.FindObjectOfType<GridBuilder>() != null) sb.Append(HopoverScene.Render());
+            var digger = Object.FindObjectOfType<DiggerGameController>();
+            if (digger != null)
+                sb.AppendLine("Digger: " + string.Join(" ", digger.GetComponentsInChildren<DiggerPartController>().Select(p => p.point.X + "," + p.point.Y)));
             return sb.ToString();
         }
 

@@ -13,7 +13,7 @@ namespace Host
             if (args.Length > 0 && args[0] == "game") return Game(args);
             if (args.Length == 0 || args[0] != "m3")
             {
-                Console.Error.WriteLine("usage: host m3 [--line [--level N]] [--data DIR] [--seed N]\n       host game [--save DIR] [--seed N] [--hopover N]");
+                Console.Error.WriteLine("usage: host m3 [--line [--level N]] [--data DIR] [--seed N]\n       host game [--save DIR] [--seed N] [--hopover N] [--device]");
                 return 2;
             }
             // Line mode reads its own settings and puzzle from data/line unless --data names a folder.
@@ -59,7 +59,7 @@ namespace Host
                 if (args[i] == "--seed") seed = int.Parse(args[i + 1]);
                 if (args[i] == "--hopover") level = int.Parse(args[i + 1]);
             }
-            GameScene.Start(save, seed);
+            GameScene.Start(save, seed, Array.IndexOf(args, "--device") > 0);
             if (level > 0)
             {
                 Settings.Instance.levelNumber = level;

@@ -1,7 +1,10 @@
+using System;
 using Assets.MeldeFen.Common.Utils;
 using Assets.Scripts;
 using Assets.Scripts.Domain;
 using MeldeFen.TK2DEasyBinding.MonoView;
+using Platform;
+using UnityEngine;
 
 namespace State
 {
@@ -31,6 +34,19 @@ namespace State
         {
             Save.Version++;
             FileUtils_Blackies.SafeWriteToFile(Save, SaveFileName);
+            Platf.Inst.SaveGameInCloud();
+        }
+
+        /// <summary>
+        /// The notification of the next daily box, for the day after the last one was taken; none
+        /// while notifications are off.
+        /// </summary>
+        public void UpdateLocalNotification()
+        {
+            Platf.Inst.CancelAllNotifications();
+            if (Save.isNotificationsOff) return;
+            var delay = Save.lastDLSDate.Date.AddDays(1) - DateTime.Now;
+            Platf.Inst.SendWithAppIcon(delay < TimeSpan.Zero ? TimeSpan.Zero : delay, GetTranslation("daily_box_title"), GetTranslation("daily_box_text"), Color.white);
         }
 
         public static string GetTranslation(string key)

@@ -6,6 +6,7 @@ using Assets.Scripts.View;
 using Assets.Scripts.View.Attribute;
 using Audio;
 using I2.Loc;
+using Platform;
 using State;
 
 namespace View
@@ -39,6 +40,44 @@ namespace View
 			binding.SetOnClick(() => SettingsView.Back, Back);
 			binding.SetOnClick(() => SettingsView.LanguageButton, () => Views.Get<LanguageSelectViewHandler>().Open());
 			binding.SetOnClick(() => SettingsView.ResetGameProgress, ResetGameProgress);
+			binding.SetOnClick(() => SettingsView.ToggleCloudSave, ToggleCloudSave);
+			binding.SetOnClick(() => SettingsView.ToggleNotifications, ToggleNotifications);
+			UpdateCloudSaveTexts();
+		}
+
+		/// <summary>
+		/// The cloud save on or off; turning it on asks for consent once, then signs in.
+		/// </summary>
+		private void ToggleCloudSave()
+		{
+			var save = StateHolder.Instance.Save;
+			save.IsCloudSaveEnabled = !save.IsCloudSaveEnabled;
+			StateHolder.Instance.SaveGame();
+			Platf.Inst.InitGameServicesAsk();
+			UpdateCloudSaveTexts();
+		}
+
+		private void ToggleNotifications()
+		{
+			var save = StateHolder.Instance.Save;
+			save.isNotificationsOff = !save.isNotificationsOff;
+			StateHolder.Instance.SaveGame();
+			StateHolder.Instance.UpdateLocalNotification();
+			UpdateCloudSaveTexts();
+		}
+
+		/// <summary>
+		/// The switches' texts, and what the cloud copy last read holds.
+		/// </summary>
+		private void UpdateCloudSaveTexts()
+		{
+			var save = StateHolder.Instance.Save;
+			var cloud = SavedGameViewHandler.LoadedSave;
+			binding.SetText(() => SettingsView.CloudSaveButtonText, ScriptLocalization.Get(save.IsCloudSaveEnabled ? "on" : "off"));
+			binding.SetText(() => SettingsView.NotificationsButtonText, ScriptLocalization.Get(save.isNotificationsOff ? "off" : "on"));
+			binding.SetText(() => SettingsView.CloudSaveDate, cloud == null ? "" : cloud.cloudTimestamp.ToString("g"));
+			binding.SetText(() => SettingsView.CloudSaveHopover, cloud == null ? "" : cloud.completed.Count.ToString());
+			binding.SetText(() => SettingsView.CloudSaveM3, cloud == null ? "" : cloud.currentM3Puzzle.ToString());
 		}
 
 		private void Back()

@@ -21,6 +21,9 @@ namespace Assets.Scripts.Domain
         public int bunldeVersionCode;
         public bool isMusicOff;
         public bool isSoundOff;
+        public bool isNotificationsOff;
+        public DateTime lastDLSDate;
+        public List<string> Events = new List<string>();
         public DateTime cloudTimestamp;
         public Dictionary<string, SleepyList> sleepyLists = new Dictionary<string, SleepyList>();
 

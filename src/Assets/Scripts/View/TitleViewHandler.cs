@@ -24,6 +24,7 @@ namespace Assets.Scripts.View {
         protected override Expression<System.Func<object>> propertyExpression { get { return ( () => TitleVM.IsVisible ); } }
 
         void Start() {
+            Platform.Platf.Inst.Init();
             Views.Get<TitleViewHandler>().Open();
             AudioManager.Instance.PlayInBackground(0, BgMusic);
         }
