@@ -35,7 +35,7 @@ public class M3Core : Singleton<M3Core>
     public IControl Control;
     public Transform Transform;
     public IM3UIController UIController;
-    public TargetWrappedItems UITargets;
+    public AbstractTargetWrappedItems UITargets;
     public ILocalizationProvider LocalizationProvider;
     public M3SoundController SoundController;
     public M3EditorUtils EditorUtils;
@@ -204,6 +204,32 @@ public class M3Core : Singleton<M3Core>
         {
             AddBooster(key);
         }
+    }
+
+    /// <summary>
+    /// What a starter hands the board before it loads a puzzle: the boosters chosen, the board's
+    /// input, the UI with its goal list and the sound; the board's own services come with them.
+    /// The starter then sets the Control.
+    /// </summary>
+    public void Wire(string[] boosters, tk2dUIItem boardUIItem, IM3UIController uiController, AbstractTargetWrappedItems uiTargets, M3SoundController soundController)
+    {
+        Application.targetFrameRate = 60;
+        DOTween.Init(true, false, LogBehaviour.Default);
+        // Preallocates tween slots (750 tweeners, 312 sequences) so board animations avoid growing
+        // the pool at runtime.
+        DOTween.SetTweensCapacity(750, 312);
+        Init(boosters);
+        Logger = new NullLogger();
+        InitMouseHandlers(boardUIItem);
+        Pool = new Prime31Pool();
+        Transform = transform;
+        UIController = uiController;
+        UITargets = uiTargets;
+        LocalizationProvider = new Assets.Scripts.View.BlackiesLocalizationProvider();
+        SoundController = soundController;
+        EditorUtils = new M3EditorUtils(this);
+        Gravity = new M3Gravity(this);
+        Scanner = new M3Scanner(this);
     }
 
     public void Init(string[] boosters)

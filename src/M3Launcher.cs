@@ -43,34 +43,13 @@ public class M3Launcher : Singleton<M3Launcher>
     void Start ()
 	{
 	    print("M3Launcher Start");
-		Application.targetFrameRate = 60;
-		DG.Tweening.DOTween.Init(true, false, DG.Tweening.LogBehaviour.Default);
-		// Preallocates tween slots (750 tweeners, 312 sequences) so board animations avoid growing
-		// the pool at runtime.
-		DG.Tweening.DOTween.SetTweensCapacity(750, 312);
-
-      
         LoadStandaloneSettings();
-        m3Core.Init(Boosters);
-        m3Core.Logger = new NullLogger();
-        m3Core.InitMouseHandlers(boardUIItem);
-        m3Core.Pool = new Prime31Pool();
+        m3Core.Wire(Boosters, boardUIItem, uiController, new TargetWrappedItems(), soundController);
         SetUpControl();
 
         M3LineRoot.SetActive(IsLine);
         M3ClassicRoot.gameObject.SetActive(!IsLine);
         M3LineEnemiesPanel.SetActive(IsLine);
-
-        m3Core.Transform = Singleton<M3Core>.Instance.transform;
-
-        m3Core.UIController = uiController;
-        m3Core.UITargets = new TargetWrappedItems();
-        m3Core.LocalizationProvider = new BlackiesLocalizationProvider();
-        m3Core.SoundController = soundController;
-        m3Core.EditorUtils = new M3EditorUtils(m3Core);
-
-        m3Core.Gravity = new M3Gravity(m3Core);
-        m3Core.Scanner = new M3Scanner(m3Core);
 
         // Runs last because loading the puzzle can rely on every service assigned above.
         m3Core.EditorUtils.LoadPuzzle(m3Core.puzzleName);

@@ -55,6 +55,14 @@ namespace MeldeFen.Match3.Code
             Build(puzzle, name);
         }
 
+        /// <summary>
+        /// Builds the board from a puzzle read elsewhere, such as a level that ships with the game.
+        /// </summary>
+        public void LoadPuzzle(NewPuzzleJson puzzle, string name)
+        {
+            Build(puzzle, name);
+        }
+
         private string PuzzlePath(string name)
         {
             var folder = Core.StandaloneSettings == null ? null : Core.StandaloneSettings.PuzzlesPersistentDataPath;

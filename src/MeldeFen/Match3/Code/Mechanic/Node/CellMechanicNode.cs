@@ -1,3 +1,5 @@
+using Assets.MeldeFen.Match3;
+using Gamelogic.Extensions;
 using UnityEngine;
 using MeldeFen.Match3.Code.Pool;
 using MeldeFen.Match3.Code.Token;
@@ -50,7 +52,8 @@ namespace MeldeFen.Match3.Code.Mechanic.Node
 
         /// <summary>
         /// Maps a booster key to its prefab by position, so Boosters must be ordered Bombs,
-        /// Rainbow, RainbowBomb. Any other key returns null, and a null key throws.
+        /// Rainbow, RainbowBomb; "Bomb5" and "Bomb6" are the bombs of a match of five and of six.
+        /// Any other key returns null, and a null key throws.
         /// </summary>
         public Transform GetBoosterByKey(string key)
         {
@@ -65,6 +68,10 @@ namespace MeldeFen.Match3.Code.Mechanic.Node
             if (key.Equals("RainbowBomb"))
             {
                 return Boosters[2];
+            }
+            if (key.Equals("Bomb5") || key.Equals("Bomb6"))
+            {
+                return Singleton<M3Prefabs>.Instance.GetTokenByName("BombMatch" + key.Substring(4)).transform;
             }
             return null;
         }
