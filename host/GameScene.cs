@@ -17,6 +17,10 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using View;
 using View.MonoView;
+using MeldeFen.Match3.Code;
+using MeldeFen.TK2DEasyBinding.Extensions;
+using SceneController;
+using Tree;
 using Object = UnityEngine.Object;
 
 namespace Host
@@ -30,7 +34,7 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
         {
-            {FirstScene, BuildTitle}
+            {FirstScene, BuildTitle}, {"M3Scene", BuildM3}, {"TreeScene", BuildTree}
         };
 
         /// <summary>
@@ -39,7 +43,9 @@ namespace Host
         public static readonly Dictionary<string, Type> Views = new Dictionary<string, Type>
         {
             {"TitleView", typeof(TitleVM)}, {"MessageView", typeof(MessageView)}, {"SettingsView", typeof(SettingsView)},
-            {"LanguageSelectView", typeof(LanguageSelectView)}, {"ResourceEmitterView", typeof(ResourceEmitterBindingView)}
+            {"LanguageSelectView", typeof(LanguageSelectView)}, {"ResourceEmitterView", typeof(ResourceEmitterBindingView)},
+            {"M3StartView", typeof(M3StartView)}, {"M3BoardView", typeof(M3BoardView)}, {"M3VictoryView", typeof(M3VictoryView)},
+            {"M3OutOfMovesView", typeof(M3OutOfMovesView)}, {"M3TryAgainView", typeof(M3TryAgainView)}, {"PauseView", typeof(PauseView)}
         };
 
         /// <summary>
@@ -47,14 +53,20 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Type> Lists = new Dictionary<string, Type>
         {
-            {"LanguageSelectView.Languages", typeof(LanguageItem)}
+            {"LanguageSelectView.Languages", typeof(LanguageItem)}, {"M3StartView.Targets", typeof(ValueItem)},
+            {"M3BoardView.Targets", typeof(ValueItem)}, {"M3OutOfMovesView.Targets", typeof(ValueItem)}
         };
 
         /// <summary>
         /// Keys shown as text besides those ending in Text; Is and Has keys are visibility,
         /// Sprite and Color keys set those, and the others are buttons.
         /// </summary>
-        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate"};
+        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate", "LevelName", "Steps", "PickaxeCount", "Price", "Value"};
+
+        /// <summary>
+        /// The board of the match-3 scene, while it is the scene.
+        /// </summary>
+        public static GameM3Scene Board;
 
         /// <summary>
         /// Starts the game as the player would: the persistent data folder (a new temporary one
@@ -95,6 +107,7 @@ namespace Host
         /// </summary>
         public static void BuildCommon()
         {
+            Board = null;
             var ui = new GameObject("UI");
             ui.AddComponent<EasyBindingRoot>();
             ui.AddComponent<EasyBinding>();
@@ -110,6 +123,36 @@ namespace Host
             var title = (GameObject)Object.Instantiate(Resources.Load("Core/TitleView"));
             title.AddComponent<EasyBindingRoot>();
             title.GetComponent<TitleViewHandler>().BgMusic = new AudioClip {name = "BgMusic"};
+        }
+
+        /// <summary>
+        /// The game's match-3 scene: the board as the m3 host builds it, started by
+        /// M3SceneController with the game's UI.
+        /// </summary>
+        private static void BuildM3()
+        {
+            BuildCommon();
+            // The scene holds the start and board views under one parent, hidden until opened.
+            var views = new GameObject("M3Views");
+            views.AddComponent<EasyBindingRoot>();
+            foreach (var name in new[] {"M3StartView", "M3BoardView"})
+            {
+                var view = (GameObject)Object.Instantiate(Resources.Load("Core/" + name), views.transform);
+                view.SetActive(false);
+            }
+            Board = new GameM3Scene();
+            Board.BuildBoard();
+            var controller = new GameObject("M3SceneController").AddComponent<M3SceneController>();
+            controller.m3Core = Board.Core;
+            controller.boardUIItem = Board.Board;
+            controller.uiController = new GameObject("M3UI").AddComponent<BlackiesM3UIController>();
+            controller.soundController = new GameObject("Sound").AddComponent<M3SoundController>();
+        }
+
+        private static void BuildTree()
+        {
+            BuildCommon();
+            new GameObject("TreeView").AddComponent<TreeView>();
         }
 
         /// <summary>
@@ -129,6 +172,21 @@ namespace Host
             foreach (var field in handler.GetType().GetFields().Where(f => f.FieldType == typeof(tk2dBaseSprite)))
             {
                 field.SetValue(handler, Engine.CreatePrefab(field.Name, prefab.transform).AddComponent<tk2dSprite>());
+            }
+            // The pieces that a handler's fields point at, and the ones it finds by path.
+            foreach (var field in handler.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform) || f.FieldType == typeof(tk2dCameraAnchor)))
+            {
+                var piece = Engine.CreatePrefab(field.Name, prefab.transform);
+                field.SetValue(handler, field.FieldType == typeof(GameObject) ? piece : field.FieldType == typeof(Transform) ? piece.transform : piece.AddComponent(field.FieldType));
+            }
+            foreach (var field in handler.GetType().GetFields().Where(f => f.FieldType == typeof(Transform[])))
+            {
+                field.SetValue(handler, Enumerable.Range(0, 2).Select(i => Engine.CreatePrefab(field.Name + i, prefab.transform).transform).ToArray());
+            }
+            if (handler is PauseViewHandler)
+            {
+                Engine.CreatePrefab("BlackBG", prefab.transform).AddComponent<tk2dSprite>();
+                Engine.CreatePrefab("ResumeButton", Engine.CreatePrefab("UpperLeft", prefab.transform).transform);
             }
             return prefab;
         }
@@ -182,6 +240,7 @@ namespace Host
 
         public static string Run(string[] words)
         {
+            if (Board != null && new[] {"swap", "tap", "double", "auto"}.Contains(words[0])) return Board.Run(words);
             switch (words[0])
             {
                 case "show":
@@ -227,6 +286,15 @@ namespace Host
                     if (text != null) sb.AppendLine("  " + binding.Path + ": " + text);
                 }
             }
+            if (Board != null && Board.Core.map != null)
+            {
+                sb.AppendLine("Board:");
+                sb.Append(Board.Rows());
+                foreach (var target in Board.Core.targets)
+                {
+                    sb.AppendLine("Target: " + target.Type + " " + target.tokenColor + " " + Board.Core.PuzzleValues.GetValue(target.Type, target.tokenColor) + "/" + target.amount);
+                }
+            }
             return sb.ToString();
         }
 
@@ -242,6 +310,18 @@ namespace Host
             if (binding is tk2dItemsBinding items)
                 return string.Join(", ", items.ItemBindings.Select(i => string.Join(" ", i.Bindings.Root.GetComponentsInChildren<tk2dBinding>().Select(Text).Where(t => t != null))));
             return null;
+        }
+    }
+
+    /// <summary>
+    /// The m3 host's board inside the game: after a board command it prints the game's views and
+    /// the board under them.
+    /// </summary>
+    public class GameM3Scene : M3Scene
+    {
+        public override string Render()
+        {
+            return GameScene.Render();
         }
     }
 }

@@ -34,6 +34,7 @@ namespace Host
         public M3UIController UI;
         public M3Launcher Launcher;
         public TutorialController Lesson;
+        public tk2dUIItem Board;
 
         public static string RepoRoot()
         {
@@ -61,6 +62,16 @@ namespace Host
 
         private void Build()
         {
+            BuildBoard();
+            BuildUI();
+        }
+
+        /// <summary>
+        /// The board: the token prefabs, the board with its mechanic nodes, and the item that
+        /// takes the finger on it.
+        /// </summary>
+        public void BuildBoard()
+        {
             var types = typeof(M3Core).Assembly.GetTypes().Where(t => !t.IsAbstract && !t.IsGenericType).ToList();
 
             var prefabs = new GameObject("M3Prefabs").AddComponent<M3Prefabs>();
@@ -86,6 +97,14 @@ namespace Host
             {
                 Object.Instantiate(NodePrefab(type, prefabs, types), mechanics);
             }
+            Board = new GameObject("Board").AddComponent<tk2dUIItem>();
+        }
+
+        /// <summary>
+        /// The standalone player's UI with its binding roots, and the launcher.
+        /// </summary>
+        private void BuildUI()
+        {
 
             var uiRoot = new GameObject("M3UI");
             uiRoot.AddComponent<EasyBindingRoot>();
@@ -110,7 +129,7 @@ namespace Host
 
             Launcher = new GameObject("M3Launcher").AddComponent<M3Launcher>();
             Launcher.m3Core = Core;
-            Launcher.boardUIItem = new GameObject("Board").AddComponent<tk2dUIItem>();
+            Launcher.boardUIItem = Board;
             Launcher.uiController = UI;
             Launcher.soundController = new GameObject("Sound").AddComponent<M3SoundController>();
             Launcher.Boosters = new string[0];
@@ -424,14 +443,14 @@ namespace Host
         public void Press(RectPoint p)
         {
             Engine.MousePosition = Core.transform.TransformPoint(Core.map[p]);
-            Launcher.boardUIItem.SimulateDown();
+            Board.SimulateDown();
             Engine.Frame();
         }
 
         public void Release(RectPoint p)
         {
             Engine.MousePosition = Core.transform.TransformPoint(Core.map[p]);
-            Launcher.boardUIItem.SimulateRelease();
+            Board.SimulateRelease();
             Engine.Frame();
         }
 
@@ -452,15 +471,11 @@ namespace Host
         /// The board from the top row down: each cell's token class and colour with its covers,
         /// "--" for a hole and "##" for a hidden cell; then the moves and the bound goal list.
         /// </summary>
-        public string Render()
+        public virtual string Render()
         {
             var sb = new StringBuilder();
             sb.AppendLine("Puzzle: " + UI.LevelText);
-            for (var y = Core.height - 1; y >= 0; y--)
-            {
-                var cells = Enumerable.Range(0, Core.width).Select(x => CellText(new RectPoint(x, y)));
-                sb.AppendLine(string.Join(" ", cells));
-            }
+            sb.Append(Rows());
             sb.AppendLine("Moves: " + UI.CurrentStep + "/" + UI.MaxSteps + (UI.State == null ? "" : " " + UI.State));
             if (Core.Control is LineControl line)
             {
@@ -478,6 +493,20 @@ namespace Host
             {
                 var done = rows[i].Find("Check").gameObject.activeSelf ? " done" : "";
                 sb.AppendLine("Target: " + Core.targets[i].Type + " " + Core.targets[i].tokenColor + " " + rows[i].Find("Value").GetComponent<tk2dTextMesh>().text + done);
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// The board's rows from the top down.
+        /// </summary>
+        public string Rows()
+        {
+            var sb = new StringBuilder();
+            for (var y = Core.height - 1; y >= 0; y--)
+            {
+                var cells = Enumerable.Range(0, Core.width).Select(x => CellText(new RectPoint(x, y)));
+                sb.AppendLine(string.Join(" ", cells));
             }
             return sb.ToString();
         }

@@ -603,6 +603,16 @@ public class M3Core : Singleton<M3Core>
         return tokens.TryGetValue(p, out token) && !token.IsMoving ? token : null;
     }
 
+    /// <summary>
+    /// The level goes on after it ran out of moves, with more moves.
+    /// </summary>
+    public void AddMoves(int moves)
+    {
+        maxSteps += moves;
+        PuzzleValues.IsFailed = false;
+        UpdateStepsView();
+    }
+
     public void UpdateStepsView()
     {
         UIController.SetSteps(steps, maxSteps);
@@ -798,6 +808,8 @@ public class M3Core : Singleton<M3Core>
         steps = 0;
         _move = null;
         _endChecksPending = true;
+        // With no map the board is not played, so a cleared board wins nothing.
+        map = null;
         PuzzleValues = new PuzzleValues();
         if (UIController != null)
         {

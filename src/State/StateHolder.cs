@@ -33,6 +33,13 @@ namespace State
             FileUtils_Blackies.SafeWriteToFile(Save, SaveFileName);
         }
 
+        /// <summary>
+        /// AdMob runs this when it is first made; the ad network's stand-in needs no set-up.
+        /// </summary>
+        public void InitializeAdMob()
+        {
+        }
+
         public static string GetTranslation(string key)
         {
             return Constants.GetPlatformDependentLocalization(key);

@@ -50,7 +50,8 @@ namespace Assets.Scripts
                 sequence.Join(animationBundle.Tween());
             }
 
-            sequence.OnComplete(() =>
+            // A callback at the end rather than OnComplete, which callers set to chain their own.
+            sequence.AppendCallback(() =>
             {
                 if (closeCallback != null)
                 {

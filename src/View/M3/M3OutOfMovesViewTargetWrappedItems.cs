@@ -29,7 +29,7 @@ namespace View.M3
             var type = target.Type;
             var puzzleValues = Gamelogic.Extensions.Singleton<M3Core>.Instance.PuzzleValues;
             // Goal amount summed over all token colours, shown against what was collected.
-            var targetValue = puzzleValues.GetValue(type, Token.TokenColor.All);
+            var targetValue = puzzleValues.GetValue(type, global::MeldeFen.Match3.Token.TokenColor.All);
             string template;
             BlackiesM3UIController.OutOfMovesTextTemplates.TryGetValue(type, out template);
             // A missing or empty template falls back to the generic "collected_n" key.

@@ -43,12 +43,12 @@ namespace Assets.Scripts.Ads
 
         void HandleOnAdLoaded(object sender, EventArgs e)
         {
-            print("HandleOnAdLoaded: " + e);
+            Debug.Log("HandleOnAdLoaded: " + e);
         }
 
         void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
         {
-            print("HandleOnAdFailedToLoad: " + args.Message);
+            Debug.Log("HandleOnAdFailedToLoad: " + args.Message);
         }
 
         public void HideBanner()

@@ -13,6 +13,10 @@ namespace Assets.Scripts.Domain
         public int currentM3Puzzle = 1;
         public int lives = 5;
         public int hints;
+        public int coins;
+        public int pickaxes;
+        public int purchases;
+        public int playedM3Games;
         public int bunldeVersionCode;
         public bool isMusicOff;
         public bool isSoundOff;

@@ -1,4 +1,3 @@
-using Assets.Scripts.View.M3;
 using DG.Tweening;
 using Gamelogic;
 using Gamelogic.Extensions;

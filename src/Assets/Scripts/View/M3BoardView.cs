@@ -1,24 +1,3 @@
-using Assets;
-using Assets.MeldeFen.Match3;
-using Assets.Scripts.Controller;
-using Assets.Scripts.Model;
-using Assets.Scripts.State;
-using Assets.Scripts.State.Controller;
-using Assets.Scripts.State.Model.Puzzle;
-using JsonFx.Json;
-using UnityEngine;
-using UnityEngine.UI;
-using MeldeFen.Match3.Code.Core;
-using MeldeFen.Match3.Code.Levels;
-using MeldeFen.Match3.Code.Puzzle;
-using MeldeFen.Match3.Code.Settings;
-using MeldeFen.Match3.Code.Shop;
-using MeldeFen.Match3.Code.Token;
-using Gamelogic.Extensions;
-using Items.Common;
-using View.M3.Items;
-using Debug = UnityEngine.Debug;
-
 namespace Assets.Scripts.View
 {
     /// <summary>

@@ -1,4 +1,3 @@
-using Assets.Scripts.View.M3;
 using Gamelogic;
 using Gamelogic.Extensions;
 using JsonFx.Json;
@@ -12,15 +11,15 @@ namespace Assets.Scripts.View
 	/// </summary>
 	public class M3OutOfMovesView
 	{
-		public static Field<bool> IsVisible;
-		public static Method Click;
-		public static Method Back;
-		public static Field<string> Targets;
-		public static Field<string> Price;
+		public static object IsVisible;
+		public static object Click;
+		public static object Back;
+		public static object Targets;
+		public static object Price;
 		/// <summary>
 		/// Title is a flag rather than text; the screen shows one of two fixed titles.
 		/// </summary>
-		public static Field<bool> Title;
-		public static Field<bool> IsOutOfTime;
+		public static object Title;
+		public static object IsOutOfTime;
 	}
 }

@@ -8,26 +8,26 @@ namespace Assets.Scripts.View
 	/// </summary>
 	public class M3StartView
 	{
-		public static Field<bool> IsVisible;
-		public static Method Click;
-		public static Field<string> ClickText;
-		public static Method Click1;
-		public static Field<string> Click1Text;
-		public static Method Back;
-		public static Field<string> Text;
-		public static Field<bool> HasPriceText;
-		public static Field<bool> HasTextAndPrice;
-		public static Field<string> ClickColor;
-		public static Field<bool> Has2Buttons;
-		public static Field<string> LevelName;
-		public static Field<string> Targets;
+		public static object IsVisible;
+		public static object Click;
+		public static object ClickText;
+		public static object Click1;
+		public static object Click1Text;
+		public static object Back;
+		public static object Text;
+		public static object HasPriceText;
+		public static object HasTextAndPrice;
+		public static object ClickColor;
+		public static object Has2Buttons;
+		public static object LevelName;
+		public static object Targets;
 		/// <summary>
 		/// AddLives and RestoreLife support the case where the player has no lives left to start
 		/// the level.
 		/// </summary>
-		public static Field<int> AddLives;
-		public static Method RestoreLife;
-		public static Property Boosters;
-		public static Method OpenDSLView;
+		public static object AddLives;
+		public static object RestoreLife;
+		public static object Boosters;
+		public static object OpenDSLView;
 	}
 }

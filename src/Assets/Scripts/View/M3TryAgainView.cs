@@ -1,7 +1,6 @@
 using System;
 using Assets.MeldeFen.Common.Utils;
 using Assets.Scripts.Ads;
-using Assets.Scripts.Game.Logic.Service;
 using Assets.Scripts.View.Attribute;
 using Assets.Scripts.View.Handler;
 using DG.Tweening;
@@ -109,21 +108,11 @@ namespace Assets.Scripts.View
         }
 
         /// <summary>
-        /// Unbinds at once so a second tap during the 0.45 s fade and scale cannot fire again.
         /// Callers can chain work onto the returned sequence, as the retry button does.
         /// </summary>
         public Sequence Close()
         {
-            UnbindAll();
-            var list = new System.Collections.Generic.List<AnimationBundle>
-            {
-                new FadeInAnimationBundle {Transform = transform},
-                new ScaleAnimationBundle {Transform = transform, Scale = 0.8f}
-            };
-            return Constants.ShowCloseAnimation(list, () =>
-            {
-                base.Close();
-            }, 0.45f);
+            return CloseWithAnimation();
         }
     }
 }

@@ -60,6 +60,24 @@ namespace Assets.Scripts.View
             }
         }
 
+        /// <summary>
+        /// Unbinds at once so a second tap during the 0.45 s fade and scale cannot fire again,
+        /// then hides the view once they end.
+        /// </summary>
+        protected Sequence CloseWithAnimation()
+        {
+            UnbindAll();
+            var list = new List<AnimationBundle>
+            {
+                new FadeInAnimationBundle {Transform = transform},
+                new ScaleAnimationBundle {Transform = transform, Scale = 0.8f}
+            };
+            return Constants.ShowCloseAnimation(list, () =>
+            {
+                base.Close();
+            }, 0.45f);
+        }
+
         protected Sequence ShowOpenAnimation(List<AnimationBundle> animationBundles, Action openCallback, float duration)
         {
             var sequence = DOTween.Sequence();

@@ -128,8 +128,20 @@ namespace Assets.Scripts.View {
 
 
         void PlayM3() { 
-            // A current puzzle past the total means every match-three puzzle is done, so the title
-            // stays open.
+            if (ShowComingSoon()) {
+                return;
+            }
+
+            Constants.FlashBlack(()=> {
+                SceneManager.LoadScene("M3Scene");
+            }, 0.2f);
+        }
+
+        /// <summary>
+        /// A current puzzle past the total means every match-three puzzle is done: a message says
+        /// that new levels come soon, and no level starts.
+        /// </summary>
+        public static bool ShowComingSoon() {
             if (save.currentM3Puzzle> StateHolder.Instance.Index.totalM3Puzzles) {
                 Views.Get<MessageViewHandler>().Open(
                     ScriptLocalization.Get("new_levels_coming_soon"),
@@ -142,13 +154,9 @@ namespace Assets.Scripts.View {
                     },
                     false
                 );
-                return;
-        }
-            
-
-            Constants.FlashBlack(()=> {
-                SceneManager.LoadScene("M3Scene");
-            }, 0.2f);
+                return true;
+            }
+            return false;
         }
 
         void Play() => playPuzzle();
