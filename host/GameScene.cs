@@ -47,7 +47,7 @@ namespace Host
             {"TitleView", typeof(TitleVM)}, {"MessageView", typeof(MessageView)}, {"SettingsView", typeof(SettingsView)},
             {"LanguageSelectView", typeof(LanguageSelectView)}, {"ResourceEmitterView", typeof(ResourceEmitterBindingView)},
             {"BoardView", typeof(BoardView)}, {"LevelsView", typeof(LevelsView)}, {"ShopView", typeof(ShopView)},
-            {"PauseView", typeof(PauseView)}
+            {"PauseView", typeof(PauseView)}, {"OneMoreView", typeof(OneMoreView)}
         };
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Type> Lists = new Dictionary<string, Type>
         {
-            {"LanguageSelectView.Languages", typeof(LanguageItem)}
+            {"LanguageSelectView.Languages", typeof(LanguageItem)}, {"LevelsView.Click", typeof(LevelItem)}
         };
 
         /// <summary>

@@ -28,6 +28,7 @@ namespace Host
             helmet.AddClip(new AnimationClip(), "HelmetFalling");
             prefabs.helmet = helmet.transform;
             prefabs.nightcap = Engine.CreatePrefab("Nightcap").AddComponent<tk2dSprite>();
+            prefabs.solutionPin = Engine.CreatePrefab("SolutionPin").AddComponent<tk2dSprite>();
             prefabs.mapEntities = new List<MapEntity>
             {
                 Cat<SimpleCatController>("SimpleCat"), Cat<DoubleCatController>("DoubleCat"), Cat<FixedCatController>("FixedCat"),
@@ -101,6 +102,8 @@ namespace Host
             var moves = input.GetPossibleMoves().Select(m => m.point1.X + " " + m.point1.Y + " > " + m.point2.X + " " + m.point2.Y).OrderBy(m => m);
             sb.AppendLine("Moves: " + string.Join(", ", moves));
             if (input.IsWin()) sb.AppendLine("Win");
+            var hint = SimpleSingleton<EntitiesController>.Instance.GetByLayer(MapLayer.HintOverlay).FirstOrDefault();
+            if (hint != null) sb.AppendLine("Hint: " + hint.point.X + " " + hint.point.Y);
             return sb.ToString();
         }
 

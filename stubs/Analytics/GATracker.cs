@@ -17,6 +17,11 @@ namespace Analytics
             Console.WriteLine("GATracker.LogScreen(" + screen + ")");
         }
 
+        public void LogEvent(string category, string action, string label, long value)
+        {
+            Console.WriteLine("GATracker.LogEvent(" + category + ", " + action + ", " + label + ", " + value + ")");
+        }
+
         public void StopSession()
         {
             Console.WriteLine("GATracker.StopSession()");

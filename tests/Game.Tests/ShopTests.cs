@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Assets.Scripts.Domain;
 using Host;
 using Items.Common;
-using JsonFx.Json;
 using State;
 using Store;
 using UnityEngine;
@@ -40,20 +38,11 @@ namespace Game.Tests
 
         private static string StartWithALevelDone(JsonSave save)
         {
-            var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            save.bunldeVersionCode = 1;
             save.completed.Add("level1_1");
-            File.WriteAllText(Path.Combine(dir, "save.json"), JsonWriter.Serialize(save));
-            GameScene.Start(dir);
+            var dir = HopoverScreensTests.StartGame(save);
             GameScene.Click("TitleVM.Play");
             GameScene.Click("LevelsView.OpenShop");
             return dir;
-        }
-
-        private static JsonSave SavedFile(string dir)
-        {
-            return JsonReader.Deserialize<JsonSave>(File.ReadAllText(Path.Combine(dir, "save.json")));
         }
 
         [Fact]
@@ -125,7 +114,7 @@ namespace Game.Tests
             Assert.Contains("ShopItems: hints_pack\n  ShopItems: boosters_pack", GameScene.Render());
             GameScene.Click("ShopItems", 0);
             Assert.Contains("MessageView.Text: purchase_failed", GameScene.Render());
-            var saved = SavedFile(dir);
+            var saved = HopoverScreensTests.SavedFile(dir);
             Assert.Equal(4, saved.Version);
             Assert.Equal(1, saved.hints);
             Assert.Equal(0, saved.purchases);
@@ -137,7 +126,7 @@ namespace Game.Tests
             var dir = StartWithALevelDone(new JsonSave {hints = 1});
             AppStore.AnswersPaid = true;
             GameScene.Click("ShopItems", 0);
-            var saved = SavedFile(dir);
+            var saved = HopoverScreensTests.SavedFile(dir);
             Assert.Equal(3, saved.hints);
             Assert.Equal(100, saved.coins);
             Assert.Equal(1, saved.purchases);

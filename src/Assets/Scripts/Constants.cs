@@ -141,6 +141,14 @@ namespace Assets.Scripts
             });
         }
 
+        /// <summary>
+        /// The board shows the hints left in the save.
+        /// </summary>
+        public static void UpdateHintsText()
+        {
+            EasySingleton<EasyBinding>.Instance.SetText(() => BoardView.HintsText, StateHolder.Instance.Save.hints.ToString());
+        }
+
         public static void UpdateSoundButtonsView()
         {
             var binding = EasySingleton<EasyBinding>.Instance;

@@ -24,7 +24,10 @@ namespace Assets.Scripts
     {
         public IFxController fxController = new FxController();
         public List<Step> steps = new List<Step>();
+        public bool showingSolution;
         private CatController selected;
+        private RectPoint? hintPoint;
+        private Transform pin;
 
         public static JsonSave save
         {
@@ -182,6 +185,57 @@ namespace Assets.Scripts
                 StateHolder.Instance.SaveGame();
             }
             Views.Get<BoardViewHandler>().UpdateButtons(steps.Count > 0, !isWin && GetPossibleMoves().Count == 0);
+            if (showingSolution) HighlightSolutionStep();
+        }
+
+        /// <summary>
+        /// The level's cats that make no jump in the variant's solution, one a walkthrough step:
+        /// the piece now at each one's cell, null once it is hopped away.
+        /// </summary>
+        public List<MapEntity> GetNotJumpingMapEntities()
+        {
+            return NotJumpingCats().Select(cat => entities.GetByPoint(cat.GetPoint(), MapLayer.Top)).ToList();
+        }
+
+        /// <summary>
+        /// The solution followed from the start: each move's cat is the one last come to its cell.
+        /// </summary>
+        private static List<JsonMapEntity> NotJumpingCats()
+        {
+            var puzzle = StateHolder.Instance.HopoverPuzzle;
+            var cats = puzzle.mapEntities.Where(mapEntity => mapEntity.name.EndsWith("Cat")).ToList();
+            var places = cats.ToDictionary(cat => cat.GetPoint(), cat => cat);
+            var jumpers = new HashSet<JsonMapEntity>();
+            foreach (var move in puzzle.solution)
+            {
+                var cat = places[new RectPoint(move[0], move[1])];
+                places[new RectPoint(move[2], move[3])] = cat;
+                jumpers.Add(cat);
+            }
+            return cats.Where(cat => cat.name != "FixedCat" && !jumpers.Contains(cat)).ToList();
+        }
+
+        /// <summary>
+        /// The opened steps of the walkthrough: the first put the cats that make no jump to sleep;
+        /// the later show the next jump, a hint arrow over its cat and the pin on its landing cell.
+        /// </summary>
+        public void HighlightSolutionStep()
+        {
+            showingSolution = true;
+            var opened = save.solutionOnLevels[Settings.Instance.GetLevelName()];
+            var sleepers = GetNotJumpingMapEntities();
+            foreach (var cat in sleepers.Take(opened).Where(cat => cat is CatController && !(cat is FixedCatController)))
+                fxController.AddSleepy(cat.point);
+            if (hintPoint.HasValue) entities.DestroyByPoint(hintPoint.Value, MapLayer.HintOverlay);
+            if (pin != null) Destroy(pin.gameObject);
+            hintPoint = null;
+            var solution = StateHolder.Instance.HopoverPuzzle.solution;
+            if (steps.Count >= Math.Min(opened - sleepers.Count, solution.Count)) return;
+            var move = solution[steps.Count];
+            hintPoint = new RectPoint(move[0], move[1]);
+            entities.CreateMapEntity(hintPoint.Value, Singleton<Prefabs>.Instance.GetByName("HintArrow"));
+            pin = Instantiate(Singleton<Prefabs>.Instance.solutionPin).transform;
+            pin.position = GridBuilder.map[new RectPoint(move[2], move[3])];
         }
     }
 }

@@ -56,6 +56,12 @@ namespace Assets.Scripts.Grid
                 entities.CreateMapEntity(mapEntity.GetPoint(), Singleton<Prefabs>.Instance.GetByName(mapEntity.name),
                     new JsonPuzzleCell {arrowAngle = mapEntity.arrowAngle});
             }
+            SleepyList sleepy;
+            if (StateHolder.Instance.Save.sleepyLists.TryGetValue(Settings.Instance.GetLevelName(), out sleepy))
+            {
+                foreach (var point in sleepy.list)
+                    entities.ReplaceWithFixed(new RectPoint(point[0], point[1]));
+            }
             Views.Get<BoardViewHandler>().Open();
         }
 

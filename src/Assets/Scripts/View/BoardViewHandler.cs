@@ -30,7 +30,21 @@ namespace Assets.Scripts.View
             binding.SetText<object>(() => BoardView.LevelNameText, Settings.Instance.levelNumber.ToString());
             binding.SetText<object>(() => BoardView.HintsText, save.hints.ToString());
             binding.SetOnClick<object>(() => BoardView.Undo, () => Singleton<InputController>.Instance.Undo());
+            binding.SetOnClick<object>(() => BoardView.Hint, Hint);
+            binding.SetOnClick<object>(() => BoardView.Pause, () => Views.Get<PauseViewHandler>().Open());
             UpdateButtons(false, false);
+        }
+
+        /// <summary>
+        /// With a jump of the walkthrough opened the walkthrough shows; else one more step is offered.
+        /// </summary>
+        private static void Hint()
+        {
+            var oneMore = Views.Get<OneMoreViewHandler>();
+            if (oneMore.HasSolutionAndAlreadyOpened)
+                OneMoreViewHandler.ShowWalkthrough();
+            else
+                oneMore.Open();
         }
 
         public void UpdateButtons(bool isUndoVisible, bool isRestartHighlighted)

@@ -1,4 +1,5 @@
 using Assets.Scripts.View.Attribute;
+using System;
 using System.Linq.Expressions;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using View;
@@ -18,5 +19,14 @@ namespace Assets.Scripts.View {
 		public static object Coins;
 		public static object IsShopCounterVisible;
 		public static object ShopCounterText;
+	}
+
+	/// <summary>
+	/// A row of the levels list: the level's number, whether it is done, and the click that plays it.
+	/// </summary>
+	public class LevelItem {
+		public string Text;
+		public bool IsDone;
+		public Action OnClick;
 	}
 }

@@ -2,11 +2,13 @@ using System;
 using System.Linq.Expressions;
 using Assets.Scripts.View.Attribute;
 using Fx;
+using State;
+using UnityEngine.SceneManagement;
 
 namespace Assets.Scripts.View {
 	/// <summary>
-	/// The screen of HopoverLevelsScene: the hints and coins of the save, the shop, and back to
-	/// the title.
+	/// The screen of HopoverLevelsScene: the levels of the index, each marked when completed and
+	/// played by a click; the hints and coins of the save, the shop, and back to the title.
 	/// </summary>
 	[BindingValue("LevelsView")]
 	public class LevelsViewHandler : MyViewHandler<LevelsViewHandler>, IShopViewBehaviour {
@@ -28,11 +30,27 @@ namespace Assets.Scripts.View {
 			UpdateResourcesOnClose();
 			binding.SetOnClick(() => LevelsView.Back, Back);
 			binding.SetOnClick(() => LevelsView.OpenShop, () => Views.Get<ShopViewHandler>().Open(this));
+			binding.Clear(() => LevelsView.Click);
+			for (var level = 1; level <= StateHolder.Instance.Index.GetStarsNumber(); level++) {
+				var levelNumber = level;
+				binding.AddItem(() => LevelsView.Click, new LevelItem {
+					Text = levelNumber.ToString(),
+					IsDone = save.completed.Contains("level" + levelNumber + "_1"),
+					OnClick = () => Play(levelNumber)
+				});
+			}
 		}
 
 		public void UpdateResourcesOnClose() {
 			binding.SetText(() => LevelsView.Hints, save.hints.ToString());
 			binding.SetText(() => LevelsView.Coins, save.coins.ToString());
+		}
+
+		private static void Play(int levelNumber) {
+			Fader.Instance.FadeIn(() => {
+				Settings.Instance.levelNumber = levelNumber;
+				SceneManager.LoadScene("HopoverScene");
+			}, 0.5f);
 		}
 
 		private void Back() {
