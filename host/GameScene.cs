@@ -14,15 +14,19 @@ using Assets.Scripts.View;
 using Assets.TK2DEasyBinding.Bindings;
 using Assets.TK2DEasyBinding.Core;
 using Gamelogic.Grids;
+using Items.Common;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using View;
+using View.M3;
+using View.M3.DLS;
 using View.MonoView;
 using MeldeFen.Match3.Code;
 using MeldeFen.TK2DEasyBinding.Extensions;
 using SceneController;
 using Tree;
+using View.Shop;
 using Object = UnityEngine.Object;
 
 namespace Host
@@ -36,7 +40,7 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
         {
-            {FirstScene, BuildTitle}, {"HopoverScene", HopoverScene.Build}, {"M3Scene", BuildM3}, {"TreeScene", BuildTree}
+            {FirstScene, BuildTitle}, {"HopoverScene", HopoverScene.Build}, {"HopoverLevelsScene", BuildLevels}, {"M3Scene", BuildM3}, {"TreeScene", BuildTree}
         };
 
         /// <summary>
@@ -48,7 +52,16 @@ namespace Host
             {"LanguageSelectView", typeof(LanguageSelectView)}, {"ResourceEmitterView", typeof(ResourceEmitterBindingView)},
             {"BoardView", typeof(BoardView)},
             {"M3StartView", typeof(M3StartView)}, {"M3BoardView", typeof(M3BoardView)}, {"M3VictoryView", typeof(M3VictoryView)},
-            {"M3OutOfMovesView", typeof(M3OutOfMovesView)}, {"M3TryAgainView", typeof(M3TryAgainView)}, {"PauseView", typeof(PauseView)}
+            {"M3OutOfMovesView", typeof(M3OutOfMovesView)}, {"M3TryAgainView", typeof(M3TryAgainView)}, {"PauseView", typeof(PauseView)},
+            {"LevelsView", typeof(LevelsView)}, {"ShopView", typeof(ShopView)}, {"OneMoreView", typeof(OneMoreView)}
+        };
+
+        /// <summary>
+        /// The inspector values of a view prefab beside its bindings.
+        /// </summary>
+        public static readonly Dictionary<string, Action<GameObject>> Inspector = new Dictionary<string, Action<GameObject>>
+        {
+            {"ShopView", SetShopPacks}, {"PauseView", SetPauseButtons}
         };
 
         /// <summary>
@@ -57,14 +70,14 @@ namespace Host
         public static readonly Dictionary<string, Type> Lists = new Dictionary<string, Type>
         {
             {"LanguageSelectView.Languages", typeof(LanguageItem)}, {"M3StartView.Targets", typeof(ValueItem)},
-            {"M3BoardView.Targets", typeof(ValueItem)}, {"M3OutOfMovesView.Targets", typeof(ValueItem)}
+            {"M3BoardView.Targets", typeof(ValueItem)}, {"M3OutOfMovesView.Targets", typeof(ValueItem)}, {"LevelsView.Click", typeof(LevelItem)}
         };
 
         /// <summary>
         /// Keys shown as text besides those ending in Text; Is and Has keys are visibility,
         /// Sprite and Color keys set those, and the others are buttons.
         /// </summary>
-        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate", "LevelName", "Steps", "PickaxeCount", "Price", "Value"};
+        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate", "LevelName", "Steps", "PickaxeCount", "Price", "Value", "Hints", "Coins"};
 
         /// <summary>
         /// The board of the match-3 scene, while it is the scene.
@@ -92,7 +105,9 @@ namespace Host
             }
             foreach (var view in Views)
             {
-                Engine.RegisterResource("Core/" + view.Key, ViewPrefab(view.Key, view.Value));
+                var prefab = ViewPrefab(view.Key, view.Value);
+                if (Inspector.ContainsKey(view.Key)) Inspector[view.Key](prefab);
+                Engine.RegisterResource("Core/" + view.Key, prefab);
             }
             var black = Engine.CreatePrefab("BlackView");
             black.AddComponent<tk2dSprite>();
@@ -126,6 +141,56 @@ namespace Host
             var title = (GameObject)Object.Instantiate(Resources.Load("Core/TitleView"));
             title.AddComponent<EasyBindingRoot>();
             title.GetComponent<TitleViewHandler>().BgMusic = new AudioClip {name = "BgMusic"};
+        }
+
+        private static void BuildLevels()
+        {
+            BuildCommon();
+            ((GameObject)Object.Instantiate(Resources.Load("Core/LevelsView"))).AddComponent<EasyBindingRoot>();
+        }
+
+        /// <summary>
+        /// The shop's rows (a label and a button each) and its packs: each sku with the products
+        /// it grants, children of the view.
+        /// </summary>
+        private static void SetShopPacks(GameObject prefab)
+        {
+            var row = Engine.CreatePrefab("ShopItem");
+            var item = row.AddComponent<ShopItem>();
+            row.AddComponent<tk2dUIItem>();
+            Engine.CreatePrefab("Sku", row.transform).AddComponent<tk2dTextMesh>();
+            var shop = prefab.GetComponent<ShopViewHandler>();
+            shop.Items = Engine.CreatePrefab("ShopItems", prefab.transform).AddComponent<ShopItems>();
+            shop.Items.Prefab = item;
+            shop.Items.Layout = ItemsLayout.Vertical;
+            var products = Engine.CreatePrefab("Products", prefab.transform).transform;
+            shop.Prizes = new List<ShopPrizeTuple>
+            {
+                Pack("hints_pack", products, typeof(DLSHints2), typeof(DLSCoins100)),
+                Pack("boosters_pack", products, typeof(DLSRainbowBombs), typeof(DLSRainbowBomb), typeof(DLSLives1Hour))
+            };
+        }
+
+        /// <summary>
+        /// The pause's backdrop, the resume button's place that the other buttons slide out
+        /// from, its camera anchor and the sound buttons.
+        /// </summary>
+        private static void SetPauseButtons(GameObject prefab)
+        {
+            Engine.CreatePrefab("BlackBG", prefab.transform).AddComponent<tk2dSprite>();
+            Engine.CreatePrefab("ResumeButton", Engine.CreatePrefab("UpperLeft", prefab.transform).transform);
+            var pause = prefab.GetComponent<PauseViewHandler>();
+            pause.Anchor = prefab.AddComponent<tk2dCameraAnchor>();
+            pause.Buttons = new[] {"Levels", "Restart"}.Select(name => prefab.transform.Find(name)).ToArray();
+            foreach (var key in new[] {"SoundButton", "MusicButton", "IsSoundOff", "IsMusicOff"})
+            {
+                Bind(prefab.transform, key, "SettingsView." + key);
+            }
+        }
+
+        private static ShopPrizeTuple Pack(string sku, Transform parent, params Type[] products)
+        {
+            return new ShopPrizeTuple {sku = sku, products = products.Select(t => (DLSProduct)Engine.CreatePrefab(t.Name, parent).AddComponent(t)).ToList()};
         }
 
         /// <summary>
@@ -265,14 +330,18 @@ namespace Host
         }
 
         /// <summary>
-        /// Clicks the button bound to the path in an open view, or row I of the list bound to it.
+        /// Clicks the button bound to the path in an open view, or row I of the list bound to it,
+        /// or row I of the rows under the object of that name.
         /// </summary>
         public static void Click(string path, int index = 0)
         {
             var list = Object.FindObjectsOfType<tk2dItemsBinding>().FirstOrDefault(l => l.Path == path);
+            var rows = GameObject.Find(path);
             var button = list != null
                 ? list.ItemBindings[index].Bindings.Root.GetComponentInChildren<tk2dUIItem>()
-                : Object.FindObjectsOfType<tk2dOnClickBinding>().First(b => b.Path == path).GetComponent<tk2dUIItem>();
+                : rows != null
+                    ? rows.transform.GetChild(index).GetComponentInChildren<tk2dUIItem>()
+                    : Object.FindObjectsOfType<tk2dOnClickBinding>().First(b => b.Path == path).GetComponent<tk2dUIItem>();
             button.SimulateClick();
             Settle();
         }
@@ -292,6 +361,10 @@ namespace Host
                 {
                     var text = Text(binding);
                     if (text != null) sb.AppendLine("  " + binding.Path + ": " + text);
+                }
+                foreach (var row in view.GetComponentsInChildren<ItemController>())
+                {
+                    sb.AppendLine("  " + row.transform.parent.name + ": " + string.Join(" ", row.GetComponentsInChildren<tk2dTextMesh>().Select(t => t.text)));
                 }
             }
             if (Object.FindObjectOfType<GridBuilder>() != null) sb.Append(HopoverScene.Render());
