@@ -22,6 +22,10 @@ using View;
 using View.M3;
 using View.M3.DLS;
 using View.MonoView;
+using MeldeFen.Match3.Code;
+using MeldeFen.TK2DEasyBinding.Extensions;
+using SceneController;
+using Tree;
 using View.Shop;
 using Object = UnityEngine.Object;
 
@@ -36,7 +40,7 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
         {
-            {FirstScene, BuildTitle}, {"HopoverScene", HopoverScene.Build}, {"HopoverLevelsScene", BuildLevels}
+            {FirstScene, BuildTitle}, {"HopoverScene", HopoverScene.Build}, {"HopoverLevelsScene", BuildLevels}, {"M3Scene", BuildM3}, {"TreeScene", BuildTree}
         };
 
         /// <summary>
@@ -46,8 +50,11 @@ namespace Host
         {
             {"TitleView", typeof(TitleVM)}, {"MessageView", typeof(MessageView)}, {"SettingsView", typeof(SettingsView)},
             {"LanguageSelectView", typeof(LanguageSelectView)}, {"ResourceEmitterView", typeof(ResourceEmitterBindingView)},
-            {"BoardView", typeof(BoardView)}, {"LevelsView", typeof(LevelsView)}, {"ShopView", typeof(ShopView)},
-            {"PauseView", typeof(PauseView)}, {"DiggerBoardView", typeof(DiggerBoardView)}, {"LoadingView", typeof(LoadingView)}
+            {"BoardView", typeof(BoardView)},
+            {"M3StartView", typeof(M3StartView)}, {"M3BoardView", typeof(M3BoardView)}, {"M3VictoryView", typeof(M3VictoryView)},
+            {"M3OutOfMovesView", typeof(M3OutOfMovesView)}, {"M3TryAgainView", typeof(M3TryAgainView)}, {"PauseView", typeof(PauseView)},
+            {"LevelsView", typeof(LevelsView)}, {"ShopView", typeof(ShopView)}, {"OneMoreView", typeof(OneMoreView)},
+            {"DiggerBoardView", typeof(DiggerBoardView)}, {"LoadingView", typeof(LoadingView)}
         };
 
         /// <summary>
@@ -63,14 +70,20 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Type> Lists = new Dictionary<string, Type>
         {
-            {"LanguageSelectView.Languages", typeof(LanguageItem)}
+            {"LanguageSelectView.Languages", typeof(LanguageItem)}, {"M3StartView.Targets", typeof(ValueItem)},
+            {"M3BoardView.Targets", typeof(ValueItem)}, {"M3OutOfMovesView.Targets", typeof(ValueItem)}, {"LevelsView.Click", typeof(LevelItem)}
         };
 
         /// <summary>
         /// Keys shown as text besides those ending in Text; Is and Has keys are visibility,
         /// Sprite and Color keys set those, and the others are buttons.
         /// </summary>
-        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate", "Hints", "Coins", "CloudSaveHopover", "CloudSaveM3"};
+        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate", "LevelName", "Steps", "PickaxeCount", "Price", "Value", "Hints", "Coins", "CloudSaveHopover", "CloudSaveM3"};
+
+        /// <summary>
+        /// The board of the match-3 scene, while it is the scene.
+        /// </summary>
+        public static GameM3Scene Board;
 
         /// <summary>
         /// Starts the game as the player would: the persistent data folder (a new temporary one
@@ -113,6 +126,7 @@ namespace Host
         /// </summary>
         public static void BuildCommon()
         {
+            Board = null;
             var ui = new GameObject("UI");
             ui.AddComponent<EasyBindingRoot>();
             ui.AddComponent<EasyBinding>();
@@ -185,6 +199,36 @@ namespace Host
         }
 
         /// <summary>
+        /// The game's match-3 scene: the board as the m3 host builds it, started by
+        /// M3SceneController with the game's UI.
+        /// </summary>
+        private static void BuildM3()
+        {
+            BuildCommon();
+            // The scene holds the start and board views under one parent, hidden until opened.
+            var views = new GameObject("M3Views");
+            views.AddComponent<EasyBindingRoot>();
+            foreach (var name in new[] {"M3StartView", "M3BoardView"})
+            {
+                var view = (GameObject)Object.Instantiate(Resources.Load("Core/" + name), views.transform);
+                view.SetActive(false);
+            }
+            Board = new GameM3Scene();
+            Board.BuildBoard();
+            var controller = new GameObject("M3SceneController").AddComponent<M3SceneController>();
+            controller.m3Core = Board.Core;
+            controller.boardUIItem = Board.Board;
+            controller.uiController = new GameObject("M3UI").AddComponent<BlackiesM3UIController>();
+            controller.soundController = new GameObject("Sound").AddComponent<M3SoundController>();
+        }
+
+        private static void BuildTree()
+        {
+            BuildCommon();
+            new GameObject("TreeView").AddComponent<TreeView>();
+        }
+
+        /// <summary>
         /// A view prefab: its handler (NAME or NAMEHandler), the root visibility binding
         /// KEYS.IsVisible, and a child with one binding for each other key.
         /// </summary>
@@ -201,6 +245,21 @@ namespace Host
             foreach (var field in handler.GetType().GetFields().Where(f => f.FieldType == typeof(tk2dBaseSprite)))
             {
                 field.SetValue(handler, Engine.CreatePrefab(field.Name, prefab.transform).AddComponent<tk2dSprite>());
+            }
+            // The pieces that a handler's fields point at, and the ones it finds by path.
+            foreach (var field in handler.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform) || f.FieldType == typeof(tk2dCameraAnchor)))
+            {
+                var piece = Engine.CreatePrefab(field.Name, prefab.transform);
+                field.SetValue(handler, field.FieldType == typeof(GameObject) ? piece : field.FieldType == typeof(Transform) ? piece.transform : piece.AddComponent(field.FieldType));
+            }
+            foreach (var field in handler.GetType().GetFields().Where(f => f.FieldType == typeof(Transform[])))
+            {
+                field.SetValue(handler, Enumerable.Range(0, 2).Select(i => Engine.CreatePrefab(field.Name + i, prefab.transform).transform).ToArray());
+            }
+            if (handler is PauseViewHandler)
+            {
+                Engine.CreatePrefab("BlackBG", prefab.transform).AddComponent<tk2dSprite>();
+                Engine.CreatePrefab("ResumeButton", Engine.CreatePrefab("UpperLeft", prefab.transform).transform);
             }
             return prefab;
         }
@@ -254,6 +313,7 @@ namespace Host
 
         public static string Run(string[] words)
         {
+            if (Board != null && new[] {"swap", "tap", "double", "auto"}.Contains(words[0])) return Board.Run(words);
             switch (words[0])
             {
                 case "show":
@@ -316,6 +376,15 @@ namespace Host
             var digger = Object.FindObjectOfType<DiggerGameController>();
             if (digger != null)
                 sb.AppendLine("Digger: " + string.Join(" ", digger.GetComponentsInChildren<DiggerPartController>().Select(p => p.point.X + "," + p.point.Y)));
+            if (Board != null && Board.Core.map != null)
+            {
+                sb.AppendLine("Board:");
+                sb.Append(Board.Rows());
+                foreach (var target in Board.Core.targets)
+                {
+                    sb.AppendLine("Target: " + target.Type + " " + target.tokenColor + " " + Board.Core.PuzzleValues.GetValue(target.Type, target.tokenColor) + "/" + target.amount);
+                }
+            }
             return sb.ToString();
         }
 
@@ -331,6 +400,18 @@ namespace Host
             if (binding is tk2dItemsBinding items)
                 return string.Join(", ", items.ItemBindings.Select(i => string.Join(" ", i.Bindings.Root.GetComponentsInChildren<tk2dBinding>().Select(Text).Where(t => t != null))));
             return null;
+        }
+    }
+
+    /// <summary>
+    /// The m3 host's board inside the game: after a board command it prints the game's views and
+    /// the board under them.
+    /// </summary>
+    public class GameM3Scene : M3Scene
+    {
+        public override string Render()
+        {
+            return GameScene.Render();
         }
     }
 }

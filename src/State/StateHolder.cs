@@ -49,6 +49,13 @@ namespace State
             Platf.Inst.SendWithAppIcon(delay < TimeSpan.Zero ? TimeSpan.Zero : delay, GetTranslation("daily_box_title"), GetTranslation("daily_box_text"), Color.white);
         }
 
+        /// <summary>
+        /// AdMob runs this when it is first made; the ad network's stand-in needs no set-up.
+        /// </summary>
+        public void InitializeAdMob()
+        {
+        }
+
         public static string GetTranslation(string key)
         {
             return Constants.GetPlatformDependentLocalization(key);

@@ -50,7 +50,8 @@ namespace Assets.Scripts
                 sequence.Join(animationBundle.Tween());
             }
 
-            sequence.OnComplete(() =>
+            // A callback at the end rather than OnComplete, which callers set to chain their own.
+            sequence.AppendCallback(() =>
             {
                 if (closeCallback != null)
                 {
@@ -139,6 +140,14 @@ namespace Assets.Scripts
                 AudioManager.Instance.EnableMusic(!save.isMusicOff);
                 UpdateSoundButtonsView();
             });
+        }
+
+        /// <summary>
+        /// The board shows the hints left in the save.
+        /// </summary>
+        public static void UpdateHintsText()
+        {
+            EasySingleton<EasyBinding>.Instance.SetText(() => BoardView.HintsText, StateHolder.Instance.Save.hints.ToString());
         }
 
         public static void UpdateSoundButtonsView()

@@ -14,7 +14,9 @@ namespace Assets.Scripts.Domain
         public int lives = 5;
         public int hints;
         public int coins;
+        public int pickaxes;
         public int purchases;
+        public int playedM3Games;
         public Dictionary<string, int> Boosters = new Dictionary<string, int>();
         public DateTime unlimitedLivesTillDate;
         public Dictionary<string, int> solutionOnLevels = new Dictionary<string, int>();
