@@ -98,6 +98,9 @@ namespace Host
             Engine.PersistentDataPath = Path.GetFullPath(saveDir ?? Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N")));
             // A new process in Unity: NewFileUtils looks for its folders again.
             typeof(NewFileUtils).GetField("_persistentDataPaths", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            // The platform and the Play Games sign-in of a new process.
+            typeof(Platform.Platf).GetField("_inst", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(GooglePlayGames.PlayGamesPlatform).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             var resources = Path.Combine(M3Scene.RepoRoot(), "data", "Resources");
             foreach (var file in Directory.GetFiles(resources, "*.json", SearchOption.AllDirectories))
             {

@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Linq;
+using Assets.Scripts.Domain;
+using Host;
+using JsonFx.Json;
+using State;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The digger board, and what goes through the platform on a device: the cloud save and the
+    /// notifications.
+    /// </summary>
+    public class PlatformTests
+    {
+        private static string DeviceGame(JsonSave save, JsonSave cloud = null)
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "PlayGames"));
+            File.WriteAllText(Path.Combine(dir, "save.json"), JsonWriter.Serialize(save));
+            if (cloud != null) File.WriteAllText(Path.Combine(dir, "PlayGames", "play_services_save"), JsonWriter.Serialize(cloud));
+            GameScene.Start(dir, null, true);
+            return dir;
+        }
+
+        [Fact]
+        public void TheDiggerBoardIsLaidOutOnceAPointAndBackShowsTheTitle()
+        {
+            GameScene.Start(null);
+            GameScene.Click("TitleVM.PlayDigger");
+            GameScene.Run(new[] {"key", "Escape"});
+            Assert.Contains("View: TitleView", GameScene.Render());
+            GameScene.Click("TitleVM.PlayDigger");
+            var parts = UnityEngine.Object.FindObjectOfType<DiggerGameController>().GetComponentsInChildren<DiggerPartController>();
+            Assert.Equal(25, parts.Length);
+            Assert.Equal(25, parts.Select(p => p.point).Distinct().Count());
+            Assert.DoesNotContain("View: TitleView", GameScene.Render());
+        }
+
+        [Fact]
+        public void TurningTheCloudSaveOnAsksOnceThenWritesTheSnapshot()
+        {
+            var dir = DeviceGame(new JsonSave());
+            GameScene.Click("TitleVM.OpenSettings");
+            GameScene.Click("SettingsView.ToggleCloudSave");
+            Assert.Contains("MessageView.Text: google_auth_ask", GameScene.Render());
+            GameScene.Click("MessageView.Click");
+            var cloud = JsonReader.Deserialize<JsonSave>(File.ReadAllText(Path.Combine(dir, "PlayGames", "play_services_save")));
+            Assert.True(cloud.IsCloudSaveEnabled);
+            Assert.Equal(StateHolder.Instance.Save.Version, cloud.Version);
+            Assert.Contains("SettingsView.CloudSaveButtonText: on", GameScene.Render());
+        }
+
+        /// <summary>
+        /// A newer cloud save replaces a local one of Version 10 or less at the start; a later local
+        /// one gets the ask, and stays until the player says yes.
+        /// </summary>
+        [Fact]
+        public void ANewerCloudSaveReplacesAnEarlyLocalOneAndIsOfferedForALaterOne()
+        {
+            var on = new JsonSave {IsCloudSaveEnabled = true, Events = {"google_auth_ask"}};
+            on.Version = 5;
+            var cloud = new JsonSave {IsCloudSaveEnabled = true, Events = {"google_auth_ask"}, currentM3Puzzle = 3, Version = 9};
+            DeviceGame(on, cloud);
+            Assert.Equal(3, StateHolder.Instance.Save.currentM3Puzzle);
+
+            on.Version = 15;
+            cloud.Version = 20;
+            DeviceGame(on, cloud);
+            Assert.Equal(1, StateHolder.Instance.Save.currentM3Puzzle);
+            Assert.Contains("MessageView.Text: cloud_save_is_newer", GameScene.Render());
+            GameScene.Click("MessageView.Click");
+            Assert.Equal(3, StateHolder.Instance.Save.currentM3Puzzle);
+        }
+
+        [Fact]
+        public void NotificationsOffCancelsTheScheduledOnes()
+        {
+            DeviceGame(new JsonSave());
+            GameScene.Click("TitleVM.OpenSettings");
+            var output = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            GameScene.Click("SettingsView.ToggleNotifications");
+            Console.SetOut(console);
+            Assert.True(StateHolder.Instance.Save.isNotificationsOff);
+            Assert.Contains("Notifications cancelled", output.ToString());
+            Assert.DoesNotContain("Notification 1", output.ToString());
+        }
+    }
+}
