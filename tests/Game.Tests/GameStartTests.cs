@@ -80,7 +80,7 @@ namespace Game.Tests
         [Fact]
         public void PastTheLastPuzzleNewLevelsAreComingSoon()
         {
-            var dir = NewSaveDir(new JsonSave {currentM3Puzzle = 4, bunldeVersionCode = 1});
+            var dir = NewSaveDir(new JsonSave {currentM3Puzzle = 47, bunldeVersionCode = 1});
             GameScene.Start(dir);
             GameScene.Click("TitleVM.PlayM3");
             var screen = GameScene.Render();

@@ -71,12 +71,12 @@ namespace Game.Tests
         [Fact]
         public void NextPastTheLastLevelSaysNewLevelsComeSoon()
         {
-            var dir = StartLevel(new JsonSave {currentM3Puzzle = 3});
+            var dir = StartLevel(new JsonSave {currentM3Puzzle = 46});
             SimpleSingleton<M3VictoryViewBehavior>.Instance.OnClickNext();
             GameScene.Settle();
             var screen = GameScene.Render();
             Assert.Contains("MessageView.Text: new_levels_coming_soon", screen);
-            Assert.Equal(4, Saved(dir).currentM3Puzzle);
+            Assert.Equal(47, Saved(dir).currentM3Puzzle);
         }
 
         [Fact]
