@@ -19,6 +19,7 @@ using MeldeFen.TK2DEasyBinding.MonoView;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using View;
+using View.Challenge;
 using View.M3;
 using View.M3.DLS;
 using View.MonoView;
@@ -116,6 +117,7 @@ namespace Host
             var black = Engine.CreatePrefab("BlackView");
             black.AddComponent<tk2dSprite>();
             Engine.RegisterResource("Core/BlackView", black);
+            Engine.RegisterResource("Core/CrownChallenge", CrownChallengePrefab());
             foreach (var scene in Scenes)
             {
                 Engine.RegisterScene(scene.Key, scene.Value);
@@ -194,6 +196,45 @@ namespace Host
             {
                 Bind(prefab.transform, key, "SettingsView." + key);
             }
+        }
+
+        /// <summary>
+        /// The crown challenge that CrownChallenge.Instance loads: its button with the crowns and
+        /// the time left, the warning with its crown, the rules and new-crown views with their
+        /// rows, the crown sound and a placeholder prefab for each crown's booster.
+        /// </summary>
+        private static GameObject CrownChallengePrefab()
+        {
+            var prefab = Engine.CreatePrefab("CrownChallenge");
+            var crown = prefab.AddComponent<CrownChallenge>();
+            crown.Button = Engine.CreatePrefab("Button", prefab.transform).AddComponent<tk2dUIItem>();
+            crown.ButtonText = Engine.CreatePrefab("ButtonText", crown.Button.transform).AddComponent<tk2dTextMesh>();
+            crown.ButtonSprite = Engine.CreatePrefab("ButtonSprite", crown.Button.transform).AddComponent<tk2dSprite>();
+            crown.TimeText = Engine.CreatePrefab("TimeText", crown.Button.transform).AddComponent<tk2dTextMesh>();
+            crown.Warning = Engine.CreatePrefab("Warning", prefab.transform);
+            crown.WarningSprite = Engine.CreatePrefab("WarningSprite", crown.Warning.transform).AddComponent<tk2dSprite>();
+            crown.Warning.SetActive(false);
+            var row = Engine.CreatePrefab("Crown").AddComponent<CrownChallengeRulesItemView>();
+            row.Sprite = Engine.CreatePrefab("Sprite", row.transform).AddComponent<tk2dSprite>();
+            row.Pivot = Engine.CreatePrefab("Pivot", row.transform).transform;
+            crown.RulesView = CrownView<CrownChallengeRulesView>("RulesView", prefab.transform, row);
+            crown.NewCrownView = CrownView<NewCrownView>("NewCrownView", prefab.transform, row);
+            crown.GetCrownSound = new AudioClip {name = "GetCrownSound"};
+            crown.Boosters = new[] {"BombMatch5", "RainbowToken", "SmartRocketPackToken"}.Select(name => Engine.CreatePrefab(name)).ToArray();
+            return prefab;
+        }
+
+        private static T CrownView<T>(string name, Transform parent, CrownChallengeRulesItemView row) where T : SimpleView
+        {
+            var view = Engine.CreatePrefab(name, parent).AddComponent<T>();
+            foreach (var button in new[] {"BgButton", "OkButton", "CloseButton"})
+            {
+                typeof(T).GetField(button).SetValue(view, Engine.CreatePrefab(button, view.transform).AddComponent<tk2dUIItem>());
+            }
+            var items = Engine.CreatePrefab("ItemsView", view.transform).AddComponent<CrownChallengeRulesItemsView>();
+            items.Prefab = row;
+            typeof(T).GetField("ItemsView").SetValue(view, items);
+            return view;
         }
 
         private static ShopPrizeTuple Pack(string sku, Transform parent, params Type[] products)
@@ -373,6 +414,16 @@ namespace Host
                 foreach (var row in view.GetComponentsInChildren<ItemController>())
                 {
                     sb.AppendLine("  " + row.transform.parent.name + ": " + string.Join(" ", row.GetComponentsInChildren<tk2dTextMesh>().Select(t => t.text)));
+                }
+            }
+            var crown = Object.FindObjectOfType<CrownChallenge>();
+            if (crown != null)
+            {
+                if (crown.Button.gameObject.activeInHierarchy) sb.AppendLine("CrownChallenge.Button: " + crown.ButtonText.text + " " + crown.ButtonSprite.CurrentSprite.name + " " + crown.TimeText.text);
+                if (crown.Warning.activeSelf) sb.AppendLine("CrownChallenge.Warning: " + crown.WarningSprite.CurrentSprite.name);
+                foreach (var view in new SimpleView[] {crown.RulesView, crown.NewCrownView}.Where(v => v.gameObject.activeSelf))
+                {
+                    sb.AppendLine("View: " + view.name + ": " + string.Join(", ", view.GetComponentsInChildren<CrownChallengeRulesItemView>().Select(r => r.Sprite.CurrentSprite.name + " " + r.Pivot.GetChild(0).name)));
                 }
             }
             if (Object.FindObjectOfType<GridBuilder>() != null) sb.Append(HopoverScene.Render());

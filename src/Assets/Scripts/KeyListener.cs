@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using UnityEngine;
@@ -5,11 +7,13 @@ using UnityEngine;
 namespace Assets.Scripts
 {
     /// <summary>
-    /// The back key: Escape goes to the open views from the highest ZOrder down, until one of
-    /// them takes it.
+    /// The back key: Escape goes first to the listeners, which add what they closed, then to the
+    /// open views from the highest ZOrder down, until one of them takes it.
     /// </summary>
     public class KeyListener : AbstractLazySingleton<KeyListener>
     {
+        public event Action<List<object>> EscapeButtonEvent;
+
         protected override void Setup()
         {
             DontDestroyOnLoad(gameObject);
@@ -18,6 +22,12 @@ namespace Assets.Scripts
         private void Update()
         {
             if (!UnityEngine.Input.GetKeyDown(KeyCode.Escape))
+            {
+                return;
+            }
+            var closed = new List<object>();
+            if (EscapeButtonEvent != null) EscapeButtonEvent(closed);
+            if (closed.Count > 0)
             {
                 return;
             }

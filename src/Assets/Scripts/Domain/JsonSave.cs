@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Platform.SavedGame;
+using View.Challenge;
 
 namespace Assets.Scripts.Domain
 {
@@ -25,6 +26,8 @@ namespace Assets.Scripts.Domain
         public bool isSoundOff;
         public bool isNotificationsOff;
         public DateTime lastDLSDate;
+        public JsonChallenge CurrentChallenge;
+        public DateTime lastCrownChallengeDate;
         public List<string> Events = new List<string>();
         public DateTime cloudTimestamp;
         public Dictionary<string, SleepyList> sleepyLists = new Dictionary<string, SleepyList>();

@@ -6,6 +6,7 @@ using Assets.Scripts.View.Attribute;
 using DG.Tweening;
 using Gamelogic.Extensions;
 using State;
+using UnityEngine;
 using View.M3;
 
 namespace Assets.Scripts.View
@@ -17,6 +18,7 @@ namespace Assets.Scripts.View
     [BindingValue("M3StartView")]
     public class M3StartViewHandler : MyViewHandler<M3StartViewHandler>
     {
+        public Transform Center;
         public event Action CloseViewEvent;
 
         private readonly M3StartViewTargetWrappedItems _targets = new M3StartViewTargetWrappedItems();

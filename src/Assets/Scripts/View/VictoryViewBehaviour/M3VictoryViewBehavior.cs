@@ -12,14 +12,15 @@ namespace Assets.Scripts.View.VictoryViewBehaviour {
 
         /// <summary>
         /// The next level is saved as the current one; past the last level the title's message
-        /// that new levels come soon shows instead of its start view.
+        /// that new levels come soon shows instead of its start view. With a listener, the
+        /// listener opens the start view.
         /// </summary>
         public void OnClickNext() {
             StateHolder.Instance.Save.currentM3Puzzle++;
             StateHolder.Instance.SaveGame();
-            if (M3VictoryClickNextEvent != null) M3VictoryClickNextEvent();
             if (TitleViewHandler.ShowComingSoon()) return;
-            Views.Get<M3StartViewHandler>().Open();
+            if (M3VictoryClickNextEvent != null) M3VictoryClickNextEvent();
+            else Views.Get<M3StartViewHandler>().Open();
         }
 
         /// <summary>
