@@ -17,6 +17,9 @@ namespace Assets.Scripts.Domain
         public int pickaxes;
         public int purchases;
         public int playedM3Games;
+        public Dictionary<string, int> Boosters = new Dictionary<string, int>();
+        public DateTime unlimitedLivesTillDate;
+        public Dictionary<string, int> solutionOnLevels = new Dictionary<string, int>();
         public int bunldeVersionCode;
         public bool isMusicOff;
         public bool isSoundOff;
@@ -26,6 +29,26 @@ namespace Assets.Scripts.Domain
         public long Version { get; set; }
 
         public bool IsCloudSaveEnabled { get; set; }
+
+        public void AddHints(int amount)
+        {
+            hints += amount;
+        }
+
+        /// <summary>
+        /// With enough hints, takes them and runs the callback; else nothing is spent.
+        /// </summary>
+        public void TrySpendHints(int amount, Action onSpent)
+        {
+            if (hints < amount) return;
+            hints -= amount;
+            onSpent();
+        }
+
+        public double UnlimitedLivesSecondsLeft()
+        {
+            return (unlimitedLivesTillDate - DateTime.UtcNow).TotalSeconds;
+        }
 
         public void SetCloudTimestamp(DateTime timestamp)
         {
