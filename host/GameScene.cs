@@ -53,7 +53,9 @@ namespace Host
             {"BoardView", typeof(BoardView)}, {"LevelsView", typeof(LevelsView)}, {"ShopView", typeof(ShopView)},
             {"PauseView", typeof(PauseView)}, {"OneMoreView", typeof(OneMoreView)},
             {"M3StartView", typeof(M3StartView)}, {"M3BoardView", typeof(M3BoardView)}, {"M3VictoryView", typeof(M3VictoryView)},
-            {"M3OutOfMovesView", typeof(M3OutOfMovesView)}, {"M3TryAgainView", typeof(M3TryAgainView)}
+            {"M3OutOfMovesView", typeof(M3OutOfMovesView)}, {"M3TryAgainView", typeof(M3TryAgainView)},
+            {"M3ChooseCellView", typeof(M3ChooseCellView)}, {"M3OutOfPickaxesView", typeof(M3OutOfPickaxesView)}, {"M3OutOfLivesView", typeof(M3OutOfLivesView)},
+            {"M3BoosterPurchaseView", typeof(M3BoosterPurchaseView)}, {"M3DSLView", typeof(M3DSLView)}
         };
 
         /// <summary>
@@ -61,7 +63,7 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Action<GameObject>> Inspector = new Dictionary<string, Action<GameObject>>
         {
-            {"ShopView", SetShopPacks}, {"PauseView", SetPauseButtons}
+            {"ShopView", SetShopPacks}, {"PauseView", SetPauseButtons}, {"M3DSLView", SetBoxChests}
         };
 
         /// <summary>
@@ -70,14 +72,15 @@ namespace Host
         public static readonly Dictionary<string, Type> Lists = new Dictionary<string, Type>
         {
             {"LanguageSelectView.Languages", typeof(LanguageItem)}, {"LevelsView.Click", typeof(LevelItem)}, {"M3StartView.Targets", typeof(ValueItem)},
-            {"M3BoardView.Targets", typeof(ValueItem)}, {"M3OutOfMovesView.Targets", typeof(ValueItem)}
+            {"M3BoardView.Targets", typeof(ValueItem)}, {"M3OutOfMovesView.Targets", typeof(ValueItem)},
+            {"M3StartView.Boosters", typeof(ValueItem)}
         };
 
         /// <summary>
         /// Keys shown as text besides those ending in Text; Is and Has keys are visibility,
         /// Sprite and Color keys set those, and the others are buttons.
         /// </summary>
-        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate", "LevelName", "Steps", "PickaxeCount", "Price", "Value", "Hints", "Coins"};
+        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate", "LevelName", "Steps", "PickaxeCount", "Price", "Value", "Hints", "Coins", "Amount"};
 
         /// <summary>
         /// The board of the match-3 scene, while it is the scene.
@@ -187,6 +190,24 @@ namespace Host
             }
         }
 
+        /// <summary>
+        /// The daily box: its text, the chest that it lays out (a sprite, a shadow and the item
+        /// that takes the tap) and nine products, children of the view.
+        /// </summary>
+        private static void SetBoxChests(GameObject prefab)
+        {
+            var box = prefab.GetComponent<M3DSLViewHandler>();
+            box.TextMesh = Engine.CreatePrefab("TextMesh", prefab.transform).AddComponent<tk2dTextMesh>();
+            box.OpenChest = new AudioClip {name = "OpenChest"};
+            box.Chest = Engine.CreatePrefab("Chest").AddComponent<DLSChest>();
+            box.Chest.gameObject.AddComponent<tk2dUIItem>();
+            box.Chest.Sprite = Engine.CreatePrefab("Sprite", box.Chest.transform).AddComponent<tk2dSprite>();
+            box.Chest.Shadow = Engine.CreatePrefab("Shadow", box.Chest.transform).AddComponent<tk2dSprite>();
+            var products = Engine.CreatePrefab("Products", prefab.transform).transform;
+            box.List = new[] {typeof(DLSCoins50), typeof(DLSCoins100), typeof(DLSHints1), typeof(DLSHints2), typeof(DLSBombs), typeof(DLSRainbow), typeof(DLSRainbowBomb), typeof(DLSPickaxe), typeof(DLSLives1Hour)}
+                .Select(t => (DLSProduct)Engine.CreatePrefab(t.Name, products).AddComponent(t)).ToList();
+        }
+
         private static ShopPrizeTuple Pack(string sku, Transform parent, params Type[] products)
         {
             return new ShopPrizeTuple {sku = sku, products = products.Select(t => (DLSProduct)Engine.CreatePrefab(t.Name, parent).AddComponent(t)).ToList()};
@@ -207,6 +228,7 @@ namespace Host
                 var view = (GameObject)Object.Instantiate(Resources.Load("Core/" + name), views.transform);
                 view.SetActive(false);
             }
+            new GameObject("MainCamera").AddComponent<tk2dCamera>();
             Board = new GameM3Scene();
             Board.BuildBoard();
             var controller = new GameObject("M3SceneController").AddComponent<M3SceneController>();
@@ -314,6 +336,10 @@ namespace Host
                     HopoverScene.Jump(new RectPoint(int.Parse(words[1]), int.Parse(words[2])), new RectPoint(int.Parse(words[3]), int.Parse(words[4])));
                     Settle();
                     return Render();
+                case "press":
+                    GameObject.Find(words[1]).GetComponentInChildren<tk2dUIItem>().SimulateClick();
+                    Settle();
+                    return Render();
                 case "key":
                     Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
                     Settle();
@@ -377,6 +403,7 @@ namespace Host
         private static string Text(tk2dBinding binding)
         {
             if (binding is tk2dVisibilityBinding) return binding.gameObject.activeSelf ? "visible" : "hidden";
+            if (binding is tk2dOnClickBinding) return binding.gameObject.activeSelf ? null : "hidden";
             if (binding is tk2dTextBinding) return (string)binding.Value();
             if (binding is tk2dSpriteBinding)
             {

@@ -189,6 +189,9 @@ namespace Host
                     field.SetValue(node, Piece(field.Name).gameObject.AddComponent<TopCoverBehaviour>().transform);
                 else if (field.FieldType == typeof(Transform))
                     field.SetValue(node, Piece(field.Name));
+                else if (field.FieldType == typeof(Transform[]) && node is CellMechanicNode && field.Name == "Boosters")
+                    // The boosters in the order of their keys: Bombs, Rainbow, RainbowBomb.
+                    field.SetValue(node, new[] {"BombMatch4", "RainbowToken", "BombMatch5"}.Select(n => prefabs.GetTokenByName(n).transform).ToArray());
                 else if (field.FieldType == typeof(Transform[]))
                     field.SetValue(node, Enumerable.Range(0, 16).Select(i => Piece(field.Name + i)).ToArray());
                 else if (field.FieldType == typeof(GameObject))

@@ -40,6 +40,11 @@ namespace State
         {
         }
 
+        public void UpdateLocalNotification()
+        {
+            UnityEngine.Debug.Log("StateHolder: UpdateLocalNotification");
+        }
+
         public static string GetTranslation(string key)
         {
             return Constants.GetPlatformDependentLocalization(key);

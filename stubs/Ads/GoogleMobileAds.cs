@@ -1,4 +1,4 @@
-// Stand-in for the mobile ads network (GoogleMobileAds.Api): written from the project's callers, an ad loads at once and each ad shown is printed.
+// Stand-in for the mobile ads network (GoogleMobileAds.Api): written from the project's callers, an ad loads at once, each ad shown is printed, and a rewarded video is watched to the end at once.
 using System;
 using System.Collections.Generic;
 
@@ -99,12 +99,33 @@ namespace GoogleMobileAds.Api
         }
     }
 
+    public class Reward : EventArgs
+    {
+        public string Type;
+        public double Amount;
+    }
+
+    /// <summary>
+    /// The rewarded video: Show prints it and it is watched to the end at once, so the reward
+    /// follows.
+    /// </summary>
     public class RewardBasedVideoAd
     {
         public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
 
+        public event EventHandler<Reward> OnAdRewarded;
+
+        private string _adUnitId;
+
         public void LoadAd(AdRequest request, string adUnitId)
         {
+            _adUnitId = adUnitId;
+        }
+
+        public void Show()
+        {
+            Console.WriteLine("Ads: RewardBasedVideoAd " + _adUnitId + " shown");
+            if (OnAdRewarded != null) OnAdRewarded(this, new Reward {Type = "reward", Amount = 1});
         }
     }
 }

@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using Assets.Scripts;
-using Assets.Scripts.FairFight;
+using Assets.Scripts.Grid;
 using Assets.Scripts.View;
 using Assets.Scripts.View.Attribute;
 using Assets.Scripts.View.Handler;
-using MeldeFen.Match3.Match;
-using MeldeFen.Match3.Utils;
+using Audio;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using DG.Tweening;
 using Gamelogic.Extensions;
@@ -74,7 +73,7 @@ namespace View.M3 {
 
             var grid = RectGrid<DLSChest>.Rectangle(3, 3);
             var rm = new RectMap(new Vector2(Side, Side))
-                .WithWindow(GeometryUtils.ScreenRect)
+                .WithWindow(GridUtils.ScreenRect)
                 .AlignMiddleCenter(grid).To3DXY();
 
             // A copy is shuffled so the inspector list keeps its order; it needs at least nine

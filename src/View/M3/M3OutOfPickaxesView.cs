@@ -8,9 +8,9 @@ namespace View.M3
 	/// </summary>
 	public class M3OutOfPickaxesView
 	{
-		public static Field<bool> IsVisible;
-		public static Method Click;
-		public static Method Back;
-		public static Field<string> Price;
+		public static object IsVisible;
+		public static object Click;
+		public static object Back;
+		public static object Price;
     }
 }

@@ -4,6 +4,7 @@ using Assets.MeldeFen.Common.Utils;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using GoogleMobileAds.Api;
 using UnityEngine;
+using View.RewardedVideo;
 
 namespace Assets.Scripts.Ads
 {
@@ -23,6 +24,9 @@ namespace Assets.Scripts.Ads
         public AdMob()
         {
             AbstractLazySingleton<State.StateHolder>.Instance.InitializeAdMob();
+            // A rewarded video watched to the end reaches the listener's finished callback.
+            RewardBasedVideoAd.Instance.OnAdRewarded += (sender, reward) =>
+                SimpleSingleton<MyRewardedVideoListener>.Instance.onRewardedVideoFinished((int)reward.Amount, reward.Type);
         }
 
         public void RequestBanner()
@@ -131,6 +135,12 @@ namespace Assets.Scripts.Ads
 
             AdRequest request = new AdRequest.Builder().Build();
             rewardBasedVideo.LoadAd(request, adUnitId);
+        }
+
+        public void ShowRewardBasedVideo()
+        {
+            RequestRewardBasedVideo();
+            RewardBasedVideoAd.Instance.Show();
         }
     }
 }

@@ -19,6 +19,7 @@ namespace Assets.Scripts.Domain
         public int playedM3Games;
         public Dictionary<string, int> Boosters = new Dictionary<string, int>();
         public DateTime unlimitedLivesTillDate;
+        public DateTime lastDLSDate;
         public Dictionary<string, int> solutionOnLevels = new Dictionary<string, int>();
         public int bunldeVersionCode;
         public bool isMusicOff;

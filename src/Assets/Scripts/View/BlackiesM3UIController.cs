@@ -7,6 +7,7 @@ using Audio;
 using Gamelogic.Extensions;
 using Gamelogic.Grids;
 using MeldeFen.Match3;
+using State;
 using UnityEngine;
 
 namespace Assets.Scripts.View
@@ -78,9 +79,12 @@ namespace Assets.Scripts.View
             Views.Get<M3OutOfMovesViewHandler>().Open();
         }
 
+        /// <summary>
+        /// The pickaxe's cell choice is open: a tap on the board pops that cell.
+        /// </summary>
         public bool IsPopViewOpen
         {
-            get { return false; }
+            get { return Views.Get<M3ChooseCellViewHandler>().IsVisible; }
         }
 
         public void OpenPopView()
@@ -89,10 +93,17 @@ namespace Assets.Scripts.View
 
         public void OnPopComplete()
         {
+            Views.Get<M3ChooseCellViewHandler>().Close();
         }
 
+        /// <summary>
+        /// Takes one pickaxe from the save, then the board pops the cell.
+        /// </summary>
         public void PopByPickaxe(RectPoint point, Action callback)
         {
+            StateHolder.Instance.Save.pickaxes--;
+            StateHolder.Instance.SaveGame();
+            Views.Get<M3BoardViewHandler>().UpdatePickaxeCount();
             if (callback != null) callback();
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Linq.Expressions;
 using Assets.MeldeFen.Common.Utils;
 using Assets.Scripts.View.Attribute;
+using View.M3;
 using View.PauseViewBahaviour;
 
 namespace Assets.Scripts.View
@@ -25,6 +26,11 @@ namespace Assets.Scripts.View
             binding.SetVisible(() => M3BoardView.IsUIVisible, true);
             binding.SetVisible(() => M3BoardView.HasTimeLimit, false);
             UpdatePickaxeCount();
+            SetOnClick(() => M3BoardView.Pickaxe, () =>
+            {
+                if (save.pickaxes > 0) Views.Get<M3ChooseCellViewHandler>().Open();
+                else Views.Get<M3OutOfPickaxesViewHandler>().Open();
+            });
             SetOnClick(() => M3BoardView.Pause, () => Views.Get<PauseViewHandler>().Open(SimpleSingleton<M3PauseViewBehaviour>.Instance));
         }
 

@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using Assets.Scripts.Domain;
+using Assets.Scripts.View.Attribute;
 using Assets.Scripts.View.Handler;
 using MeldeFen.TK2DEasyBinding.MonoView;
 using DG.Tweening;
 using Gamelogic.Extensions;
+using I2.Loc;
 using UnityEngine;
 
 namespace Assets.Scripts.View
@@ -50,6 +52,23 @@ namespace Assets.Scripts.View
             binding.SetOnClick(exp, action);
 
             _onClickBindings.Add(exp);
+        }
+
+        /// <summary>
+        /// Pays the price from the save's coins, grants what it buys and closes; with too few
+        /// coins a message says so and nothing changes.
+        /// </summary>
+        protected void BuyForCoins(int price, Action grant)
+        {
+            if (save.coins < price)
+            {
+                Views.Get<MessageViewHandler>().Open(ScriptLocalization.Get("not_enough_coins"), () => { });
+                return;
+            }
+            save.coins -= price;
+            grant();
+            State.StateHolder.Instance.SaveGame();
+            Close();
         }
 
         protected void UnbindAll()

@@ -211,8 +211,9 @@ namespace MeldeFen.Match3.Code.Control
 
         /// <summary>
         /// A press selects the token under the finger. Releasing on a neighbour swaps the two,
-        /// releasing further away swaps toward it along the longer axis, and two taps on one cell
-        /// within half a second fire the bomb there. With the editor's helpers shown, a tap is
+        /// releasing further away swaps toward it along the longer axis, a tap while the pickaxe
+        /// is chosen pops that cell, and two taps on one cell within half a second fire the bomb
+        /// there. With the editor's helpers shown, a tap is
         /// also a press on the cell in the editor.
         /// </summary>
         public virtual void OnDown(RectPoint point, Vector3 position)
@@ -234,6 +235,11 @@ namespace MeldeFen.Match3.Code.Control
             OnTokenSelected(from, false);
             if (point == from)
             {
+                if (Core.UIController.IsPopViewOpen)
+                {
+                    if (Core.tokens.ContainsKey(point)) PopByPickaxe(point);
+                    return;
+                }
                 if (Core.TechUtils is EditorUITechUtils)
                 {
                     Core.EditorUtils.OnCellPressed(point);
@@ -253,6 +259,20 @@ namespace MeldeFen.Match3.Code.Control
             StopHintAnimation();
             Core.SwapTokens(new List<RectPoint> {from, from + step});
             SetUpWaitingForShake();
+        }
+
+        /// <summary>
+        /// The pickaxe pops the token of the cell, as a pop of its own and not a move.
+        /// </summary>
+        private void PopByPickaxe(RectPoint point)
+        {
+            Core.UIController.PopByPickaxe(point, () =>
+            {
+                var context = new M3Core.PopContext {byPickaxe = true, tokens = Core.Lock(new HashSet<AbstractToken> {Core.tokens[point]})};
+                context.points.Add(point);
+                Core.PopTokens(context);
+                Core.UIController.OnPopComplete();
+            });
         }
 
         public virtual void OnDrag(RectPoint point)
