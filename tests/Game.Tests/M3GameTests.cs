@@ -16,7 +16,7 @@ namespace Game.Tests
         /// <summary>
         /// The game started on a save, from the title into the level's start view.
         /// </summary>
-        private static string StartLevel(JsonSave save)
+        internal static string StartLevel(JsonSave save)
         {
             var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -27,12 +27,12 @@ namespace Game.Tests
             return dir;
         }
 
-        private static string Run(string command)
+        internal static string Run(string command)
         {
             return GameScene.Run(command.Split(' '));
         }
 
-        private static JsonSave Saved(string dir)
+        internal static JsonSave Saved(string dir)
         {
             return JsonReader.Deserialize<JsonSave>(File.ReadAllText(Path.Combine(dir, "save.json")));
         }
