@@ -1,11 +1,13 @@
+using Assets.MeldeFen.Common.Utils;
 using Fx;
 
 namespace View.PauseViewBahaviour
 {
     /// <summary>
-    /// The hop-over board's pause: Levels goes to the levels list, Restart builds the level again.
+    /// The pause menu over a hop-over level: Levels opens the level list, Restart loads the level
+    /// again.
     /// </summary>
-    public class HopOverPauseViewBehaviour : IPauseViewBehaviour
+    public class HopOverPauseViewBehaviour : SimpleSingleton<HopOverPauseViewBehaviour>, IPauseViewBehaviour
     {
         public void OpenLevelsView()
         {
