@@ -50,10 +50,12 @@ namespace Host
         {
             {"TitleView", typeof(TitleVM)}, {"MessageView", typeof(MessageView)}, {"SettingsView", typeof(SettingsView)},
             {"LanguageSelectView", typeof(LanguageSelectView)}, {"ResourceEmitterView", typeof(ResourceEmitterBindingView)},
-            {"BoardView", typeof(BoardView)},
+            {"BoardView", typeof(BoardView)}, {"LevelsView", typeof(LevelsView)}, {"ShopView", typeof(ShopView)},
+            {"PauseView", typeof(PauseView)}, {"OneMoreView", typeof(OneMoreView)},
             {"M3StartView", typeof(M3StartView)}, {"M3BoardView", typeof(M3BoardView)}, {"M3VictoryView", typeof(M3VictoryView)},
-            {"M3OutOfMovesView", typeof(M3OutOfMovesView)}, {"M3TryAgainView", typeof(M3TryAgainView)}, {"PauseView", typeof(PauseView)},
-            {"LevelsView", typeof(LevelsView)}, {"ShopView", typeof(ShopView)}, {"OneMoreView", typeof(OneMoreView)},
+            {"M3OutOfMovesView", typeof(M3OutOfMovesView)}, {"M3TryAgainView", typeof(M3TryAgainView)},
+            {"M3ChooseCellView", typeof(M3ChooseCellView)}, {"M3OutOfPickaxesView", typeof(M3OutOfPickaxesView)}, {"M3OutOfLivesView", typeof(M3OutOfLivesView)},
+            {"M3BoosterPurchaseView", typeof(M3BoosterPurchaseView)}, {"M3DSLView", typeof(M3DSLView)},
             {"DiggerBoardView", typeof(DiggerBoardView)}, {"LoadingView", typeof(LoadingView)}
         };
 
@@ -62,7 +64,7 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Action<GameObject>> Inspector = new Dictionary<string, Action<GameObject>>
         {
-            {"ShopView", SetShopPacks}, {"PauseView", SetPauseButtons}, {"DiggerBoardView", p => p.AddComponent<DiggerGameController>()}
+            {"ShopView", SetShopPacks}, {"PauseView", SetPauseButtons}, {"M3DSLView", SetBoxChests}, {"DiggerBoardView", p => p.AddComponent<DiggerGameController>()}
         };
 
         /// <summary>
@@ -70,15 +72,16 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Type> Lists = new Dictionary<string, Type>
         {
-            {"LanguageSelectView.Languages", typeof(LanguageItem)}, {"M3StartView.Targets", typeof(ValueItem)},
-            {"M3BoardView.Targets", typeof(ValueItem)}, {"M3OutOfMovesView.Targets", typeof(ValueItem)}, {"LevelsView.Click", typeof(LevelItem)}
+            {"LanguageSelectView.Languages", typeof(LanguageItem)}, {"LevelsView.Click", typeof(LevelItem)}, {"M3StartView.Targets", typeof(ValueItem)},
+            {"M3BoardView.Targets", typeof(ValueItem)}, {"M3OutOfMovesView.Targets", typeof(ValueItem)},
+            {"M3StartView.Boosters", typeof(ValueItem)}
         };
 
         /// <summary>
         /// Keys shown as text besides those ending in Text; Is and Has keys are visibility,
         /// Sprite and Color keys set those, and the others are buttons.
         /// </summary>
-        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate", "LevelName", "Steps", "PickaxeCount", "Price", "Value", "Hints", "Coins", "CloudSaveHopover", "CloudSaveM3"};
+        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate", "LevelName", "Steps", "PickaxeCount", "Price", "Value", "Hints", "Coins", "Amount", "CloudSaveHopover", "CloudSaveM3"};
 
         /// <summary>
         /// The board of the match-3 scene, while it is the scene.
@@ -181,19 +184,36 @@ namespace Host
 
         /// <summary>
         /// The pause's backdrop, the resume button's place that the other buttons slide out
-        /// from, its camera anchor and the sound buttons.
+        /// from, its Levels and Restart buttons and the sound buttons.
         /// </summary>
         private static void SetPauseButtons(GameObject prefab)
         {
             Engine.CreatePrefab("BlackBG", prefab.transform).AddComponent<tk2dSprite>();
             Engine.CreatePrefab("ResumeButton", Engine.CreatePrefab("UpperLeft", prefab.transform).transform);
             var pause = prefab.GetComponent<PauseViewHandler>();
-            pause.Anchor = prefab.AddComponent<tk2dCameraAnchor>();
             pause.Buttons = new[] {"Levels", "Restart"}.Select(name => prefab.transform.Find(name)).ToArray();
             foreach (var key in new[] {"SoundButton", "MusicButton", "IsSoundOff", "IsMusicOff"})
             {
                 Bind(prefab.transform, key, "SettingsView." + key);
             }
+        }
+
+        /// <summary>
+        /// The daily box: its text, the chest that it lays out (a sprite, a shadow and the item
+        /// that takes the tap) and nine products, children of the view.
+        /// </summary>
+        private static void SetBoxChests(GameObject prefab)
+        {
+            var box = prefab.GetComponent<M3DSLViewHandler>();
+            box.TextMesh = Engine.CreatePrefab("TextMesh", prefab.transform).AddComponent<tk2dTextMesh>();
+            box.OpenChest = new AudioClip {name = "OpenChest"};
+            box.Chest = Engine.CreatePrefab("Chest").AddComponent<DLSChest>();
+            box.Chest.gameObject.AddComponent<tk2dUIItem>();
+            box.Chest.Sprite = Engine.CreatePrefab("Sprite", box.Chest.transform).AddComponent<tk2dSprite>();
+            box.Chest.Shadow = Engine.CreatePrefab("Shadow", box.Chest.transform).AddComponent<tk2dSprite>();
+            var products = Engine.CreatePrefab("Products", prefab.transform).transform;
+            box.List = new[] {typeof(DLSCoins50), typeof(DLSCoins100), typeof(DLSHints1), typeof(DLSHints2), typeof(DLSBombs), typeof(DLSRainbow), typeof(DLSRainbowBomb), typeof(DLSPickaxe), typeof(DLSLives1Hour)}
+                .Select(t => (DLSProduct)Engine.CreatePrefab(t.Name, products).AddComponent(t)).ToList();
         }
 
         private static ShopPrizeTuple Pack(string sku, Transform parent, params Type[] products)
@@ -216,6 +236,7 @@ namespace Host
                 var view = (GameObject)Object.Instantiate(Resources.Load("Core/" + name), views.transform);
                 view.SetActive(false);
             }
+            new GameObject("MainCamera").AddComponent<tk2dCamera>();
             Board = new GameM3Scene();
             Board.BuildBoard();
             var controller = new GameObject("M3SceneController").AddComponent<M3SceneController>();
@@ -258,11 +279,6 @@ namespace Host
             foreach (var field in handler.GetType().GetFields().Where(f => f.FieldType == typeof(Transform[])))
             {
                 field.SetValue(handler, Enumerable.Range(0, 2).Select(i => Engine.CreatePrefab(field.Name + i, prefab.transform).transform).ToArray());
-            }
-            if (handler is PauseViewHandler)
-            {
-                Engine.CreatePrefab("BlackBG", prefab.transform).AddComponent<tk2dSprite>();
-                Engine.CreatePrefab("ResumeButton", Engine.CreatePrefab("UpperLeft", prefab.transform).transform);
             }
             return prefab;
         }
@@ -326,6 +342,10 @@ namespace Host
                     return Render();
                 case "jump":
                     HopoverScene.Jump(new RectPoint(int.Parse(words[1]), int.Parse(words[2])), new RectPoint(int.Parse(words[3]), int.Parse(words[4])));
+                    Settle();
+                    return Render();
+                case "press":
+                    GameObject.Find(words[1]).GetComponentInChildren<tk2dUIItem>().SimulateClick();
                     Settle();
                     return Render();
                 case "key":
@@ -394,6 +414,7 @@ namespace Host
         private static string Text(tk2dBinding binding)
         {
             if (binding is tk2dVisibilityBinding) return binding.gameObject.activeSelf ? "visible" : "hidden";
+            if (binding is tk2dOnClickBinding) return binding.gameObject.activeSelf ? null : "hidden";
             if (binding is tk2dTextBinding) return (string)binding.Value();
             if (binding is tk2dSpriteBinding)
             {

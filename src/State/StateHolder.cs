@@ -45,7 +45,7 @@ namespace State
         {
             Platf.Inst.CancelAllNotifications();
             if (Save.isNotificationsOff) return;
-            var delay = Save.lastDLSDate.Date.AddDays(1) - DateTime.Now;
+            var delay = Save.lastDLSDate.Date.AddDays(1) - DateTime.UtcNow;
             Platf.Inst.SendWithAppIcon(delay < TimeSpan.Zero ? TimeSpan.Zero : delay, GetTranslation("daily_box_title"), GetTranslation("daily_box_text"), Color.white);
         }
 

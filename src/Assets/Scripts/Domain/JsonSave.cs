@@ -19,12 +19,12 @@ namespace Assets.Scripts.Domain
         public int playedM3Games;
         public Dictionary<string, int> Boosters = new Dictionary<string, int>();
         public DateTime unlimitedLivesTillDate;
+        public DateTime lastDLSDate;
         public Dictionary<string, int> solutionOnLevels = new Dictionary<string, int>();
         public int bunldeVersionCode;
         public bool isMusicOff;
         public bool isSoundOff;
         public bool isNotificationsOff;
-        public DateTime lastDLSDate;
         public List<string> Events = new List<string>();
         public DateTime cloudTimestamp;
         public Dictionary<string, SleepyList> sleepyLists = new Dictionary<string, SleepyList>();
