@@ -51,13 +51,13 @@ namespace Host
         {
             {"TitleView", typeof(TitleVM)}, {"MessageView", typeof(MessageView)}, {"SettingsView", typeof(SettingsView)},
             {"LanguageSelectView", typeof(LanguageSelectView)}, {"ResourceEmitterView", typeof(ResourceEmitterBindingView)},
-            {"BoardView", typeof(BoardView)},
+            {"BoardView", typeof(BoardView)}, {"LevelsView", typeof(LevelsView)}, {"ShopView", typeof(ShopView)},
+            {"PauseView", typeof(PauseView)}, {"OneMoreView", typeof(OneMoreView)},
             {"M3StartView", typeof(M3StartView)}, {"M3BoardView", typeof(M3BoardView)}, {"M3VictoryView", typeof(M3VictoryView)},
-            {"M3OutOfMovesView", typeof(M3OutOfMovesView)}, {"M3TryAgainView", typeof(M3TryAgainView)}, {"PauseView", typeof(PauseView)},
-            {"LevelsView", typeof(LevelsView)}, {"ShopView", typeof(ShopView)}, {"OneMoreView", typeof(OneMoreView)},
-            {"DiggerBoardView", typeof(DiggerBoardView)}, {"LoadingView", typeof(LoadingView)},
+            {"M3OutOfMovesView", typeof(M3OutOfMovesView)}, {"M3TryAgainView", typeof(M3TryAgainView)},
             {"M3ChooseCellView", typeof(M3ChooseCellView)}, {"M3OutOfPickaxesView", typeof(M3OutOfPickaxesView)}, {"M3OutOfLivesView", typeof(M3OutOfLivesView)},
-            {"M3BoosterPurchaseView", typeof(M3BoosterPurchaseView)}, {"M3DSLView", typeof(M3DSLView)}
+            {"M3BoosterPurchaseView", typeof(M3BoosterPurchaseView)}, {"M3DSLView", typeof(M3DSLView)},
+            {"DiggerBoardView", typeof(DiggerBoardView)}, {"LoadingView", typeof(LoadingView)}
         };
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Action<GameObject>> Inspector = new Dictionary<string, Action<GameObject>>
         {
-            {"ShopView", SetShopPacks}, {"PauseView", SetPauseButtons}, {"DiggerBoardView", p => p.AddComponent<DiggerGameController>()}, {"M3DSLView", SetBoxChests}
+            {"ShopView", SetShopPacks}, {"PauseView", SetPauseButtons}, {"M3DSLView", SetBoxChests}, {"DiggerBoardView", p => p.AddComponent<DiggerGameController>()}
         };
 
         /// <summary>
@@ -73,8 +73,8 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Type> Lists = new Dictionary<string, Type>
         {
-            {"LanguageSelectView.Languages", typeof(LanguageItem)}, {"M3StartView.Targets", typeof(ValueItem)},
-            {"M3BoardView.Targets", typeof(ValueItem)}, {"M3OutOfMovesView.Targets", typeof(ValueItem)}, {"LevelsView.Click", typeof(LevelItem)},
+            {"LanguageSelectView.Languages", typeof(LanguageItem)}, {"LevelsView.Click", typeof(LevelItem)}, {"M3StartView.Targets", typeof(ValueItem)},
+            {"M3BoardView.Targets", typeof(ValueItem)}, {"M3OutOfMovesView.Targets", typeof(ValueItem)},
             {"M3StartView.Boosters", typeof(ValueItem)}
         };
 
@@ -82,7 +82,7 @@ namespace Host
         /// Keys shown as text besides those ending in Text; Is and Has keys are visibility,
         /// Sprite and Color keys set those, and the others are buttons.
         /// </summary>
-        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate", "LevelName", "Steps", "PickaxeCount", "Price", "Value", "Hints", "Coins", "CloudSaveHopover", "CloudSaveM3", "Amount"};
+        public static readonly HashSet<string> TextKeys = new HashSet<string> {"M3Puzzle", "M3Lives", "M3Progress", "Text", "PackName", "CloudSaveDate", "LevelName", "Steps", "PickaxeCount", "Price", "Value", "Hints", "Coins", "Amount", "CloudSaveHopover", "CloudSaveM3"};
 
         /// <summary>
         /// The board of the match-3 scene, while it is the scene.

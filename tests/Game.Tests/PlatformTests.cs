@@ -76,19 +76,29 @@ namespace Game.Tests
             Assert.Equal(3, StateHolder.Instance.Save.currentM3Puzzle);
         }
 
+        /// <summary>
+        /// A daily box picked schedules the notification of the next one; turned off,
+        /// the notifications are cancelled and none is scheduled.
+        /// </summary>
         [Fact]
-        public void NotificationsOffCancelsTheScheduledOnes()
+        public void ThePickedDailyBoxSchedulesTheNextAndNotificationsOffCancelIt()
         {
-            DeviceGame(new JsonSave());
-            GameScene.Click("TitleVM.OpenSettings");
+            var dir = DeviceGame(new JsonSave {bunldeVersionCode = 1});
             var output = new StringWriter();
             var console = Console.Out;
             Console.SetOut(output);
+            GameScene.Click("TitleVM.PlayM3");
+            GameScene.Click("M3StartView.OpenDSLView");
+            GameScene.Run(new[] {"press", "1,1"});
+            Assert.Contains("Notification 1 in ", output.ToString());
+            GameScene.Start(dir, null, true);
+            GameScene.Click("TitleVM.OpenSettings");
+            output.GetStringBuilder().Clear();
             GameScene.Click("SettingsView.ToggleNotifications");
             Console.SetOut(console);
             Assert.True(StateHolder.Instance.Save.isNotificationsOff);
             Assert.Contains("Notifications cancelled", output.ToString());
-            Assert.DoesNotContain("Notification 1", output.ToString());
+            Assert.DoesNotContain("Notification 2", output.ToString());
         }
     }
 }

@@ -20,12 +20,12 @@ namespace Assets.Scripts.Domain
         public int playedM3Games;
         public Dictionary<string, int> Boosters = new Dictionary<string, int>();
         public DateTime unlimitedLivesTillDate;
+        public DateTime lastDLSDate;
         public Dictionary<string, int> solutionOnLevels = new Dictionary<string, int>();
         public int bunldeVersionCode;
         public bool isMusicOff;
         public bool isSoundOff;
         public bool isNotificationsOff;
-        public DateTime lastDLSDate;
         public JsonChallenge CurrentChallenge;
         public DateTime lastCrownChallengeDate;
         public List<string> Events = new List<string>();
