@@ -40,6 +40,7 @@ namespace Assets.Scripts.View {
 			foreach (var prize in Prizes) {
 				Items.AddOne().Init(prize, Buy);
 			}
+			Platform.Platf.Inst.UpdateShopView();
 		}
 
 		public override void Close() {
