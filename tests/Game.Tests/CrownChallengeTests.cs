@@ -12,7 +12,7 @@ namespace Game.Tests
     {
         private static int Won(string dir)
         {
-            return Saved(dir).CurrentChallenge.Args.ints["won"];
+            return GameStartTests.SavedFile(dir).CurrentChallenge.Args.ints["won"];
         }
 
         [Fact]
@@ -20,20 +20,20 @@ namespace Game.Tests
         {
             var dir = StartLevel(new JsonSave {currentM3Puzzle = 45});
             Assert.Contains("CrownChallenge.Button: Won: 0 Crown_Icon 3:59:5", GameScene.Render());
-            Assert.InRange(Saved(dir).lastCrownChallengeDate, DateTime.UtcNow.AddHours(3.9), DateTime.UtcNow.AddHours(4));
+            Assert.InRange(GameStartTests.SavedFile(dir).lastCrownChallengeDate, DateTime.UtcNow.AddHours(3.9), DateTime.UtcNow.AddHours(4));
             Assert.Equal(0, Won(dir));
 
             dir = StartLevel(new JsonSave {currentM3Puzzle = 30});
             Assert.DoesNotContain("CrownChallenge", GameScene.Render());
-            Assert.Null(Saved(dir).CurrentChallenge);
+            Assert.Null(GameStartTests.SavedFile(dir).CurrentChallenge);
 
             // A challenge that ran out while the player was away closes, and none starts within
             // 10 days of its end.
             var till = DateTime.UtcNow.AddDays(-5);
             dir = StartLevel(new JsonSave {currentM3Puzzle = 45, lastCrownChallengeDate = till, CurrentChallenge = new JsonChallenge {Name = "CrownChallenge", TillDate = till, Args = new JsonArgs()}});
             Assert.DoesNotContain("CrownChallenge", GameScene.Render());
-            Assert.Null(Saved(dir).CurrentChallenge);
-            Assert.Equal(till, Saved(dir).lastCrownChallengeDate);
+            Assert.Null(GameStartTests.SavedFile(dir).CurrentChallenge);
+            Assert.Equal(till, GameStartTests.SavedFile(dir).lastCrownChallengeDate);
         }
 
         [Fact]

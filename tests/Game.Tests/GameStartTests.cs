@@ -11,7 +11,10 @@ namespace Game.Tests
 {
     public class GameStartTests
     {
-        private static string NewSaveDir(JsonSave save = null)
+        /// <summary>
+        /// A new persistent data folder, with the save in it when one is given.
+        /// </summary>
+        internal static string NewSaveDir(JsonSave save = null)
         {
             var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -19,7 +22,7 @@ namespace Game.Tests
             return dir;
         }
 
-        private static JsonSave SavedFile(string dir)
+        internal static JsonSave SavedFile(string dir)
         {
             return JsonReader.Deserialize<JsonSave>(File.ReadAllText(Path.Combine(dir, "save.json")));
         }

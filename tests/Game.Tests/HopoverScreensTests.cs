@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Assets.Scripts;
 using Assets.Scripts.Domain;
 using Assets.Scripts.Grid;
@@ -7,7 +5,6 @@ using Assets.Scripts.View;
 using Assets.Scripts.View.Attribute;
 using Gamelogic.Extensions;
 using Host;
-using JsonFx.Json;
 using State;
 using Xunit;
 
@@ -20,17 +17,10 @@ namespace Game.Tests
         /// </summary>
         internal static string StartGame(JsonSave save)
         {
-            var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
             save.bunldeVersionCode = 1;
-            File.WriteAllText(Path.Combine(dir, "save.json"), JsonWriter.Serialize(save));
+            var dir = GameStartTests.NewSaveDir(save);
             GameScene.Start(dir);
             return dir;
-        }
-
-        internal static JsonSave SavedFile(string dir)
-        {
-            return JsonReader.Deserialize<JsonSave>(File.ReadAllText(Path.Combine(dir, "save.json")));
         }
 
         private static void BuyAStep()
@@ -45,7 +35,7 @@ namespace Game.Tests
             var dir = StartGame(new JsonSave {hints = 1});
             GameScene.Click("TitleVM.Play");
             BuyAStep();
-            var saved = SavedFile(dir);
+            var saved = GameStartTests.SavedFile(dir);
             Assert.Equal(0, saved.hints);
             Assert.Equal(1, saved.solutionOnLevels["level1_1"]);
             Assert.Equal(new[] {1, 0}, saved.sleepyLists["level1_1"].list[0]);
@@ -65,7 +55,7 @@ namespace Game.Tests
             BuyAStep();
             Assert.Contains("View: OneMoreView", GameScene.Render());
             Assert.Contains("SC SC .. SC F1", HopoverScene.Render());
-            Assert.Equal(2, SavedFile(dir).Version);
+            Assert.Equal(2, GameStartTests.SavedFile(dir).Version);
         }
 
         [Fact]
@@ -86,7 +76,7 @@ namespace Game.Tests
             var oneMore = Views.Get<OneMoreViewHandler>();
             oneMore.AddOneWalkthroughStep();
             oneMore.AddOneWalkthroughStep();
-            Assert.Equal(4, SavedFile(dir).solutionOnLevels["level1_1"]);
+            Assert.Equal(4, GameStartTests.SavedFile(dir).solutionOnLevels["level1_1"]);
             GameScene.Click("BoardView.Hint");
             Assert.Contains("Hint: 2 0", HopoverScene.Render());
         }

@@ -32,7 +32,7 @@ namespace Game.Tests
         [Fact]
         public void PlayOpensLevelOneAndItsSolutionWinsIntoTheSave()
         {
-            var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            var dir = GameStartTests.NewSaveDir();
             GameScene.Start(dir);
             GameScene.Click("TitleVM.Play");
             var start = HopoverScene.Render();

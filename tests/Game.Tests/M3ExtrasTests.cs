@@ -24,19 +24,19 @@ namespace Game.Tests
             Assert.DoesNotContain("View: M3ChooseCellView", screen);
             Assert.Contains("M3BoardView.PickaxeCount: 0", screen);
             Assert.Contains("M3BoardView.Steps: 0/25", screen);
-            Assert.Equal(0, M3GameTests.Saved(dir).pickaxes);
+            Assert.Equal(0, GameStartTests.SavedFile(dir).pickaxes);
 
             Assert.Contains("View: M3OutOfPickaxesView", M3GameTests.Run("click M3BoardView.Pickaxe"));
             Assert.Contains("MessageView.Text: not_enough_coins", M3GameTests.Run("click M3OutOfPickaxesView.Click"));
-            Assert.Equal(50, M3GameTests.Saved(dir).coins);
-            Assert.Equal(0, M3GameTests.Saved(dir).pickaxes);
+            Assert.Equal(50, GameStartTests.SavedFile(dir).coins);
+            Assert.Equal(0, GameStartTests.SavedFile(dir).pickaxes);
 
             M3GameTests.Run("click MessageView.Click");
             StateHolder.Instance.Save.coins = 100;
             screen = M3GameTests.Run("click M3OutOfPickaxesView.Click");
             Assert.DoesNotContain("View: M3OutOfPickaxesView", screen);
             Assert.Contains("M3BoardView.PickaxeCount: 1", screen);
-            Assert.Equal(0, M3GameTests.Saved(dir).coins);
+            Assert.Equal(0, GameStartTests.SavedFile(dir).coins);
         }
 
         [Fact]
@@ -46,11 +46,11 @@ namespace Game.Tests
             Assert.DoesNotContain("M3StartView.OpenDSLView: hidden", GameScene.Render());
             M3GameTests.Run("click M3StartView.OpenDSLView");
             M3GameTests.Run("press 1,1");
-            Assert.Equal(DateTime.UtcNow.Date, M3GameTests.Saved(dir).lastDLSDate.Date);
+            Assert.Equal(DateTime.UtcNow.Date, GameStartTests.SavedFile(dir).lastDLSDate.Date);
             Assert.Contains("View: M3DSLView", M3GameTests.Run("click M3DSLView.Back"));
 
             M3GameTests.Run("press 1,1");
-            var save = M3GameTests.Saved(dir);
+            var save = GameStartTests.SavedFile(dir);
             Assert.True(save.coins + save.hints + save.pickaxes + save.Boosters.Values.Sum() > 0 || save.UnlimitedLivesSecondsLeft() > 0);
             var screen = M3GameTests.Run("click M3DSLView.Back");
             Assert.DoesNotContain("View: M3DSLView", screen);
@@ -65,12 +65,12 @@ namespace Game.Tests
             var screen = M3GameTests.Run("click M3BoosterPurchaseView.Click");
             Assert.DoesNotContain("View: M3BoosterPurchaseView", screen);
             Assert.Contains("M3StartView.Boosters: Bombs 1, Rainbow 1, RainbowBomb 0", screen);
-            Assert.Equal(0, M3GameTests.Saved(dir).coins);
+            Assert.Equal(0, GameStartTests.SavedFile(dir).coins);
 
             Assert.Contains("Bombs 1 visible", M3GameTests.Run("click M3StartView.Boosters 0"));
             Assert.Contains("BombMatch4", M3GameTests.Run("click M3StartView.Click"));
-            Assert.Equal(0, M3GameTests.Saved(dir).Boosters["Bombs"]);
-            Assert.Equal(1, M3GameTests.Saved(dir).Boosters["Rainbow"]);
+            Assert.Equal(0, GameStartTests.SavedFile(dir).Boosters["Bombs"]);
+            Assert.Equal(1, GameStartTests.SavedFile(dir).Boosters["Rainbow"]);
         }
 
         [Fact]
@@ -83,7 +83,7 @@ namespace Game.Tests
 
             var screen = M3GameTests.Run("click M3StartView.RestoreLife");
             Assert.Contains("M3StartView.RestoreLife: hidden", screen);
-            Assert.Equal(1, M3GameTests.Saved(dir).lives);
+            Assert.Equal(1, GameStartTests.SavedFile(dir).lives);
             Assert.Contains("View: M3BoardView", M3GameTests.Run("click M3StartView.Click"));
         }
     }

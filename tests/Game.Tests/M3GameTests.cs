@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Assets.Scripts.Domain;
 using Host;
-using JsonFx.Json;
 using State;
 using View.PauseViewBahaviour;
 using Xunit;
@@ -18,10 +17,8 @@ namespace Game.Tests
         /// </summary>
         internal static string StartLevel(JsonSave save)
         {
-            var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
             save.bunldeVersionCode = 1;
-            File.WriteAllText(Path.Combine(dir, "save.json"), JsonWriter.Serialize(save));
+            var dir = GameStartTests.NewSaveDir(save);
             GameScene.Start(dir, 1);
             GameScene.Click("TitleVM.PlayM3");
             return dir;
@@ -30,11 +27,6 @@ namespace Game.Tests
         internal static string Run(string command)
         {
             return GameScene.Run(command.Split(' '));
-        }
-
-        internal static JsonSave Saved(string dir)
-        {
-            return JsonReader.Deserialize<JsonSave>(File.ReadAllText(Path.Combine(dir, "save.json")));
         }
 
         [Fact]
@@ -61,8 +53,8 @@ namespace Game.Tests
             screen = Run("click M3VictoryView.Next");
             Assert.Contains("M3StartView.LevelName: 2\n", screen);
             Assert.DoesNotContain("View: M3VictoryView", screen);
-            Assert.Equal(2, Saved(dir).currentM3Puzzle);
-            Assert.Equal(2, Saved(dir).playedM3Games);
+            Assert.Equal(2, GameStartTests.SavedFile(dir).currentM3Puzzle);
+            Assert.Equal(2, GameStartTests.SavedFile(dir).playedM3Games);
 
             GameScene.Start(dir);
             Assert.Contains("TitleVM.M3Puzzle: 2\n", GameScene.Render());
@@ -76,7 +68,7 @@ namespace Game.Tests
             GameScene.Settle();
             var screen = GameScene.Render();
             Assert.Contains("MessageView.Text: new_levels_coming_soon", screen);
-            Assert.Equal(47, Saved(dir).currentM3Puzzle);
+            Assert.Equal(47, GameStartTests.SavedFile(dir).currentM3Puzzle);
         }
 
         [Fact]
@@ -91,13 +83,13 @@ namespace Game.Tests
             screen = Run("click M3OutOfMovesView.Click");
             Assert.Contains("M3BoardView.Steps: 3/8", screen);
             Assert.DoesNotContain("View: M3OutOfMovesView", screen);
-            Assert.Equal(100, Saved(dir).coins);
+            Assert.Equal(100, GameStartTests.SavedFile(dir).coins);
             Run("auto 200");
             // The second continue in the level is of the second grade: a bomb of a match of five.
             screen = Run("click M3OutOfMovesView.Click");
             Assert.Contains("M3BoardView.Steps: 8/13", screen);
             Assert.Contains("BombMatch5:", screen);
-            Assert.Equal(0, Saved(dir).coins);
+            Assert.Equal(0, GameStartTests.SavedFile(dir).coins);
 
             Run("auto 200");
             Assert.Contains("M3BoardView.Steps: 13/13", Run("click M3OutOfMovesView.Click"));

@@ -18,9 +18,8 @@ namespace Game.Tests
     {
         private static string DeviceGame(JsonSave save, JsonSave cloud = null)
         {
-            var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            var dir = GameStartTests.NewSaveDir(save);
             Directory.CreateDirectory(Path.Combine(dir, "PlayGames"));
-            File.WriteAllText(Path.Combine(dir, "save.json"), JsonWriter.Serialize(save));
             if (cloud != null) File.WriteAllText(Path.Combine(dir, "PlayGames", "play_services_save"), JsonWriter.Serialize(cloud));
             GameScene.Start(dir, null, true);
             return dir;

@@ -114,7 +114,7 @@ namespace Game.Tests
             Assert.Contains("ShopItems: hints_pack\n  ShopItems: boosters_pack", GameScene.Render());
             GameScene.Click("ShopItems", 0);
             Assert.Contains("MessageView.Text: purchase_failed", GameScene.Render());
-            var saved = HopoverScreensTests.SavedFile(dir);
+            var saved = GameStartTests.SavedFile(dir);
             Assert.Equal(4, saved.Version);
             Assert.Equal(1, saved.hints);
             Assert.Equal(0, saved.purchases);
@@ -126,7 +126,7 @@ namespace Game.Tests
             var dir = StartWithALevelDone(new JsonSave {hints = 1});
             AppStore.AnswersPaid = true;
             GameScene.Click("ShopItems", 0);
-            var saved = HopoverScreensTests.SavedFile(dir);
+            var saved = GameStartTests.SavedFile(dir);
             Assert.Equal(3, saved.hints);
             Assert.Equal(100, saved.coins);
             Assert.Equal(1, saved.purchases);
