@@ -7,6 +7,7 @@ using MeldeFen.Match3.Code.Mechanic;
 using MeldeFen.Match3.Code.Mechanic.Borders;
 using MeldeFen.Match3.Code.Mechanic.CustomMechanic;
 using MeldeFen.Match3.Code.Mechanic.IntMechanic;
+using MeldeFen.Match3.Mechanic.IntMechanic;
 using MeldeFen.Match3.Code.Token;
 using Gamelogic.Grids;
 using UnityEngine;
@@ -122,6 +123,7 @@ public class CellController : MonoBehaviour
         _mechanics.Add(new TeleportEndCellIntMechanic(this, true));
         _mechanics.Add(new TopCoverCellIntMechanic(this));
         _mechanics.Add(new ArrowCellIntMechanic(this));
+        _mechanics.Add(new FixedColorCellIntMechanic(this));
         _mechanics.Add(new CellDividersMechanic(this));
     }
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using TMPro;
-using Tree.Conversation;
+using Audio;
 using UnityEngine;
 using UnityEngine.UI;
 using View.M3.DLS;

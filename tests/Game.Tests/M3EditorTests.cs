@@ -97,7 +97,8 @@ namespace Game.Tests
         [Fact]
         public void APuzzleSavedAndLoadedAgainGivesTheSameBoard()
         {
-            var scene = Play(5, 10, Three);
+            var fixedColour = new Assets.Scripts.Json.JsonArgs {mechArgs = {{"FixedColorCell", new System.Collections.Generic.Dictionary<string, int> {{"level", 1}}}}};
+            var scene = Play(5, 10, p => p.cells.Add(new Assets.Scripts.Json.NewJsonCell {x = 2, y = 2, args = fixedColour}), Three);
             Do(scene, "tool ConeToken");
             Do(scene, "tap 0 3");
             Do(scene, "tool TileCell");
@@ -107,6 +108,7 @@ namespace Game.Tests
             Do(scene, "click M3UIView.Restart");
             Assert.Equal(before, scene.Render());
             Assert.IsType<ConeToken>(At(scene, 0, 3));
+            Assert.Equal(1, scene.Core.Cells[new RectPoint(2, 2)]["FixedColorCell"]);
         }
 
         [Fact]

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Assets.Scripts.View
 {
-	[BindingValue(viewModelName: "BoardResourcesView")]
+	[BindingValue("BoardResourcesView")]
 	public class BoardResourcesViewHandler : MyViewHandler<BoardResourcesViewHandler>
 	{
 		public tk2dCameraAnchor Anchor = null;

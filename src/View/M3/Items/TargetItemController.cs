@@ -4,6 +4,7 @@ using System;
 using Assets;
 using Assets.MeldeFen.Match3;
 using MeldeFen.Match3.Code.Core;
+using Gamelogic.Extensions;
 using Items.Common;
 using UnityEngine;
 

@@ -4,6 +4,7 @@ using MeldeFen.Match3.Code.Mechanic.IntMechanic;
 using MeldeFen.Match3.Code.Mechanic.Node;
 using MeldeFen.Match3.Code.Pool;
 using MeldeFen.Match3.Code.Token;
+using MeldeFen.Match3.Token;
 using Gamelogic.Extensions.Algorithms;
 using UnityEngine;
 

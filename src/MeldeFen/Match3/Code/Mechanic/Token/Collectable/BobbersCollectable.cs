@@ -11,7 +11,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Token.Collectable
         /// </summary>
         public MeldeFen.Match3.Code.Token.ICollectableMechanic Collectable
         {
-            get { return WaterMechanicNode.Instance.GlassBlockToken; }
+            get { return WaterMechanicNode.Instance.GlassBlockToken as MeldeFen.Match3.Code.Token.ICollectableMechanic; }
         }
     }
 }
