@@ -72,13 +72,15 @@ namespace Game.Tests
             Assert.Contains("Hint: 0 0", HopoverScene.Render());
             GameScene.Run(new[] {"jump", "0", "0", "2", "0"});
             Assert.DoesNotContain("Hint:", HopoverScene.Render());
-
-            var oneMore = Views.Get<OneMoreViewHandler>();
-            oneMore.AddOneWalkthroughStep();
-            oneMore.AddOneWalkthroughStep();
-            Assert.Equal(4, GameStartTests.SavedFile(dir).solutionOnLevels["level1_1"]);
             GameScene.Click("BoardView.Hint");
+            Assert.Contains("View: OneMoreView", GameScene.Render());
+            GameScene.Click("OneMoreView.Click");
             Assert.Contains("Hint: 2 0", HopoverScene.Render());
+
+            Views.Get<OneMoreViewHandler>().AddOneWalkthroughStep();
+            Assert.Equal(4, GameStartTests.SavedFile(dir).solutionOnLevels["level1_1"]);
+            GameScene.Run(new[] {"jump", "2", "0", "4", "0"});
+            Assert.EndsWith("Win\n", HopoverScene.Render());
         }
 
         [Fact]

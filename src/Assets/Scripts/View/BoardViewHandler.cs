@@ -36,12 +36,13 @@ namespace Assets.Scripts.View
         }
 
         /// <summary>
-        /// With a jump of the walkthrough opened the walkthrough shows; else one more step is offered.
+        /// With the step that the board has reached opened the walkthrough shows; else one more step is offered.
         /// </summary>
         private static void Hint()
         {
             var oneMore = Views.Get<OneMoreViewHandler>();
-            if (oneMore.HasSolutionAndAlreadyOpened)
+            var input = Singleton<InputController>.Instance;
+            if (oneMore.HasSolutionOnStep(input.GetNotJumpingMapEntities().Count + input.steps.Count + 1))
                 OneMoreViewHandler.ShowWalkthrough();
             else
                 oneMore.Open();
