@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Assets.Scripts;
 using Assets.Scripts.Domain;
 using Assets.Scripts.Grid;
@@ -45,6 +46,25 @@ namespace Game.Tests
             GameScene.Click("BoardView.Pause");
             GameScene.Click("PauseView.Restart");
             Assert.Contains("SC FC .. SC F1", HopoverScene.Render());
+        }
+
+        [Fact]
+        public void TheWalkthroughOfLevelTwoKeepsTheDoubleCatsHelmetAndWins()
+        {
+            var save = new JsonSave {hints = 4};
+            save.completed.Add("level1_1");
+            StartGame(save);
+            GameScene.Click("TitleVM.Play");
+            GameScene.Click("LevelsView.Click", 1);
+            var boards = new List<string>();
+            foreach (var cells in new[] {"3 1 1 1", "0 0 2 0", "2 0 2 2", "1 2 3 2"})
+            {
+                BuyAStep();
+                Assert.Contains("Hint: " + cells.Substring(0, 3), HopoverScene.Render());
+                boards.Add(HopoverTests.Jump(cells));
+            }
+            Assert.StartsWith(".. SC .. F1\n.. SC dc ..\n", boards[0]);
+            Assert.EndsWith("Win\n", boards[3]);
         }
 
         [Fact]

@@ -23,7 +23,7 @@ namespace Game.Tests
             GameScene.Settle();
         }
 
-        private static string Jump(string cells)
+        internal static string Jump(string cells)
         {
             GameScene.Run(("jump " + cells).Split(' '));
             return HopoverScene.Render();

@@ -189,8 +189,9 @@ namespace Assets.Scripts
         }
 
         /// <summary>
-        /// The level's cats that make no jump in the variant's solution, one a walkthrough step:
-        /// the piece now at each one's cell, null once it is hopped away.
+        /// The level's cats that make no jump in the variant's solution, but a double cat (the solution
+        /// needs its helmet), one a walkthrough step: the piece now at each one's cell, null once it is
+        /// hopped away.
         /// </summary>
         public List<MapEntity> GetNotJumpingMapEntities()
         {
@@ -212,7 +213,7 @@ namespace Assets.Scripts
                 places[new RectPoint(move[2], move[3])] = cat;
                 jumpers.Add(cat);
             }
-            return cats.Where(cat => cat.name != "FixedCat" && !jumpers.Contains(cat)).ToList();
+            return cats.Where(cat => cat.name != "FixedCat" && cat.name != "DoubleCat" && !jumpers.Contains(cat)).ToList();
         }
 
         /// <summary>
