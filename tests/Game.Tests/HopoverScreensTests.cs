@@ -49,6 +49,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMoveOntoASleepingCatsCellPutsNoCatToSleep()
+        {
+            var dir = StartGame(new JsonSave {hints = 1});
+            GameScene.Click("TitleVM.Play");
+            BuyAStep();
+            HopoverTests.Jump("0 0 2 0");
+            Assert.Equal(".. SC .. .. F1\nMoves: \n", HopoverTests.Jump("3 0 1 0"));
+            Assert.Single(GameStartTests.SavedFile(dir).sleepyLists["level1_1"].list);
+        }
+
+        [Fact]
         public void TheWalkthroughOfLevelTwoKeepsTheDoubleCatsHelmetAndWins()
         {
             var save = new JsonSave {hints = 4};

@@ -217,15 +217,16 @@ namespace Assets.Scripts
         }
 
         /// <summary>
-        /// The opened steps of the walkthrough: the first put the cats that make no jump to sleep;
-        /// the later show the next jump, a hint arrow over its cat and the pin on its landing cell.
+        /// The opened steps of the walkthrough: the first put the cats that make no jump to sleep, on
+        /// the board as the level starts only; the later show the next jump, a hint arrow over its cat
+        /// and the pin on its landing cell.
         /// </summary>
         public void HighlightSolutionStep()
         {
             showingSolution = true;
             var opened = save.solutionOnLevels[Settings.Instance.GetLevelName()];
             var sleepers = GetNotJumpingMapEntities();
-            foreach (var cat in sleepers.Take(opened).Where(cat => cat is CatController && !(cat is FixedCatController)))
+            foreach (var cat in sleepers.Take(opened).Where(cat => steps.Count == 0 && cat is CatController && !(cat is FixedCatController)))
                 fxController.AddSleepy(cat.point);
             if (hintPoint.HasValue) entities.DestroyByPoint(hintPoint.Value, MapLayer.HintOverlay);
             if (pin != null) Destroy(pin.gameObject);
