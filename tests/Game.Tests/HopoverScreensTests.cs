@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Assets.Scripts;
 using Assets.Scripts.Domain;
 using Assets.Scripts.Grid;
@@ -48,6 +49,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMoveOntoASleepingCatsCellPutsNoCatToSleep()
+        {
+            var dir = StartGame(new JsonSave {hints = 1});
+            GameScene.Click("TitleVM.Play");
+            BuyAStep();
+            HopoverTests.Jump("0 0 2 0");
+            Assert.Equal(".. SC .. .. F1\nMoves: \n", HopoverTests.Jump("3 0 1 0"));
+            Assert.Single(GameStartTests.SavedFile(dir).sleepyLists["level1_1"].list);
+        }
+
+        [Fact]
+        public void TheWalkthroughOfLevelTwoKeepsTheDoubleCatsHelmetAndWins()
+        {
+            var save = new JsonSave {hints = 4};
+            save.completed.Add("level1_1");
+            StartGame(save);
+            GameScene.Click("TitleVM.Play");
+            GameScene.Click("LevelsView.Click", 1);
+            var boards = new List<string>();
+            foreach (var cells in new[] {"3 1 1 1", "0 0 2 0", "2 0 2 2", "1 2 3 2"})
+            {
+                BuyAStep();
+                Assert.Contains("Hint: " + cells.Substring(0, 3), HopoverScene.Render());
+                boards.Add(HopoverTests.Jump(cells));
+            }
+            Assert.StartsWith(".. SC .. F1\n.. SC dc ..\n", boards[0]);
+            Assert.EndsWith("Win\n", boards[3]);
+        }
+
+        [Fact]
         public void WithNoHintsNothingIsSpent()
         {
             var dir = StartGame(new JsonSave {Version = 2});
@@ -72,13 +103,15 @@ namespace Game.Tests
             Assert.Contains("Hint: 0 0", HopoverScene.Render());
             GameScene.Run(new[] {"jump", "0", "0", "2", "0"});
             Assert.DoesNotContain("Hint:", HopoverScene.Render());
-
-            var oneMore = Views.Get<OneMoreViewHandler>();
-            oneMore.AddOneWalkthroughStep();
-            oneMore.AddOneWalkthroughStep();
-            Assert.Equal(4, GameStartTests.SavedFile(dir).solutionOnLevels["level1_1"]);
             GameScene.Click("BoardView.Hint");
+            Assert.Contains("View: OneMoreView", GameScene.Render());
+            GameScene.Click("OneMoreView.Click");
             Assert.Contains("Hint: 2 0", HopoverScene.Render());
+
+            Views.Get<OneMoreViewHandler>().AddOneWalkthroughStep();
+            Assert.Equal(4, GameStartTests.SavedFile(dir).solutionOnLevels["level1_1"]);
+            GameScene.Run(new[] {"jump", "2", "0", "4", "0"});
+            Assert.EndsWith("Win\n", HopoverScene.Render());
         }
 
         [Fact]

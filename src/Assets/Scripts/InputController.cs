@@ -189,8 +189,9 @@ namespace Assets.Scripts
         }
 
         /// <summary>
-        /// The level's cats that make no jump in the variant's solution, one a walkthrough step:
-        /// the piece now at each one's cell, null once it is hopped away.
+        /// The level's cats that make no jump in the variant's solution, but a double cat (the solution
+        /// needs its helmet), one a walkthrough step: the piece now at each one's cell, null once it is
+        /// hopped away.
         /// </summary>
         public List<MapEntity> GetNotJumpingMapEntities()
         {
@@ -212,19 +213,20 @@ namespace Assets.Scripts
                 places[new RectPoint(move[2], move[3])] = cat;
                 jumpers.Add(cat);
             }
-            return cats.Where(cat => cat.name != "FixedCat" && !jumpers.Contains(cat)).ToList();
+            return cats.Where(cat => cat.name != "FixedCat" && cat.name != "DoubleCat" && !jumpers.Contains(cat)).ToList();
         }
 
         /// <summary>
-        /// The opened steps of the walkthrough: the first put the cats that make no jump to sleep;
-        /// the later show the next jump, a hint arrow over its cat and the pin on its landing cell.
+        /// The opened steps of the walkthrough: the first put the cats that make no jump to sleep, on
+        /// the board as the level starts only; the later show the next jump, a hint arrow over its cat
+        /// and the pin on its landing cell.
         /// </summary>
         public void HighlightSolutionStep()
         {
             showingSolution = true;
             var opened = save.solutionOnLevels[Settings.Instance.GetLevelName()];
             var sleepers = GetNotJumpingMapEntities();
-            foreach (var cat in sleepers.Take(opened).Where(cat => cat is CatController && !(cat is FixedCatController)))
+            foreach (var cat in sleepers.Take(opened).Where(cat => steps.Count == 0 && cat is CatController && !(cat is FixedCatController)))
                 fxController.AddSleepy(cat.point);
             if (hintPoint.HasValue) entities.DestroyByPoint(hintPoint.Value, MapLayer.HintOverlay);
             if (pin != null) Destroy(pin.gameObject);
