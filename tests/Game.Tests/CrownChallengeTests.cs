@@ -77,7 +77,10 @@ namespace Game.Tests
 
             Run("click M3StartView.Click");
             Run("click M3BoardView.Pause");
-            Assert.Contains("CrownChallenge.Button: Won: 0 Crown_Icon", Run("click PauseView.Restart"));
+            screen = Run("click PauseView.Restart");
+            Assert.Contains("CrownChallenge.Button: Won: 0 Crown_Icon", screen);
+            Assert.DoesNotContain("BombMatch5:", screen);
+            Assert.DoesNotContain("Rainbow:", screen);
             Assert.Equal(0, Won(dir));
         }
     }

@@ -25,8 +25,8 @@ namespace View.PauseViewBahaviour
         {
             Views.Get<PauseViewHandler>().CloseNoAnimation();
             Singleton<M3Core>.Instance.Clear();
-            Views.Get<M3StartViewHandler>().Open();
             if (M3RestartEvent != null) M3RestartEvent();
+            Views.Get<M3StartViewHandler>().Open();
         }
     }
 }
