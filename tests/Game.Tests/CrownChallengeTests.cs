@@ -27,11 +27,12 @@ namespace Game.Tests
             Assert.DoesNotContain("CrownChallenge", GameScene.Render());
             Assert.Null(GameStartTests.SavedFile(dir).CurrentChallenge);
 
-            // A challenge that ran out while the player was away closes, and none starts within
-            // 10 days of its end.
+            // A challenge that ran out while the player was away closes before the level loads, so
+            // its crowns give no booster, and none starts within 10 days of its end.
             var till = DateTime.UtcNow.AddDays(-5);
-            dir = StartLevel(new JsonSave {currentM3Puzzle = 45, lastCrownChallengeDate = till, CurrentChallenge = new JsonChallenge {Name = "CrownChallenge", TillDate = till, Args = new JsonArgs()}});
+            dir = StartLevel(new JsonSave {currentM3Puzzle = 45, lastCrownChallengeDate = till, CurrentChallenge = new JsonChallenge {Name = "CrownChallenge", TillDate = till, Args = new JsonArgs {ints = {{"won", 1}}}}});
             Assert.DoesNotContain("CrownChallenge", GameScene.Render());
+            Assert.DoesNotContain("BombMatch5:", GameScene.Render());
             Assert.Null(GameStartTests.SavedFile(dir).CurrentChallenge);
             Assert.Equal(till, GameStartTests.SavedFile(dir).lastCrownChallengeDate);
         }

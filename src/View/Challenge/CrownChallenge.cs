@@ -273,6 +273,7 @@ namespace View.Challenge {
 		public void Load(JsonChallenge challenge) {
 			Till = challenge.TillDate;
 			LoadArgs(challenge.Args);
+			if (Till <= DateTime.UtcNow) ChallengeIsOver();
 		}
 	}
 
