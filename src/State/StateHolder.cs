@@ -25,7 +25,7 @@ namespace State
         protected override void Setup()
         {
             DontDestroyOnLoad(gameObject);
-            Save = NewFileUtils.GetBestPersistentFile<JsonSave>(SaveFileName, save => (int) save.Version) ?? new JsonSave();
+            Save = NewFileUtils.GetBestPersistentFile<JsonSave>(SaveFileName, save => save == null ? int.MinValue : (int) save.Version) ?? new JsonSave();
             Index = FileUtils_Blackies.LoadAndDeserializeFromAsset<JsonIndex>(FileUtils_Blackies.LoadTextAsset("Index"));
             BuildValues = FileUtils_Blackies.LoadAndDeserializeFromAsset<JsonBuildValues>(FileUtils_Blackies.LoadTextAsset("BuildValues"));
         }

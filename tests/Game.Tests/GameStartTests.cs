@@ -67,6 +67,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ADamagedSaveGivesANewOneAndTheNextSaveIsGood()
+        {
+            var dir = NewSaveDir(new JsonSave {currentM3Puzzle = 3, Version = 4});
+            var file = Path.Combine(dir, "save.json");
+            File.WriteAllText(file, File.ReadAllText(file).Substring(0, 30));
+            GameScene.Start(dir);
+            var screen = GameScene.Render();
+            Assert.Contains("TitleVM.M3Puzzle: 1\n", screen);
+            Assert.Contains("TitleVM.M3Lives: 5\n", screen);
+            Assert.Equal(1, SavedFile(dir).Version);
+        }
+
+        [Fact]
         public void UpdateWithProgressOffersAHint()
         {
             var save = new JsonSave {hints = 2};
