@@ -55,6 +55,7 @@ namespace State
 				{
 					Save.IsCloudSaveEnabled = false;
 					StateHolder.Instance.SaveGame();
+					SettingsViewHandler.UpdateCloudSaveTexts();
 				}}
 			});
 		}

@@ -69,7 +69,7 @@ namespace View
 		/// <summary>
 		/// The switches' texts, and what the cloud copy last read holds.
 		/// </summary>
-		private void UpdateCloudSaveTexts()
+		public static void UpdateCloudSaveTexts()
 		{
 			var save = StateHolder.Instance.Save;
 			var cloud = SavedGameViewHandler.LoadedSave;

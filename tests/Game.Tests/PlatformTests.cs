@@ -53,6 +53,17 @@ namespace Game.Tests
             Assert.Contains("SettingsView.CloudSaveButtonText: on", GameScene.Render());
         }
 
+        [Fact]
+        public void DecliningTheCloudSaveShowsItOff()
+        {
+            DeviceGame(new JsonSave());
+            GameScene.Click("TitleVM.OpenSettings");
+            GameScene.Click("SettingsView.ToggleCloudSave");
+            GameScene.Click("MessageView.Click1");
+            Assert.False(StateHolder.Instance.Save.IsCloudSaveEnabled);
+            Assert.Contains("SettingsView.CloudSaveButtonText: off", GameScene.Render());
+        }
+
         /// <summary>
         /// A newer cloud save replaces a local one of Version 10 or less at the start; a later local
         /// one gets the ask, and stays until the player says yes.
