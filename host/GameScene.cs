@@ -65,7 +65,7 @@ namespace Host
         /// </summary>
         public static readonly Dictionary<string, Action<GameObject>> Inspector = new Dictionary<string, Action<GameObject>>
         {
-            {"ShopView", SetShopPacks}, {"PauseView", SetPauseButtons}, {"M3DSLView", SetBoxChests}, {"DiggerBoardView", p => p.AddComponent<DiggerGameController>()}
+            {"TitleView", SetSoundButtons}, {"ShopView", SetShopPacks}, {"PauseView", SetPauseButtons}, {"M3DSLView", SetBoxChests}, {"DiggerBoardView", p => p.AddComponent<DiggerGameController>()}
         };
 
         /// <summary>
@@ -147,9 +147,13 @@ namespace Host
         private static void BuildTitle()
         {
             BuildCommon();
-            var title = (GameObject)Object.Instantiate(Resources.Load("Core/TitleView"));
-            title.AddComponent<EasyBindingRoot>();
+            // The title and the settings view (hidden until opened) under one root, where the
+            // title's sound buttons and the settings view's share their bindings.
+            var views = new GameObject("TitleViews");
+            views.AddComponent<EasyBindingRoot>();
+            var title = (GameObject)Object.Instantiate(Resources.Load("Core/TitleView"), views.transform);
             title.GetComponent<TitleViewHandler>().BgMusic = new AudioClip {name = "BgMusic"};
+            ((GameObject)Object.Instantiate(Resources.Load("Core/SettingsView"), views.transform)).SetActive(false);
             var part = Engine.CreatePrefab("HexGridPart");
             part.AddComponent<tk2dSprite>();
             part.AddComponent<DiggerPartController>();
@@ -194,6 +198,15 @@ namespace Host
             Engine.CreatePrefab("ResumeButton", Engine.CreatePrefab("UpperLeft", prefab.transform).transform);
             var pause = prefab.GetComponent<PauseViewHandler>();
             pause.Buttons = new[] {"Levels", "Restart"}.Select(name => prefab.transform.Find(name)).ToArray();
+            SetSoundButtons(prefab);
+        }
+
+        /// <summary>
+        /// The sound and music buttons and their off marks, which the title and the pause bind by
+        /// the settings view's keys.
+        /// </summary>
+        private static void SetSoundButtons(GameObject prefab)
+        {
             foreach (var key in new[] {"SoundButton", "MusicButton", "IsSoundOff", "IsMusicOff"})
             {
                 Bind(prefab.transform, key, "SettingsView." + key);

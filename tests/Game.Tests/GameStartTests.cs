@@ -57,6 +57,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTitlesSoundButtonTurnsTheSoundOffAndTheSettingsOneOnAgain()
+        {
+            var dir = NewSaveDir();
+            GameScene.Start(dir);
+            GameScene.Click("SettingsView.SoundButton");
+            Assert.True(SavedFile(dir).isSoundOff);
+            GameScene.Click("TitleVM.OpenSettings");
+            Assert.Contains("SettingsView.IsSoundOff: visible", GameScene.Render());
+            GameScene.Click("SettingsView.SoundButton");
+            Assert.False(SavedFile(dir).isSoundOff);
+        }
+
+        [Fact]
         public void SaveWithMostVersionsWinsAndEachSaveCountsUp()
         {
             var dir = NewSaveDir(new JsonSave {Version = 7, hints = 4, bunldeVersionCode = 1});
