@@ -33,7 +33,8 @@ namespace Host
         }
 
         /// <summary>
-        /// Runs each line of standard input as a command until quit, printing what it returns.
+        /// Runs each line of standard input as a command until quit, printing what it returns, or
+        /// the error of a command that fails (a path, row or name that nothing holds).
         /// </summary>
         private static int Commands(Func<string[], string> run)
         {
@@ -43,7 +44,14 @@ namespace Host
                 var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length == 0) continue;
                 if (words[0] == "quit") break;
-                Console.Write(run(words));
+                try
+                {
+                    Console.Write(run(words));
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("Error: " + line + ": " + e.Message);
+                }
             }
             return 0;
         }

@@ -146,6 +146,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMistypedCommandPrintsAnErrorAndTheNextOneRuns()
+        {
+            var output = new StringWriter();
+            var stdout = Console.Out;
+            Console.SetIn(new StringReader("click TitleVM.Nope\nshow\nquit\n"));
+            Console.SetOut(output);
+            try
+            {
+                Program.Main(new[] {"game"});
+            }
+            finally
+            {
+                Console.SetOut(stdout);
+            }
+            var text = output.ToString();
+            Assert.Contains("Error: click TitleVM.Nope: ", text);
+            Assert.Contains("Scene: TitleScene", text.Substring(text.IndexOf("Error: click")));
+        }
+
+        [Fact]
         public void ResetProgressStartsANewSave()
         {
             var dir = NewSaveDir(new JsonSave {currentM3Puzzle = 3, bunldeVersionCode = 1, Version = 5});
