@@ -57,6 +57,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTitlesSoundButtonTurnsTheSoundOffAndTheSettingsOneOnAgain()
+        {
+            var dir = NewSaveDir();
+            GameScene.Start(dir);
+            GameScene.Click("SettingsView.SoundButton");
+            Assert.True(SavedFile(dir).isSoundOff);
+            GameScene.Click("TitleVM.OpenSettings");
+            Assert.Contains("SettingsView.IsSoundOff: visible", GameScene.Render());
+            GameScene.Click("SettingsView.SoundButton");
+            Assert.False(SavedFile(dir).isSoundOff);
+        }
+
+        [Fact]
         public void SaveWithMostVersionsWinsAndEachSaveCountsUp()
         {
             var dir = NewSaveDir(new JsonSave {Version = 7, hints = 4, bunldeVersionCode = 1});
@@ -64,6 +77,19 @@ namespace Game.Tests
             Assert.Equal(4, StateHolder.Instance.Save.hints);
             StateHolder.Instance.SaveGame();
             Assert.Equal(8, SavedFile(dir).Version);
+        }
+
+        [Fact]
+        public void ADamagedSaveGivesANewOneAndTheNextSaveIsGood()
+        {
+            var dir = NewSaveDir(new JsonSave {currentM3Puzzle = 3, Version = 4});
+            var file = Path.Combine(dir, "save.json");
+            File.WriteAllText(file, File.ReadAllText(file).Substring(0, 30));
+            GameScene.Start(dir);
+            var screen = GameScene.Render();
+            Assert.Contains("TitleVM.M3Puzzle: 1\n", screen);
+            Assert.Contains("TitleVM.M3Lives: 5\n", screen);
+            Assert.Equal(1, SavedFile(dir).Version);
         }
 
         [Fact]
@@ -117,6 +143,26 @@ namespace Game.Tests
             GameScene.Click("LanguageSelectView.Languages", 1);
             Assert.Equal("Deutsch", I2.Loc.LocalizationManager.CurrentLanguage);
             Assert.Contains("SettingsView.LanguageSprite: Deutsch", GameScene.Render());
+        }
+
+        [Fact]
+        public void AMistypedCommandPrintsAnErrorAndTheNextOneRuns()
+        {
+            var output = new StringWriter();
+            var stdout = Console.Out;
+            Console.SetIn(new StringReader("click TitleVM.Nope\nshow\nquit\n"));
+            Console.SetOut(output);
+            try
+            {
+                Program.Main(new[] {"game"});
+            }
+            finally
+            {
+                Console.SetOut(stdout);
+            }
+            var text = output.ToString();
+            Assert.Contains("Error: click TitleVM.Nope: ", text);
+            Assert.Contains("Scene: TitleScene", text.Substring(text.IndexOf("Error: click")));
         }
 
         [Fact]
