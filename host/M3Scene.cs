@@ -85,7 +85,8 @@ namespace Host
             }
             prefabs.instructorBlock = Engine.CreatePrefab("Instructor").AddComponent<InstructorController>();
             prefabs.instructorFinger = Engine.CreatePrefab("Finger").AddComponent<FingerController>();
-            prefabs.instructorMask = Engine.CreatePrefab("Mask").transform;
+            prefabs.instructorFinger.gameObject.AddComponent<tk2dSprite>();
+            prefabs.instructorMask = Engine.CreatePrefab("Mask").AddComponent<tk2dUIMask>().transform;
             Parts(prefabs.instructorBlock, prefabs);
             Parts(prefabs.instructorFinger, prefabs);
 

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Host;
 using Xunit;
 
@@ -18,6 +20,32 @@ namespace Game.Tests
             Assert.Equal(1, scene.Core.steps);
             Assert.Contains("Lesson: Learn/learn_match3_2", text);
             Assert.DoesNotContain("Allowed:", text);
+        }
+
+        /// <summary>
+        /// After the guided swap the board is free: a swap elsewhere is played and the bomb fires.
+        /// </summary>
+        [Fact]
+        public void TheBombsLessonFreesTheBoardAfterItsGuidedSwap()
+        {
+            var errors = new StringWriter();
+            var console = Console.Error;
+            Console.SetError(errors);
+            try
+            {
+                var scene = M3Scene.Start(M3LoadTests.Data("lessons_01", true, "data/lessons"));
+                scene.Run(new[] {"lesson", "LearnHowToUseBombs"});
+                Assert.Contains("Lesson: Learn/learn_bombs_2", scene.Run(new[] {"swap", "4", "3", "3", "3"}));
+                scene.Run(new[] {"swap", "7", "2", "7", "1"});
+                Assert.Equal(2, scene.Core.steps);
+                scene.Run(new[] {"double", "3", "1"});
+                Assert.Equal(3, scene.Core.steps);
+            }
+            finally
+            {
+                Console.SetError(console);
+            }
+            Assert.DoesNotContain("NullReferenceException", errors.ToString());
         }
     }
 }
