@@ -110,6 +110,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DirtAndATeleportPairPutInByTheirToolsAreSavedAndLoadedAgain()
+        {
+            var scene = Play(5, 10, Three);
+            Do(scene, "tool Dirt");
+            Do(scene, "tap 2 2");
+            Do(scene, "tool TeleportEntry");
+            Do(scene, "tap 0 3");
+            Do(scene, "tool TeleportExit");
+            Do(scene, "tap 3 0");
+            Do(scene, "click M3UIView.Save");
+            Do(scene, "click M3UIView.Restart");
+            Assert.Equal(1, At(scene, 2, 2)["Dirt"]);
+            Assert.Equal(1, scene.Core.Cells[new RectPoint(0, 3)]["TeleportEntry"]);
+            Assert.Equal(1, scene.Core.Cells[new RectPoint(3, 0)]["TeleportExit"]);
+        }
+
+        [Fact]
         public void ATokenInsertedInTheEditorSwitchesOnNoMechanicItDoesNotHave()
         {
             var scene = Play(5, 10, Three);

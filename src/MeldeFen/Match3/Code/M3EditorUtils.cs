@@ -6,6 +6,7 @@ using Assets.Scripts.Json;
 using MeldeFen.Match3.Code.Json;
 using MeldeFen.Match3.Code.M3EditorUI;
 using MeldeFen.Match3.Code.Mechanic;
+using MeldeFen.Match3.Code.Mechanic.IntMechanic;
 using MeldeFen.Match3.Code.Mechanic.Token;
 using MeldeFen.Match3.Code.Token;
 using MeldeFen.Match3.Code.Utils;
@@ -281,11 +282,13 @@ namespace MeldeFen.Match3.Code
                     if (cell.GetMechanic(Tool) != null)
                     {
                         args.mechArgs[Tool] = new Dictionary<string, int> {{"level", 1}};
+                        if (cell.GetMechanic(Tool) is TeleportCellIntMechanic) args.mechArgs[Tool]["teleportNumber"] = 1;
                         Commands.ExecuteCmd(new InsertCellCommand(p, new NewJsonCell {x = p.X, y = p.Y, args = args}));
                         break;
                     }
                     var isTokenClass = Singleton<M3Prefabs>.Instance.GetTokenByName(Tool) != null;
-                    if (!isTokenClass) args.ints[Tool + "Level"] = 1;
+                    if (Tool == "Dirt") args.mechArgs[Tool] = new Dictionary<string, int> {{"level", 1}};
+                    else if (!isTokenClass) args.ints[Tool + "Level"] = 1;
                     Commands.ExecuteCmd(new InsertTokenCommand
                     {
                         _lastJsonToken = new JsonToken {x = p.X, y = p.Y, name = isTokenClass ? Tool : "EmptyToken", args = args},
