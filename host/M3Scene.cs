@@ -14,9 +14,11 @@ using MeldeFen.Match3.Code.Mechanic.Behaviour;
 using MeldeFen.Match3.Code.Mechanic.CustomMechanic;
 using MeldeFen.Match3.Code.Control;
 using MeldeFen.Match3.Code.Mechanic.Node;
+using MeldeFen.Match3.Code.Mechanic.Token.Collectable;
 using MeldeFen.Match3.Code.Mechanic.Token.LineBomb;
 using MeldeFen.Match3.Code.Mechanic.Token.ResponsiveUI;
 using MeldeFen.Match3.Code.Mock;
+using MeldeFen.Match3.Code.Puzzle;
 using MeldeFen.Match3.Code.Token;
 using MeldeFen.Match3.Code.Tutorial;
 using MeldeFen.M3Line.Code;
@@ -82,6 +84,14 @@ namespace Host
             foreach (var prefab in prefabs.Prefabs.ToList())
             {
                 Parts(prefab.GetComponent<AbstractToken>(), prefabs);
+            }
+            // The pictures of the goals that PuzzleConsts does not name, under the goal's name, each
+            // carrying a collectable class of that goal.
+            foreach (var collectable in prefabs.Prefabs.Select(p => p.GetComponent<ICollectableMechanic>()).Where(c => c != null && !PuzzleConsts.GOs.ContainsKey(c.PuzzleTargetType)).ToList())
+            {
+                if (prefabs.GetGOByName(collectable.PuzzleTargetType.ToString()) != null) continue;
+                prefabs.Prefabs.Add(TokenPrefab(collectable.GetType(), collectable.PuzzleTargetType.ToString()));
+                Parts(prefabs.Prefabs.Last().GetComponent<AbstractToken>(), prefabs);
             }
             prefabs.instructorBlock = Engine.CreatePrefab("Instructor").AddComponent<InstructorController>();
             prefabs.instructorFinger = Engine.CreatePrefab("Finger").AddComponent<FingerController>();
@@ -164,6 +174,15 @@ namespace Host
         }
 
         /// <summary>
+        /// The token of the goal picture that PuzzleConsts (and GooCollectable) take from a node's Token.
+        /// </summary>
+        private static readonly Dictionary<Type, string> GoalTokens = new Dictionary<Type, string>
+        {
+            {typeof(NutMechanicNode), "NutToken"}, {typeof(ConeMechanicNode), "ConeToken"}, {typeof(EggMechanicNode), "EggToken"},
+            {typeof(CountdownMechanicNode), "CountdownToken"}, {typeof(GooMechanicNode), "HoneyJarToken"}
+        };
+
+        /// <summary>
         /// A mechanic node, as the scene holds one under M3/MECHANICS. Its fields hold blank pieces:
         /// a sprite with the children the code looks up by name, a silent clip, or the token
         /// prefab that the field names.
@@ -204,7 +223,7 @@ namespace Host
                 else if (typeof(AbstractToken).IsAssignableFrom(field.FieldType))
                     field.SetValue(node, field.FieldType != typeof(AbstractToken)
                         ? prefabs.Prefabs.Select(p => p.GetComponent(field.FieldType)).First(c => c != null)
-                        : prefabs.GetTokenByName(field.Name) ?? BlankToken(field.Name, prefabs));
+                        : prefabs.GetTokenByName(GoalTokens.ContainsKey(type) ? GoalTokens[type] : field.Name) ?? BlankToken(field.Name, prefabs));
             }
             return prefab;
         }
@@ -281,7 +300,8 @@ namespace Host
         }
 
         /// <summary>
-        /// A picture; the editor's setting icons carry the control that changes their setting.
+        /// A picture; the editor's setting icons carry the control that changes their setting, and
+        /// the goal pictures the collectable of their goal.
         /// </summary>
         private static GameObject Icon(string name)
         {
@@ -289,7 +309,8 @@ namespace Host
             var controls = new Dictionary<string, Type>
             {
                 {"ColorsIcon", typeof(ColorsResponsiveUIElement)}, {"HeightIcon", typeof(HeightResponsiveUIElement)},
-                {"WidthIcon", typeof(WidthResponsiveUIElement)}, {"MovesLeftIcon", typeof(MovesResponsiveUIElement)}
+                {"WidthIcon", typeof(WidthResponsiveUIElement)}, {"MovesLeftIcon", typeof(MovesResponsiveUIElement)},
+                {"Goo", typeof(GooCollectable)}, {"Ballons", typeof(BallonsCollectable)}, {"SmallIdol", typeof(IdolCollectable)}
             };
             if (controls.ContainsKey(name)) icon.AddComponent(controls[name]);
             return icon;

@@ -1,4 +1,5 @@
 using System.Linq;
+using Assets.MeldeFen.Match3;
 using Gamelogic.Grids;
 using Host;
 using MeldeFen.Match3.Code.Mechanic.CustomMechanic;
@@ -124,6 +125,23 @@ namespace Game.Tests
             Assert.Equal(1, At(scene, 2, 2)["Dirt"]);
             Assert.Equal(1, scene.Core.Cells[new RectPoint(0, 3)]["TeleportEntry"]);
             Assert.Equal(1, scene.Core.Cells[new RectPoint(3, 0)]["TeleportExit"]);
+        }
+
+        /// <summary>
+        /// Each goal of tokens_01 with a collectable class (all but Points and Blackies) is raised
+        /// by its row and =.
+        /// </summary>
+        [Fact]
+        public void EachTargetRowWithACollectableIsSelectedAndRaised()
+        {
+            var scene = M3Scene.Start(M3LoadTests.Data("tokens_01"));
+            foreach (var target in scene.Core.targets.ToList())
+            {
+                var amount = target.amount;
+                Do(scene, "click M3UIView.Targets " + scene.Core.targets.IndexOf(target));
+                Do(scene, "key Equals");
+                Assert.Equal(target.Type == PuzzleTargetType.Points || target.Type == PuzzleTargetType.Blackies ? amount : amount + 1, target.amount);
+            }
         }
 
         [Fact]
