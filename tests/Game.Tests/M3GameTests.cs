@@ -7,6 +7,7 @@ using View.PauseViewBahaviour;
 using Xunit;
 using Assets.MeldeFen.Common.Utils;
 using Assets.Scripts.View.VictoryViewBehaviour;
+using UnityEngine;
 
 namespace Game.Tests
 {
@@ -58,6 +59,20 @@ namespace Game.Tests
 
             GameScene.Start(dir);
             Assert.Contains("TitleVM.M3Puzzle: 2\n", GameScene.Render());
+        }
+
+        [Fact]
+        public void AFreedButterflyCountsTowardItsGoalAndWinsTheLevel()
+        {
+            GameScene.Start(GameStartTests.NewSaveDir(new JsonSave {bunldeVersionCode = 1}), 1);
+            Engine.RegisterResource("M3Puzzles/1", new TextAsset("{\"width\": 4, \"height\": 4, \"steps\": 5, \"colors\": 4, " +
+                "\"targets\": [{\"type\": \"Butterfly\", \"amount\": 1}], \"tokens\": [{\"x\": 0, \"y\": 1, \"name\": \"ButterflyToken\"}]}"));
+            GameScene.Click("TitleVM.PlayM3");
+            Assert.Contains("Butterfly:None Simple:Green Simple:Blue Simple:Blue", Run("click M3StartView.Click"));
+            var screen = Run("swap 1 0 2 0");
+            Assert.Contains("Target: Butterfly All 1/1", screen);
+            Assert.Contains("View: M3VictoryView", screen);
+            Assert.DoesNotContain("View: M3TryAgainView", screen);
         }
 
         [Fact]

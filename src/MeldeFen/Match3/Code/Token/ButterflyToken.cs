@@ -29,7 +29,6 @@ namespace MeldeFen.Match3.Code.Token
         {
             Core.PuzzleValues.IncTarget(PuzzleTargetType, TokenColor.All);
             Core.UpdateTargetsView();
-            Core.UIController.OnButterflyGone();
         }
 
         /// <summary>
