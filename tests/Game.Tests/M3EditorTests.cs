@@ -123,6 +123,7 @@ namespace Game.Tests
             Do(scene, "click M3UIView.Save");
             Do(scene, "click M3UIView.Restart");
             Assert.Equal(1, At(scene, 2, 2)["Dirt"]);
+            Assert.True(scene.Core.Mechanics.ContainsKey("Dirt"));
             Assert.Equal(1, scene.Core.Cells[new RectPoint(0, 3)]["TeleportEntry"]);
             Assert.Equal(1, scene.Core.Cells[new RectPoint(3, 0)]["TeleportExit"]);
         }

@@ -40,7 +40,6 @@ namespace MeldeFen.Match3.Code.M3EditorUI
                 : Singleton<M3Core>.Instance.AddByPoint(_currentPoint,
                     Singleton<M3Prefabs>.Instance.GetTokenByName(tokenName), null, _lastJsonToken.args);
 
-            token.RunOnEditorInsert();
             if (!isNewToken)
             {
                 // In edit mode with no token on the cell, a Crate in the args is given an
@@ -50,6 +49,7 @@ namespace MeldeFen.Match3.Code.M3EditorUI
                         Singleton<M3Prefabs>.Instance.GetTokenByName("EmptyToken"));
                 token.LoadArgs(_lastJsonToken.args);
             }
+            token.RunOnEditorInsert();
 
             token.OnVisualPositionChangedEvent(true, true);
             (token as ICanUpdateTarget)?.UpdateTarget();
