@@ -150,6 +150,7 @@ namespace Game.Tests
         {
             var output = new StringWriter();
             var stdout = Console.Out;
+            var stdin = Console.In;
             Console.SetIn(new StringReader("click TitleVM.Nope\nshow\nquit\n"));
             Console.SetOut(output);
             try
@@ -159,6 +160,7 @@ namespace Game.Tests
             finally
             {
                 Console.SetOut(stdout);
+                Console.SetIn(stdin);
             }
             var text = output.ToString();
             Assert.Contains("Error: click TitleVM.Nope: ", text);

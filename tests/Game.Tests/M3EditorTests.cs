@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
 using Assets.MeldeFen.Match3;
+using Assets.Scripts.Json;
 using Gamelogic.Grids;
 using Host;
 using MeldeFen.Match3.Code.Mechanic.CustomMechanic;
@@ -98,8 +100,8 @@ namespace Game.Tests
         [Fact]
         public void APuzzleSavedAndLoadedAgainGivesTheSameBoard()
         {
-            var fixedColour = new Assets.Scripts.Json.JsonArgs {mechArgs = {{"FixedColorCell", new System.Collections.Generic.Dictionary<string, int> {{"level", 1}}}}};
-            var scene = Play(5, 10, p => p.cells.Add(new Assets.Scripts.Json.NewJsonCell {x = 2, y = 2, args = fixedColour}), Three);
+            var fixedColour = new JsonArgs {mechArgs = {{"FixedColorCell", new Dictionary<string, int> {{"level", 1}}}}};
+            var scene = Play(5, 10, p => p.cells.Add(new NewJsonCell {x = 2, y = 2, args = fixedColour}), Three);
             Do(scene, "tool ConeToken");
             Do(scene, "tap 0 3");
             Do(scene, "tool TileCell");
