@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Assets.Scripts.Domain;
 using Host;
 using JsonFx.Json;
@@ -104,6 +105,27 @@ namespace Game.Tests
             Assert.Equal(3, SavedFile(dir).hints);
             Assert.Equal(1, SavedFile(dir).bunldeVersionCode);
             Assert.DoesNotContain("View: MessageView", GameScene.Render());
+        }
+
+        /// <summary>
+        /// Play tapped while the update message shrinks away: the coming-soon message shows, and
+        /// the closed one stays closed.
+        /// </summary>
+        [Fact]
+        public void AMessageOpenedWhileTheLastOneClosesIsShown()
+        {
+            var save = new JsonSave {currentM3Puzzle = 47};
+            save.completed.Add("1");
+            var dir = NewSaveDir(save);
+            GameScene.Start(dir);
+            UnityEngine.Object.FindObjectsOfType<Assets.TK2DEasyBinding.Bindings.tk2dOnClickBinding>()
+                .First(b => b.Path == "MessageView.Click").GetComponent<tk2dUIItem>().SimulateClick();
+            Engine.RunFrames(5);
+            GameScene.Click("TitleVM.PlayM3");
+            var screen = GameScene.Render();
+            Assert.Contains("MessageView.Text: new_levels_coming_soon", screen);
+            Assert.DoesNotContain("thank_you_for_update", screen);
+            Assert.Equal(1, SavedFile(dir).hints);
         }
 
         [Fact]

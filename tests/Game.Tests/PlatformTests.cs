@@ -53,6 +53,22 @@ namespace Game.Tests
             Assert.Contains("SettingsView.CloudSaveButtonText: on", GameScene.Render());
         }
 
+        /// <summary>
+        /// The yes of the ask opens the newer-save message; once that is answered, the ask that
+        /// was answered stays closed.
+        /// </summary>
+        [Fact]
+        public void TheYesOfTheAskShowsTheNewerCloudSaveAndTheAskStaysClosed()
+        {
+            DeviceGame(new JsonSave {Version = 15, bunldeVersionCode = 1}, new JsonSave {IsCloudSaveEnabled = true, currentM3Puzzle = 3, Version = 20});
+            GameScene.Click("TitleVM.OpenSettings");
+            GameScene.Click("SettingsView.ToggleCloudSave");
+            GameScene.Click("MessageView.Click");
+            Assert.Contains("MessageView.Text: cloud_save_is_newer", GameScene.Render());
+            GameScene.Click("MessageView.Click1");
+            Assert.DoesNotContain("google_auth_ask", GameScene.Render());
+        }
+
         [Fact]
         public void DecliningTheCloudSaveShowsItOff()
         {

@@ -91,6 +91,9 @@ namespace Assets.Scripts.View
         /// </summary>
         public void Open(MessageViewParams viewParams)
         {
+            // Finishes any running tween at once, such as a close scale, so a closing message is
+            // closed (not pushed) and the shake does not start from a half-shrunk transform.
+            transform.DOComplete(true);
             if (gameObject.activeSelf)
             {
                 _stack.Push(_params);
@@ -100,9 +103,6 @@ namespace Assets.Scripts.View
             {
                 _params.Values = new[]{new ButtonValues() };
             }
-            // Finishes any running tween at once, such as a close scale, so the shake does not
-            // start from a half-shrunk transform.
-            transform.DOComplete(true);
             base.Open();
             Constants.ShakeScale(1f, gameObject.transform);
             binding.SetText(() => MessageView.Text, _params.Text);
@@ -121,6 +121,8 @@ namespace Assets.Scripts.View
             binding.SetColor(() => MessageView.ClickColor, btn1.color);
             binding.SetOnClick(() => MessageView.Click, () =>
             {
+                // Closes first, so a message that the action opens is shown, not closed.
+                Close();
                 if (btn1.action != null)
                 {
                     btn1.action();
@@ -128,7 +130,6 @@ namespace Assets.Scripts.View
                 // Clears the action after it runs so a repeated tap during the close animation
                 // cannot run it twice.
                 btn1.action = null;
-                Close();
             });
 
             binding.SetText(() => MessageView.ClickText, btn1.text);
@@ -139,12 +140,12 @@ namespace Assets.Scripts.View
                 var btn2 = _params.Values[1];
                 binding.SetOnClick(() => MessageView.Click1, () =>
                 {
+                    Close();
                     if (btn2.action != null)
                     {
                         btn2.action();
                     }
                     btn2.action = null;
-                    Close();
                 });
                 binding.SetText(() => MessageView.Click1Text, btn2.text);
             }
@@ -160,7 +161,9 @@ namespace Assets.Scripts.View
                 _params.Values[0].action = null;
             }
             // Shrinks to 0.1 over 0.3 s, then pops the stack. A message pushed before this
-            // finishes will reopen when it does.
+            // finishes will reopen when it does. A close already running is dropped, so the
+            // stack pops once.
+            gameObject.transform.DOKill();
             gameObject.transform.DOScale(new Vector3(0.1f, 0.1f, 1), 0.3f).OnComplete(() =>
             {
                 base.Close();
