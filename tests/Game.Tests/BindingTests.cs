@@ -12,7 +12,7 @@ namespace Game.Tests
 {
     public class SomeView
     {
-        public static object IsVisible, Title, Click, List;
+        public static object IsVisible, Title, Click, Once, List;
     }
 
     public class SomeViewHandler : AbstractViewHandler<SomeViewHandler>
@@ -43,6 +43,7 @@ namespace Game.Tests
             _view.AddComponent<SomeViewHandler>().Path = "SomeView";
             Bound<tk2dTextBinding>("Title", "SomeView.Title").gameObject.AddComponent<tk2dTextMesh>();
             Bound<tk2dOnClickBinding>("Button", "SomeView.Click").gameObject.AddComponent<tk2dUIItem>();
+            Bound<tk2dOnClickOnceBinding>("Once", "SomeView.Once").gameObject.AddComponent<tk2dUIItem>();
 
             var row = Engine.CreatePrefab("Row");
             var layout = row.AddComponent<tk2dUILayout>();
@@ -85,6 +86,24 @@ namespace Game.Tests
 
             view.Close();
             Assert.False(view.IsVisible);
+        }
+
+        [Fact]
+        public void AOnceClickRunsOnceAndAHandlerMayArmTheNextOne()
+        {
+            var view = SomeViewHandler.Instance;
+            view.Open();
+            var clicks = new List<string>();
+            EasyBinding.Instance.SetOnClickOnce(() => SomeView.Once, () =>
+            {
+                clicks.Add("first");
+                EasyBinding.Instance.SetOnClickOnce(() => SomeView.Once, () => clicks.Add("second"));
+            });
+            var once = view.transform.Find("Once").GetComponent<tk2dUIItem>();
+            once.SimulateClick();
+            once.SimulateClick();
+            once.SimulateClick();
+            Assert.Equal(new[] { "first", "second" }, clicks);
         }
 
         [Fact]

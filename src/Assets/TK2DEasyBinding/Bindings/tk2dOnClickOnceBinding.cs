@@ -40,11 +40,11 @@ namespace Assets.TK2DEasyBinding.Bindings
 
         private void Run()
         {
-            // A handler that calls Set here changes the list while it is enumerated and throws;
-            // the Clear after the loop would also remove the new handler.
-            foreach (var aAction in delegates)
-                aAction();
+            // Runs a copy and clears first, so a handler that calls Set here keeps the new handler.
+            var aList = new List<Action>(delegates);
             delegates.Clear();
+            foreach (var aAction in aList)
+                aAction();
         }        
     }
 }
