@@ -22,8 +22,8 @@ namespace MeldeFen.TK2DEasyBinding.MonoView
 						var lazyName = "[" + className + "]*lazy";
 						go.name = lazyName;
 						_instance = go.AddComponent<T>();
+						(_instance as AbstractLazySingleton<T>).OnCreated();
                 }
-				(_instance as AbstractLazySingleton<T>).OnCreated();
 				return _instance;
 				
             }
