@@ -15,11 +15,13 @@ public class tk2dAnimationAdapter : MonoBehaviour {
 		textMesh = GetComponent<tk2dTextMesh>();
 		if (sprite != null) {
 			color = sprite.color;
+			scale = sprite.scale;
 		}
-		// When a sprite and a text mesh are both present, the text mesh colour is used as the
-		// start value.
+		// When a sprite and a text mesh are both present, the text mesh colour and scale are used
+		// as the start values.
 		if (textMesh != null) {
 			color = textMesh.color;
+			scale = textMesh.scale;
 		}
 	}
 

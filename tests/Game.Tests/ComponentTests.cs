@@ -72,6 +72,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnAnimationAdapterKeepsTheScaleOfItsSpriteAndTextUntilAnimated()
+        {
+            var go = new GameObject("label");
+            var sprite = go.AddComponent<tk2dSprite>();
+            sprite.scale = new Vector3(2, 2, 1);
+            var text = new GameObject("text").AddComponent<tk2dTextMesh>();
+            text.scale = new Vector3(0.5f, 0.5f, 1);
+            var adapter = go.AddComponent<tk2dAnimationAdapter>();
+            text.gameObject.AddComponent<tk2dAnimationAdapter>();
+
+            Engine.RunFrames(2);
+            Assert.Equal(new Vector3(2, 2, 1), sprite.scale);
+            Assert.Equal(new Vector3(0.5f, 0.5f, 1), text.scale);
+
+            adapter.scale = new Vector3(3, 3, 1);
+            Engine.RunFrames(1);
+            Assert.Equal(new Vector3(3, 3, 1), sprite.scale);
+        }
+
+        [Fact]
         public void ADividerIsTheSameWallWhicheverCellComesFirst()
         {
             var walls = new HashSet<DividerKey> { new DividerKey(new RectPoint(1, 2), new RectPoint(1, 3)) };
