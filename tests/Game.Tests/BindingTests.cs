@@ -12,7 +12,7 @@ namespace Game.Tests
 {
     public class SomeView
     {
-        public static object IsVisible, Title, Click, Once, List;
+        public static object IsVisible, Title, Price, Click, Once, List;
     }
 
     public class SomeViewHandler : AbstractViewHandler<SomeViewHandler>
@@ -44,6 +44,9 @@ namespace Game.Tests
             Bound<tk2dTextBinding>("Title", "SomeView.Title").gameObject.AddComponent<tk2dTextMesh>();
             Bound<tk2dOnClickBinding>("Button", "SomeView.Click").gameObject.AddComponent<tk2dUIItem>();
             Bound<tk2dOnClickOnceBinding>("Once", "SomeView.Once").gameObject.AddComponent<tk2dUIItem>();
+            var price = Bound<tk2dTextFixedWidthBinding>("Price", "SomeView.Price");
+            price.fixedWidthText = "0000";
+            price.gameObject.AddComponent<tk2dTextMesh>().scale = new Vector3(2, 2, 1);
 
             var row = Engine.CreatePrefab("Row");
             var layout = row.AddComponent<tk2dUILayout>();
@@ -104,6 +107,20 @@ namespace Game.Tests
             once.SimulateClick();
             once.SimulateClick();
             Assert.Equal(new[] { "first", "second" }, clicks);
+        }
+
+        [Fact]
+        public void AFixedWidthTextNarrowsALongValueOnlyAndKeepsItsScaleForAShortOne()
+        {
+            var view = SomeViewHandler.Instance;
+            view.Open();
+            var price = view.transform.Find("Price").GetComponent<tk2dTextMesh>();
+            EasyBinding.Instance.SetText(() => SomeView.Price, "12345678");
+            Assert.Equal(1f, price.scale.x, 3);
+            EasyBinding.Instance.SetText(() => SomeView.Price, "12345678");
+            Assert.Equal(1f, price.scale.x, 3);
+            EasyBinding.Instance.SetText(() => SomeView.Price, "12");
+            Assert.Equal(new Vector3(2, 2, 1), price.scale);
         }
 
         [Fact]

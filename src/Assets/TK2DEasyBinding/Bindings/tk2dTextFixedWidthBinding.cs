@@ -9,20 +9,27 @@ namespace Assets.TK2DEasyBinding.Bindings
     public class tk2dTextFixedWidthBinding : tk2dTextBinding
     {
         public string fixedWidthText;
+        private float baseScaleX;
+
+        public override void Init()
+        {
+            base.Init();
+            baseScaleX = textMesh.scale.x;
+        }
 
         public override void Set(object value)
         {
             base.Set(value);
+            // Each value is measured from the x scale the text mesh had at Init, so a short text
+            // after a long one gets its width back.
+            textMesh.scale = new Vector3(baseScaleX, textMesh.scale.y, textMesh.scale.z);
 
             var aFitWidth = textMesh.GetEstimatedMeshBoundsForString(fixedWidthText).size.x;
-            // The x scale is never restored, so after long text, shorter text stays narrow.
             var aNewWidth = textMesh.GetEstimatedMeshBoundsForString(textMesh.text).size.x;
             
             if (aNewWidth > aFitWidth)
             {
                 var aScale = textMesh.scale;
-                // Each call multiplies the current scale again, so repeated long values keep
-                // shrinking it.
                 textMesh.scale = new Vector3(aScale.x * (aFitWidth / aNewWidth), aScale.y, aScale.z);
             }
         }
