@@ -27,6 +27,7 @@ namespace Assets.TK2DEasyBinding.Bindings
         private void Set(Action<tk2dUIScrollbar> action)
         {
             delegates.ForEach(a => scrollbar.OnScroll -= a);
+            delegates.Clear();
             scrollbar.OnScroll += action;
             delegates.Add(action);
             currentValue = action;

@@ -30,15 +30,16 @@ namespace Assets.TK2DEasyBinding.Bindings
 
         /// <summary>
         /// Removing listeners first keeps only the latest action wired; otherwise each Set would
-        /// add another call per click.
+        /// add another call per click. Null removes the action.
         /// </summary>
         public void Set(Action action)
         {
             button.onClick.RemoveAllListeners();
-            button.onClick.AddListener(() => {
-                if (onClickOptional != null) onClickOptional();
-                action();
-            });
+            if (action != null)
+                button.onClick.AddListener(() => {
+                    if (onClickOptional != null) onClickOptional();
+                    action();
+                });
             currentValue = action;
         }
     }
