@@ -34,7 +34,9 @@ namespace Assets.TK2DEasyBinding.Bindings
         public void Set(Action action)
         {
             delegates.Clear();
-            delegates.Add(action);
+            // Null removes the handler.
+            if (action != null)
+                delegates.Add(action);
             currentValue = action;
         }
 
