@@ -34,17 +34,19 @@ namespace Assets.TK2DEasyBinding.Bindings
         public void Set(Action action)
         {
             delegates.Clear();
-            delegates.Add(action);
+            // Null removes the handler.
+            if (action != null)
+                delegates.Add(action);
             currentValue = action;
         }
 
         private void Run()
         {
-            // A handler that calls Set here changes the list while it is enumerated and throws;
-            // the Clear after the loop would also remove the new handler.
-            foreach (var aAction in delegates)
-                aAction();
+            // Runs a copy and clears first, so a handler that calls Set here keeps the new handler.
+            var aList = new List<Action>(delegates);
             delegates.Clear();
+            foreach (var aAction in aList)
+                aAction();
         }        
     }
 }
