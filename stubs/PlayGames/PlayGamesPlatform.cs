@@ -1,6 +1,7 @@
 // Stand-in for the Play Games sign-in and saved-games service (GooglePlayGames): written from the
 // project's callers. Sign-in always succeeds; each saved-game snapshot is a file in the folder
-// PlayGames under the persistent data folder, so a run can read what an earlier one wrote.
+// PlayGames under the persistent data folder, so a run can read what an earlier one wrote. Opening
+// a snapshot succeeds unless a test's own call has set OpenAnswers.
 using System;
 using System.IO;
 using GooglePlayGames.BasicApi;
@@ -14,6 +15,11 @@ namespace GooglePlayGames
         private static PlayGamesPlatform _instance;
         private bool _authenticated;
         private ISavedGameClient _savedGame;
+
+        /// <summary>
+        /// Set by tests only: every snapshot open is then answered with this status.
+        /// </summary>
+        public static SavedGameRequestStatus OpenAnswers = SavedGameRequestStatus.Success;
 
         public static PlayGamesPlatform Instance
         {
@@ -60,6 +66,12 @@ namespace GooglePlayGames
             public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy,
                 Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
             {
+                if (OpenAnswers != SavedGameRequestStatus.Success)
+                {
+                    Console.WriteLine("PlayGames: snapshot " + filename + " not opened (" + OpenAnswers + ")");
+                    callback(OpenAnswers, null);
+                    return;
+                }
                 var folder = System.IO.Path.Combine(Application.persistentDataPath, "PlayGames");
                 Directory.CreateDirectory(folder);
                 var path = System.IO.Path.Combine(folder, filename);

@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Domain;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi.SavedGame;
 using Host;
 using JsonFx.Json;
 using State;
@@ -14,8 +16,13 @@ namespace Game.Tests
     /// The digger board, and what goes through the platform on a device: the cloud save and the
     /// notifications.
     /// </summary>
-    public class PlatformTests
+    public class PlatformTests : IDisposable
     {
+        public void Dispose()
+        {
+            PlayGamesPlatform.OpenAnswers = SavedGameRequestStatus.Success;
+        }
+
         private static string DeviceGame(JsonSave save, JsonSave cloud = null)
         {
             var dir = GameStartTests.NewSaveDir(save);
@@ -51,6 +58,19 @@ namespace Game.Tests
             Assert.True(cloud.IsCloudSaveEnabled);
             Assert.Equal(StateHolder.Instance.Save.Version, cloud.Version);
             Assert.Contains("SettingsView.CloudSaveButtonText: on", GameScene.Render());
+        }
+
+        [Fact]
+        public void ACloudSaveThatFailsToOpenStillHidesTheLoadingView()
+        {
+            DeviceGame(new JsonSave());
+            PlayGamesPlatform.OpenAnswers = SavedGameRequestStatus.InternalError;
+            GameScene.Click("TitleVM.OpenSettings");
+            GameScene.Click("SettingsView.ToggleCloudSave");
+            GameScene.Click("MessageView.Click");
+            var screen = GameScene.Render();
+            Assert.DoesNotContain("View: LoadingView", screen);
+            Assert.Contains("SettingsView.CloudSaveButtonText: on", screen);
         }
 
         [Fact]

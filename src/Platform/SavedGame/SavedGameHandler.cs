@@ -133,7 +133,7 @@ namespace Platform.SavedGame
 
         /// <summary>
         /// Remembers the opened metadata so a later commit targets the same snapshot; on failure
-        /// the callback is skipped entirely.
+        /// the callback gets a null metadata.
         /// </summary>
         private void OnSavedGameOpened(SavedGameRequestStatus status, ISavedGameMetadata game, Action<ISavedGameMetadata> callback)
         {
@@ -150,6 +150,11 @@ namespace Platform.SavedGame
             else
             {
                 DebugMSG("Save not opened");
+
+                if (callback != null)
+                {
+                    callback(null);
+                }
             }
         }
 
@@ -164,8 +169,7 @@ namespace Platform.SavedGame
 
         private void DoLoadSave(Action<ISave> callback)
         {
-            // Because OnSavedGameOpened only forwards on success, the else branch here is never
-            // reached; a failed open ends silently.
+            // A failed open ends here: the loading view is hidden and the callback is not called.
             OpenSavedGame(GooglePlaySaveName, (status, game) => OnSavedGameOpened(status, game, (ISavedGameMetadata metadata) =>
             {
                 if (status == SavedGameRequestStatus.Success)
