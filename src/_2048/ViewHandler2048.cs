@@ -111,8 +111,15 @@ namespace _2048
 			var reward = rewards[ProgressionItem.HighestValue - 1];
 			var amountInt = reward.amount;
 			var type = reward.type.ToString();
-			// Saved before the scene change so the hints persist even if loading interrupts.
-			AbstractLazySingleton<StateHolder>.Instance.Save.AddHints(amountInt);
+			// Saved before the scene change so the reward persists even if loading interrupts.
+			if(reward.type == RewardType.Coins)
+			{
+				AbstractLazySingleton<StateHolder>.Instance.Save.coins += amountInt;
+			}
+			else
+			{
+				AbstractLazySingleton<StateHolder>.Instance.Save.AddHints(amountInt);
+			}
 			AbstractLazySingleton<StateHolder>.Instance.SaveGame();
 
 			GATracker.Instance.LogEvent("MiniGame", "2048",
