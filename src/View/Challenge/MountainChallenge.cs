@@ -102,11 +102,11 @@ namespace View.Challenge
 
 				var win = _won >= MaxWon;
 
-				// The challenge only closes once the second prize is taken, even after time runs
-				// out or all 8 wins are counted.
+				// The challenge closes when time runs out; once all 8 wins are counted, only after
+				// the second prize is taken.
 				if (seconds <= 0 || win) 
 				{
-					if (gotPrize2)
+					if (seconds <= 0 || gotPrize2)
 					{
 						ChallengeIsOver();
 					}
