@@ -66,7 +66,7 @@ public class GameBalance : SimpleSingleton<GameBalance>
 
     /// <summary>
     /// Returns the first phase whose cumulative start is above the level. Levels 0 to 19 are phase
-    /// 1, 20 to 49 are phase 2, and a negative level gives 0.
+    /// 1, 20 to 49 are phase 2, a negative level gives 0, and from 960 on it is the last phase, 16.
     /// </summary>
     public int GetPhase(int level)
     {
@@ -81,7 +81,7 @@ public class GameBalance : SimpleSingleton<GameBalance>
             count += PhasesLength[i];
         }
 
-        return PhasesLength.Last();
+        return PhasesLength.Length;
     }
 
     public int GetTotalCardsNumberOnLevel(int LVL)

@@ -84,6 +84,16 @@ namespace Game.Tests
             Assert.Equal(new[] {"Hero1", "Hero2", "Hero3", "Hero4", "Hero5"}, line.Heroes.Select(h => h.name.Replace("(Clone)", "")));
         }
 
+        [Fact]
+        public void FromLevel960OnTheLevelIsInTheLastPhaseAndItsChestsKeepThatPhasesSize()
+        {
+            Assert.Equal(15, GameBalance.Instance.GetPhase(959));
+            Assert.Equal(16, GameBalance.Instance.GetPhase(960));
+            Assert.Equal(16, GameBalance.Instance.GetPhase(2000));
+            // Phase 16 gives (int)((5 + 16) * 1.5) = 31 cards a level.
+            Assert.Equal(31 * 960, GameBalance.Instance.GetTotalCardsNumberOnLevel(960));
+        }
+
         private static Transform M3LineUIControllerSpot()
         {
             return Gamelogic.Extensions.Singleton<M3LineUIController>.Instance.EnemySpot;
