@@ -112,18 +112,18 @@ namespace Audio
 
 		public void SmoothStopAllMusic()
 		{
-			var seq = DOTween.Sequence();
 			foreach (var track in _audioSrcList)
 			{
 				var initVolume = track.volume;
 				var src = track;
 				// On kill, playback stops and the volume from before the fade is restored, so
-				// later playback is not silent.
-				seq.Join(track.DOFade(0, 2f).OnKill(() =>
+				// later playback is not silent. Each fade is its source's own tween, so
+				// PlayInBackground's DOComplete finishes it before the new music starts.
+				track.DOFade(0, 2f).OnKill(() =>
 				{
 					src.Stop();
 					src.volume = initVolume;
-				}));
+				});
 			}
 		}
 	}

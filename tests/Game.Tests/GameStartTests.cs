@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Assets.Scripts.Domain;
+using Audio;
 using Host;
 using JsonFx.Json;
 using State;
@@ -39,6 +40,21 @@ namespace Game.Tests
             var saved = SavedFile(dir);
             Assert.Equal(1, saved.bunldeVersionCode);
             Assert.Equal(1, saved.Version);
+        }
+
+        [Fact]
+        public void MusicPlayedWhileTheMusicFadesOutPlaysOnAtItsVolume()
+        {
+            GameScene.Start(null);
+            var music = AudioManager.Instance.GetComponents<AudioSource>()[0];
+            AudioManager.Instance.SmoothStopAllMusic();
+            Engine.RunSeconds(0.5f);
+            var clip = new AudioClip {name = "NextMusic"};
+            AudioManager.Instance.PlayInBackground(0, clip);
+            Engine.RunSeconds(3f);
+            Assert.Same(clip, music.clip);
+            Assert.True(music.isPlaying);
+            Assert.Equal(0.3f, music.volume, 3);
         }
 
         [Fact]
