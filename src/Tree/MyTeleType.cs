@@ -23,12 +23,13 @@ namespace Tree
         private void Update()
         {
             // A changed string is seen on the next frame, so any assignment to the text starts a
-            // new reveal.
+            // new reveal in place of the running one.
             if (!_cachedText.Equals(m_textMeshPro.text))
             {
+                StopAllCoroutines();
+                TeletypeDone = false;
                 StartCoroutine(RunTeletype());
                 _cachedText = m_textMeshPro.text;
-                TeletypeDone = false;
             }
         }
 

@@ -38,6 +38,17 @@ namespace Game.Tests
             Engine.RunSeconds(0.5f);
             Assert.True(teleType.TeletypeDone);
             Assert.Equal(8, text.maxVisibleCharacters);
+
+            // A new text while a reveal runs stops it: it neither sets the flag nor the count.
+            text.text = "Hello";
+            Engine.RunSeconds(0.08f);
+            text.text = "A much longer line of dialog";
+            Engine.RunSeconds(0.1f);
+            Assert.False(teleType.TeletypeDone);
+            text.text = "Hi";
+            Engine.RunSeconds(0.3f);
+            Assert.True(teleType.TeletypeDone);
+            Assert.Equal(2, text.maxVisibleCharacters);
         }
 
         [Fact]
