@@ -58,6 +58,29 @@ namespace Game.Tests
             Assert.Equal(TokenColor.Purple, At(scene, 2, 3).Color);
         }
 
+        /// <summary>
+        /// A hidden cell holds no token: a token mechanic put there changes nothing, and a token
+        /// put in or removed there is undone to no token again.
+        /// </summary>
+        [Fact]
+        public void ToolsUsedOnAHiddenCellAreUndoneToNoToken()
+        {
+            var scene = Play(5, 10, Three);
+            var p = new RectPoint(0, 3);
+            Do(scene, "tool ToggleCell");
+            Do(scene, "tap 0 3");
+            foreach (var tool in new[] {"Ice", "ConeToken", "RemoveToken"})
+            {
+                Do(scene, "tool " + tool);
+                Do(scene, "tap 0 3");
+                Do(scene, "undo");
+                Assert.False(scene.Core.tokens.ContainsKey(p));
+            }
+            Do(scene, "undo");
+            Assert.True(scene.Core.Cells[p].IsVisible);
+            Assert.IsType<SimpleToken>(At(scene, 0, 3));
+        }
+
         [Fact]
         public void ACellToggledGivenATileClearedAndWalledIsUndoneStepByStep()
         {

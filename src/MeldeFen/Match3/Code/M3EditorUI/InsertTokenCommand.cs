@@ -47,6 +47,9 @@ namespace MeldeFen.Match3.Code.M3EditorUI
                 if (token == null && _lastJsonToken.args != null && _lastJsonToken.args.mechArgs.ContainsKey("Crate"))
                     token = Singleton<M3Core>.Instance.AddByPoint(_currentPoint,
                         Singleton<M3Prefabs>.Instance.GetTokenByName("EmptyToken"));
+                // Any other mechanic has no token to go on, and the cell stays as it was.
+                if (token == null)
+                    return;
                 token.LoadArgs(_lastJsonToken.args);
             }
             token.RunOnEditorInsert();
@@ -60,8 +63,10 @@ namespace MeldeFen.Match3.Code.M3EditorUI
         {
             AbstractToken nToken = null;
             // A replaced token is rebuilt from the snapshot; an edited one is cleared and gets its
-            // old args back.
-            if (isNewToken)
+            // old args back. A cell that had no token is left with none.
+            if (_prevTokenJson == null)
+                Singleton<M3Core>.Instance.RemoveByPoint(_currentPoint);
+            else if (isNewToken)
             {
                 utils.RemoveTokenByPoint(_currentPoint);
                 nToken = Singleton<M3Core>.Instance.AddByPoint(_currentPoint,

@@ -28,9 +28,13 @@ namespace MeldeFen.Match3.Code.M3EditorUI
         {
             AbstractToken nToken = null;
             utils.RemoveTokenByPoint(_currentPoint);
-            nToken = Singleton<M3Core>.Instance.AddByPoint(_currentPoint,
-                Singleton<M3Prefabs>.Instance.GetTokenByName(_prevTokenJson.name), _prevTokenJson.GetColorObj(),
-                _prevTokenJson.args, needBornAnimation: true);
+            // A point that had no token is left with none.
+            if (_prevTokenJson == null)
+                Singleton<M3Core>.Instance.RemoveByPoint(_currentPoint);
+            else
+                nToken = Singleton<M3Core>.Instance.AddByPoint(_currentPoint,
+                    Singleton<M3Prefabs>.Instance.GetTokenByName(_prevTokenJson.name), _prevTokenJson.GetColorObj(),
+                    _prevTokenJson.args, needBornAnimation: true);
             (nToken as ICanUpdateTarget)?.UpdateTarget();
             utils.OnChange();
         }
