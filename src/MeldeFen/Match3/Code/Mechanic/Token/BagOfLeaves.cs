@@ -183,15 +183,18 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
 
         private void Boom()
         {
-            // A burst is already running, so this bag is queued and returns.
-            if (Stack.Count > 0)
+            // A burst is already running, so this bag is queued under it and returns.
+            if (Stack.Count > 0 && !Stack.Contains(this))
             {
+                var running = Stack.Pop();
                 Stack.Push(this);
+                Stack.Push(running);
                 return;
             }
 
-            // Marks a burst in progress while BoomImpl runs.
-            Stack.Push(this);
+            // Marks a burst in progress while BoomImpl runs; a queued bag is on the stack already.
+            if (!Stack.Contains(this))
+                Stack.Push(this);
 
             print("BOOOM!");
             BoomImpl();
@@ -200,7 +203,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
 
             if (Stack.Count > 0)
             {
-                Stack.Pop().Boom();
+                Stack.Peek().Boom();
             }
         }
 

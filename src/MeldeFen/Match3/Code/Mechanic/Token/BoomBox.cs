@@ -218,13 +218,16 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
 		private void Boom()
 		{
 			// Chained explosions are queued: while another box is booming, this one waits on the
-			// stack and runs when the current sequence completes.
+			// stack under it and runs when the current sequence completes.
 			if (Stack.Count > 0 && !Stack.Contains(this))
 			{
+				var running = Stack.Pop();
 				Stack.Push(this);
+				Stack.Push(running);
 				return;
 			}
-			Stack.Push(this);
+			if (!Stack.Contains(this))
+				Stack.Push(this);
 			print("BOOOM! " + Point);
 			var r0 = Point + RectPoint.North;
 			var r1 = Point + RectPoint.East;
@@ -258,12 +261,12 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
 			});
 			seq.OnComplete(() =>
 			{
-				// Pops this box, then starts the next queued box. That box's Boom pushes it back,
-				// because the stack is empty at that moment.
+				// Pops this box, then starts the box queued last, which stays on the stack while
+				// it booms.
 				Stack.Pop();
 				if (Stack.Count > 0)
 				{
-					Stack.Pop().Boom();
+					Stack.Peek().Boom();
 				}
 			});
 		}
