@@ -75,6 +75,25 @@ namespace Game.Tests
             Assert.DoesNotContain("View: M3TryAgainView", screen);
         }
 
+        /// <summary>
+        /// The one move pops three blues and no green: each goal's row counts its own colour.
+        /// </summary>
+        [Fact]
+        public void OutOfMovesShowsWhatWasCollectedOfTheGoalsOwnColour()
+        {
+            GameScene.Start(GameStartTests.NewSaveDir(new JsonSave {bunldeVersionCode = 1}), 1);
+            I2.Loc.LocalizationManager.AddTranslation("Deutsch", "collected_n", "{0} von {1}");
+            I2.Loc.LocalizationManager.CurrentLanguage = "Deutsch";
+            Engine.RegisterResource("M3Puzzles/1", new TextAsset("{\"width\": 4, \"height\": 4, \"steps\": 1, \"colors\": 4, " +
+                "\"targets\": [{\"type\": \"CollectTokens\", \"tokenColor\": \"Green\", \"amount\": 10}, " +
+                "{\"type\": \"CollectTokens\", \"tokenColor\": \"Blue\", \"amount\": 8}]}"));
+            GameScene.Click("TitleVM.PlayM3");
+            Run("click M3StartView.Click");
+            var screen = Run("swap 2 0 2 1");
+            Assert.Contains("View: M3OutOfMovesView", screen);
+            Assert.Contains("M3OutOfMovesView.Targets: 0 von 10, 3 von 8", screen);
+        }
+
         [Fact]
         public void NextPastTheLastLevelSaysNewLevelsComeSoon()
         {

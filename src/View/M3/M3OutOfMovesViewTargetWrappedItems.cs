@@ -28,8 +28,8 @@ namespace View.M3
         {
             var type = target.Type;
             var puzzleValues = Gamelogic.Extensions.Singleton<M3Core>.Instance.PuzzleValues;
-            // Goal amount summed over all token colours, shown against what was collected.
-            var targetValue = puzzleValues.GetValue(type, global::MeldeFen.Match3.Token.TokenColor.All);
+            // What was collected of the goal's own token colour, shown against the goal amount.
+            var targetValue = puzzleValues.GetValue(type, target.tokenColor);
             string template;
             BlackiesM3UIController.OutOfMovesTextTemplates.TryGetValue(type, out template);
             // A missing or empty template falls back to the generic "collected_n" key.
@@ -38,7 +38,7 @@ namespace View.M3
                 template = "collected_n";
             }
             // Honey text gets only one format argument, the target amount; every other type gets
-            // the goal value first, then the collected amount.
+            // the collected amount first, then the goal amount.
             var text = type != PuzzleTargetType.Honey
                 ? string.Format(State.StateHolder.GetTranslation(template), targetValue, target.amount)
                 : string.Format(State.StateHolder.GetTranslation(template), target.amount);

@@ -46,9 +46,8 @@ namespace View.M3.Items
         {
             var v = target.Type;
             var puzzle = Singleton<M3Core>.Instance.PuzzleValues;
-            // The collected count is read with TokenColor.All, so the text sums every color, while
-            // the check mark below uses the goal's own color.
-            var value = puzzle.GetValue(v, MeldeFen.Match3.Token.TokenColor.All);
+            // The collected count is read with the goal's own color, as the check mark below is.
+            var value = puzzle.GetValue(v, target.tokenColor);
             string templateKey;
 
             Assets.Scripts.View.BlackiesM3UIController.OutOfMovesTextTemplates.TryGetValue(v, out templateKey);
