@@ -162,6 +162,7 @@ namespace MeldeFen.Match3.Code.Mechanic.IntMechanic
 				item.isDependant = false;
 				item.IntValue = 0;
 			}
+			dependants.Clear();
 
 			if (IntValue == 0) return;
 

@@ -64,9 +64,11 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
 
         protected override void OnPop()
         {
-            // A filled jar keeps its colour, so a second neighbour pop never recolours it.
+            // A filled jar keeps its colour, so a second neighbour pop never recolours it; the
+            // neighbour is dropped all the same.
             if (IsFilled)
             {
+                _token = null;
                 return;
             }
             
