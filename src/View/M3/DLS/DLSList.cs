@@ -7,7 +7,7 @@ namespace View.M3.DLS
 	{
 		public List<DLSProduct> list;
 
-		public override void Init()
+		public void Init()
 		{
 			int i = 0;
 			foreach (var p in list)
@@ -19,11 +19,11 @@ namespace View.M3.DLS
 			}
 		}
 
-		public override void Acquire()
+		public override void Aquire()
 		{
 			foreach (var item in list)
 			{
-				item.Acquire();
+				item.Aquire();
 			}
 		}
 	}
