@@ -77,8 +77,8 @@ namespace MeldeFen.Match3.Code.Token
 
         public override void OnShiftPlus()
         {
-            // Moves has no upper bound here, while decreasing clamps it to between 1 and 99.
-            Moves++;
+            // Clamped to between 1 and 99, as decreasing is.
+            Moves = Mathf.Clamp(Moves + 1, 1, 99);
         }
 
         public override void OnShiftMinus()

@@ -166,7 +166,7 @@ namespace MeldeFen.Match3.Code.Token
 		{
 			var availTargets = new List<PuzzleTargetInst>();
 			//находим только активные... CollectableTargetsController.instance.HasPopTarget...
-			availTargets.AddRange(Core.targets.Where((inst) => Core.PuzzleValues.GetValue(inst.type, inst.tokenColor) <= inst.amount));
+			availTargets.AddRange(Core.targets.Where((inst) => Core.PuzzleValues.GetValue(inst.type, inst.tokenColor) < inst.amount));
 
 			var toReturn = new List<Gamelogic.Grids.RectPoint>();
 			int i = 0;
