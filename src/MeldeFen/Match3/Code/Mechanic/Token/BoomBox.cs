@@ -227,7 +227,9 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
 				return;
 			}
 			if (!Stack.Contains(this))
+			{
 				Stack.Push(this);
+			}
 			print("BOOOM! " + Point);
 			var r0 = Point + RectPoint.North;
 			var r1 = Point + RectPoint.East;
