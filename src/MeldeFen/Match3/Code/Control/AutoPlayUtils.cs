@@ -62,11 +62,12 @@ namespace MeldeFen.Match3.Code.Control
 					{
 						DrawMarks(lst, core);
 					}
-					// MinBy on an empty list has nothing to return, so this relies on the three
-					// populate calls adding at least one entry, which needs an unmet target and a
-					// scanned move.
-					result = lst.MinBy(pair => pair.Item2).Item1;
-					MonoBehaviour.print("min distance to target: " + lst.MinBy(pair => pair.Item2).Item2);
+					// With no entry (no unmet target near a scanned move) the scanned swap is kept.
+					if (lst.Count > 0)
+					{
+						result = lst.MinBy(pair => pair.Item2).Item1;
+						MonoBehaviour.print("min distance to target: " + lst.MinBy(pair => pair.Item2).Item2);
+					}
 				}
 				var p1 = result.one;
 				var p2 = result.one + result.direction;
