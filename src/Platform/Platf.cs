@@ -20,8 +20,7 @@ namespace Platform {
 
 		public static T InstSpecific<T>() where T : AbstractPlatform {
 			// Returns null when the current instance is not a T.
-			var cast = Inst as T;
-			return cast;
+			return Inst as T;
 		}
 
 		public Platf() {
