@@ -110,16 +110,16 @@ namespace Tree.Code.Tasks
       }
     }
 
-    private static void AttachQuestObject(Transform prefab4, Transform root, Vector3? initPos)
+    private static void AttachQuestObject(Transform prefab, Transform root, Vector3? initPos)
     {
-      Transform inst4 = GameObject.Instantiate(prefab4, root);
+      Transform inst = GameObject.Instantiate(prefab, root);
       // Z is set to -4 first; a given initPos then overrides the whole local position, z included.
-      inst4.transform.SetLocalZ(-4);
+      inst.transform.SetLocalZ(-4);
       if (initPos != null)
       {
-        inst4.transform.localPosition = initPos.Value;
+        inst.transform.localPosition = initPos.Value;
       }
-      inst4.ShakeScaleBounce();
+      inst.ShakeScaleBounce();
     }
 
     public static bool IsQuestDone(string key)
