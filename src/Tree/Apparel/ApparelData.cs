@@ -23,8 +23,7 @@ namespace Tree.Apparel
             switch (this.currency)
             {
                 case ApparelPriceCurrency.Coins:
-                    var coinSprite = View.MonoView.ResourceEmitterView.Instance.CoinSprite;
-                    return coinSprite;
+                    return View.MonoView.ResourceEmitterView.Instance.CoinSprite;
                 case ApparelPriceCurrency.Hints:
                     return View.MonoView.ResourceEmitterView.Instance.HintSprite;
                 case ApparelPriceCurrency.MetaStars:

@@ -60,11 +60,9 @@ namespace Tree.Tasks
         /// </summary>
         public Sequence AttachQuestObjectsToCenter(float delay,params string[] prefabs)
         {
-            var s = DOTween.Sequence()
+            return DOTween.Sequence()
                 .AppendInterval(delay)
                 .AppendCallback(() => AttachQuestObjectsToCenter(prefabs));
-
-            return s;
         }
 
         public void AttachQuestObjects(Transform goodRoot, params string[] prefabs)
