@@ -33,7 +33,7 @@ namespace Tree.Conversation
 			b2.transform.SetLocalXYZ(Random.Range(200, 150), -220f, -5f);
 
 			var s = DOTween.Sequence();
-			DG.Tweening.TweenSettingsExtensions.AppendInterval(s, 2f);
+			s.AppendInterval(2f);
 			var strs = conv2;
 			// Steps by pairs and stops before the last index, so an odd trailing line would never
 			// be said.
@@ -47,10 +47,10 @@ namespace Tree.Conversation
 					disableEyes = true
 				};
 
-				DG.Tweening.TweenSettingsExtensions.AppendCallback(s, () => { b1.LookAt(b2.transform.position, 1f); });
-				DG.Tweening.TweenSettingsExtensions.AppendInterval(s, 0.5f);
-				DG.Tweening.TweenSettingsExtensions.AppendCallback(s, () => b1.Say(intent));
-				DG.Tweening.TweenSettingsExtensions.AppendInterval(s, 3.5f);
+				s.AppendCallback(() => { b1.LookAt(b2.transform.position, 1f); });
+				s.AppendInterval(0.5f);
+				s.AppendCallback(() => b1.Say(intent));
+				s.AppendInterval(3.5f);
 
 				var intent2 = new BlackieInTreeController.BlackieIntent
 				{
@@ -58,15 +58,15 @@ namespace Tree.Conversation
 					disableEyes = true
 				};
 
-				DG.Tweening.TweenSettingsExtensions.AppendCallback(s, () => { b2.LookAt(b1.transform.position, 1f); });
-				DG.Tweening.TweenSettingsExtensions.AppendInterval(s, 0.5f);
-				DG.Tweening.TweenSettingsExtensions.AppendCallback(s, () => b2.Say(intent2));
+				s.AppendCallback(() => { b2.LookAt(b1.transform.position, 1f); });
+				s.AppendInterval(0.5f);
+				s.AppendCallback(() => b2.Say(intent2));
 				// The second speaker waits slightly longer before the next pair begins.
-				DG.Tweening.TweenSettingsExtensions.AppendInterval(s, 3.7f);
+				s.AppendInterval(3.7f);
 			}
 
 			// Only the first speaker is sent home at the end.
-			DG.Tweening.TweenSettingsExtensions.AppendCallback(s, () =>
+			s.AppendCallback(() =>
 			{
 				print("Nicely done! Participant 1 is going home...");
 				b1.GoHome();
