@@ -28,16 +28,16 @@ namespace State
 		        var apparels = Singleton<TreeView>.Instance.Apparels.Take(8);
 		        var level = save.currentM3Puzzle;
 		        
-		        var contains = new HashSet<string>();
+		        var toUnlock = new HashSet<string>();
 		        foreach (var apparel in apparels)
 		        {
 			        if (level >= apparel.GetComponent<ApparelData>().availableOnLevel)
 			        {
-				        contains.Add(apparel.name);
+				        toUnlock.Add(apparel.name);
 			        }
 		        }
 
-		        foreach (var item in contains)
+		        foreach (var item in toUnlock)
 		        {
 			        save.UnlockedApparels.Add(item);
 		        }

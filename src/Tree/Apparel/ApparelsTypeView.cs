@@ -63,15 +63,15 @@ namespace Tree.Apparel
 
         public void UpdatePage(GameObject page, int pageNumber)
         {
-            ApparelTypeItems at = page.GetComponentInChildren<ApparelTypeItems>();
-            at.Clear();
+            ApparelTypeItems container = page.GetComponentInChildren<ApparelTypeItems>();
+            container.Clear();
 
             int startPos = pageNumber * 4;
             // The clamp stops the last page at the array end, e.g. 9 types put only index 8 on
             // page 2.
             for (int i = startPos; i < Mathf.Clamp(4 + (pageNumber*4), 0, InstanceApparels.Length); i++)
             {
-                at.AddOne().Init(i, InstanceApparels[i]);
+                container.AddOne().Init(i, InstanceApparels[i]);
             }
         }
 

@@ -43,15 +43,15 @@ namespace Tree.Projects
 
         public void UpdatePage(GameObject page, int pageNumber)
         {
-            ProjectItems pi = page.GetComponentInChildren<ProjectItems>();
-            pi.Clear();
+            ProjectItems container = page.GetComponentInChildren<ProjectItems>();
+            container.Clear();
 
             // Page n covers slots n*4 to n*4+3, e.g. page 2 gives slots 8 to 11.
             int startPos = pageNumber * 4;
             // The clamp has no upper limit here, so each page always gets exactly four items.
             for (int i = startPos; i < Mathf.Clamp(4 + pageNumber * 4, 0, int.MaxValue); i++)
             {
-                pi.AddOne().Init(i, projectObject, _blackie);
+                container.AddOne().Init(i, projectObject, _blackie);
             }
         }
     }
