@@ -101,7 +101,7 @@ namespace View.Challenge
 			if (locked) return;
 
 			var rewardView = AbstractMonoView<Assets.Scripts.View.M3BoardViewHandler>.Instance.transform.parent
-				.Find("RewardView").GetComponent<FloorClearedView123>();
+				.Find("RewardView").GetComponent<FloorClearedView>();
 
 			if (product != null)
 			{

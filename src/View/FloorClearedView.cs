@@ -12,7 +12,7 @@ using Random = UnityEngine.Random;
 
 namespace View
 {
-	public class FloorClearedView123 : MonoBehaviour
+	public class FloorClearedView : MonoBehaviour
 	{
 		public TextMeshPro Text;
 		public tk2dUIItem Chest;
