@@ -302,7 +302,7 @@ namespace View.Challenge
 
 		private void SetProgress(float barValue)
 		{
-			print("set progress11111: "+progressBar.Value);
+			print("set progress: "+progressBar.Value);
 			
 			//i have no idea wtf happens with tk2dClippedSprite
 			if (progressBar.Value == 0.5f)
