@@ -39,7 +39,7 @@ namespace MeldeFen.TK2DEasyBinding.MonoView
 
 					if (_instance == null)
                     {
-                        var className2 = "[" + className + "]*mono";
+                        var objectName = "[" + className + "]*mono";
 
                         // Returns null when the prefab or its T component is missing; the next
                         // access tries again.
@@ -52,7 +52,7 @@ namespace MeldeFen.TK2DEasyBinding.MonoView
                         }
 
 						var go = Instantiate(original) as GameObject;
-						go.name = className2;
+						go.name = objectName;
 
 						_instance = go.GetComponent<T>();
 

@@ -25,7 +25,7 @@ namespace MeldeFen.TK2DEasyBinding.MonoView
                     {
                         // The "*mono" suffix in the object name marks instances made by loading a
                         // prefab.
-                        var className2 = "[" + className + "]*mono";
+                        var objectName = "[" + className + "]*mono";
 
                         UnityEngine.Object original = Resources.Load("Core/" + className);
 
@@ -36,7 +36,7 @@ namespace MeldeFen.TK2DEasyBinding.MonoView
                         }
 
 						var go = Instantiate(original) as GameObject;
-						go.name = className2;
+						go.name = objectName;
 
 						_instance = go.GetComponent<T>();
 
