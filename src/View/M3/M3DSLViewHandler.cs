@@ -116,8 +116,8 @@ namespace View.M3 {
                             // Other chests fade after a short pause, alongside the reveal's end.
                             seq.AppendInterval(0.1f);
 
-                            foreach (var item1 in grid) {
-                                var chest = grid[item1];
+                            foreach (var point in grid) {
+                                var chest = grid[point];
                                 if (chest != insChest) {
                                     seq.Join(chest.Sprite.DOFade(0, 1f));
                                 }

@@ -44,13 +44,13 @@ namespace View.M3.Items
 
         private void SetOutOfMovesText(PuzzleTargetInst target)
         {
-            var v = target.Type;
+            var type = target.Type;
             var puzzle = Singleton<M3Core>.Instance.PuzzleValues;
             // The collected count is read with the goal's own color, as the check mark below is.
-            var value = puzzle.GetValue(v, target.tokenColor);
+            var value = puzzle.GetValue(type, target.tokenColor);
             string templateKey;
 
-            Assets.Scripts.View.BlackiesM3UIController.OutOfMovesTextTemplates.TryGetValue(v, out templateKey);
+            Assets.Scripts.View.BlackiesM3UIController.OutOfMovesTextTemplates.TryGetValue(type, out templateKey);
 
             // A missing or empty template in the table falls back to "collected_n".
             if (string.IsNullOrEmpty(templateKey))
@@ -60,7 +60,7 @@ namespace View.M3.Items
 
             // Honey templates get only the target amount; the others get {0}=collected and
             // {1}=target, e.g. 7 and 10.
-            Text.text = v == PuzzleTargetType.Honey
+            Text.text = type == PuzzleTargetType.Honey
                 ? string.Format(State.StateHolder.GetTranslation(templateKey), target.amount)
                 : string.Format(State.StateHolder.GetTranslation(templateKey), value,
                     target.amount);
