@@ -225,12 +225,11 @@ namespace View.Challenge {
 		}
 
 		public JsonChallenge ToJson() {
-			var jsonChallenge = new JsonChallenge() {
+			return new JsonChallenge() {
 				Name = GetType().Name,
 				TillDate = Till,
 				Args = GetArgs()
 			};
-			return jsonChallenge;
 		}
 
 		private void UpdateText() {
@@ -314,7 +313,7 @@ namespace View.Challenge {
 				var crownChallengeRulesItemView = ItemsView.AddOne();
 				crownChallengeRulesItemView.transform.ResetScale();
 				// Boosters[i] must hold at least 3 entries, one for each crown level from 1 to 3.
-				var obj = Instantiate(CrownChallenge.Instance.Boosters[i], crownChallengeRulesItemView.Pivot);
+				Instantiate(CrownChallenge.Instance.Boosters[i], crownChallengeRulesItemView.Pivot);
 				crownChallengeRulesItemView.Sprite.SetSprite("Crown" + (i + 1));
 			}
 		}
@@ -357,7 +356,7 @@ namespace View.Challenge {
 			var i = won -1;
 			var crownChallengeRulesItemView = ItemsView.AddOne();
 			crownChallengeRulesItemView.transform.ResetScale();
-			var obj = Instantiate(CrownChallenge.Instance.Boosters[i], crownChallengeRulesItemView.Pivot);
+			Instantiate(CrownChallenge.Instance.Boosters[i], crownChallengeRulesItemView.Pivot);
 			crownChallengeRulesItemView.Sprite.SetSprite("Crown" + (i + 1));
 
 		}

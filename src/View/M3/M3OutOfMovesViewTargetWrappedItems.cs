@@ -39,10 +39,9 @@ namespace View.M3
             }
             // Honey text gets only one format argument, the target amount; every other type gets
             // the collected amount first, then the goal amount.
-            var text = type != PuzzleTargetType.Honey
+            return type != PuzzleTargetType.Honey
                 ? string.Format(State.StateHolder.GetTranslation(template), targetValue, target.amount)
                 : string.Format(State.StateHolder.GetTranslation(template), target.amount);
-            return text;
         }
 
         protected override void SetPicture(tk2dItemBinding item, GameObject go)

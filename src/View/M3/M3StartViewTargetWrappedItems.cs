@@ -32,8 +32,7 @@ namespace View.M3
             if (string.IsNullOrEmpty(template))
                 template = "collect_n";
             // Uses the platform dependent localization, unlike the out-of-moves view.
-            var text = string.Format(Constants.GetPlatformDependentLocalization(template), target.amount);
-            return text;
+            return string.Format(Constants.GetPlatformDependentLocalization(template), target.amount);
         }
 
         protected override void SetPicture(tk2dItemBinding item, GameObject go)

@@ -104,11 +104,10 @@ namespace Assets.Scripts.Grid
                     arrowAngle = arrow == null ? 0 : SimpleSingleton<EntitiesController>.Instance.GetByPoint(p1, MapLayer.Bg).GetAngle()
                 });
             }
-            InputController singleton = Singleton<InputController>.Instance;
             // Occupancy is updated before the animation starts, so grid queries see the new cell
             // at once.
             SimpleSingleton<EntitiesController>.Instance.MoveToOnlyPoint(GridBuilder.map[newPosition], this);
-            singleton.fxController.Slide(this, newPosition, callback, duration);
+            Singleton<InputController>.Instance.fxController.Slide(this, newPosition, callback, duration);
         }
 
         public virtual void KillTweens()

@@ -66,8 +66,7 @@ namespace View.M3.Items
                     target.amount);
             
             // The check mark is met at equality: 10 collected of 10 counts.
-            var v1 = Singleton<M3Core>.Instance.PuzzleValues.GetValue(target.Type, target.tokenColor) >= target.amount;
-            Checked.SetActive(v1);
+            Checked.SetActive(Singleton<M3Core>.Instance.PuzzleValues.GetValue(target.Type, target.tokenColor) >= target.amount);
         }
 
         private void SetStartText(PuzzleTargetInst target)
