@@ -105,7 +105,7 @@ namespace Assets.Scripts.View
 
 		public void Reset(float y = 630)
 		{
-			BoardResources.localPosition = new Vector3(80, y, -16);
+			BoardResources.localPosition = new Vector3(BoardResourcesBlockX, y, -16);
 			Hints.ResetLocalPosition();
 		}
 
