@@ -66,7 +66,7 @@ namespace Assets.TK2DEasyBinding.Bindings
         /// </summary>
         public tk2dItemBinding InsertItem(int index, object item, Action<AllBindings> handler, int total)
         {
-            var aObject = Spawner != null ? Spawner() : (GameObject) Instantiate(Prefab);
+            var aObject = Spawner != null ? Spawner() : Instantiate(Prefab);
             aObject.transform.SetParent(transform, false);
             aObject.SetActive(true);
 
