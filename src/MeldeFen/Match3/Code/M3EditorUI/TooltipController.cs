@@ -34,7 +34,7 @@ namespace MeldeFen.Match3.Code.M3EditorUI
 
         private void OnEnable()
         {
-            print("on-enable123");
+            print("on-enable");
             // Handlers are added on enable and removed on disable, so toggling the object never
             // attaches them twice.
             uiItem.OnHoverOver += HoverOver;
