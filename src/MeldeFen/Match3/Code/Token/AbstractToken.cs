@@ -820,10 +820,8 @@ namespace MeldeFen.Match3.Code.Token
 			var d = baseDuration;
 			_popSeq
 
-			// pop part 1
 			.Append(tr.DOScale(new Vector3(1.2f, 1.2f, 1), d * 3).SetEase(Ease.OutCirc))
 
-			// pop part 2
 			.Append(tr.DOScale(new Vector3(0.8f, 0.8f, 1), d * 3).SetEase(Ease.InCirc))
 			.Append(tr.DOScale(new Vector3(0.3f, 0.3f, 1), d).SetEase(Ease.InCirc))
 			.Join(sprite.DOFade(0, d))
