@@ -856,7 +856,7 @@ namespace MeldeFen.Match3.Code.Token
 				ShowBlowFx();
 				return;
 			}
-			Transform fx = m3Core.Pool.Spawn(CellMechanicNode.Instance.TokenPop) as Transform;
+			Transform fx = m3Core.Pool.Spawn(CellMechanicNode.Instance.TokenPop);
 			Vector3 v = m3Core.map[point];
 			v.z = -5;
 			fx.localPosition = v;
@@ -882,7 +882,7 @@ namespace MeldeFen.Match3.Code.Token
 
 		public void ShowAppearenceFx()
         {
-			Transform fx = m3Core.Pool.Spawn(CellMechanicNode.Instance.BonusFx) as Transform;
+			Transform fx = m3Core.Pool.Spawn(CellMechanicNode.Instance.BonusFx);
 			fx.parent = transform;
 			fx.SetLocalXYZ(0, 0, -7);
 			fx.GetChild(0).GetComponent<ParticleSystem>().Play(true);
@@ -904,7 +904,7 @@ namespace MeldeFen.Match3.Code.Token
 
 		public void ShowAppearanceTween()
 		{
-			var circle = m3Core.Pool.Spawn(CellMechanicNode.Instance.Circle) as Transform;
+			var circle = m3Core.Pool.Spawn(CellMechanicNode.Instance.Circle);
 			circle.parent = transform;
 			Vector3 v = Vector3.zero;
 			v.z = -5;
@@ -923,7 +923,7 @@ namespace MeldeFen.Match3.Code.Token
 
 		protected void ShowExplosionTween()
 		{
-			var circle = m3Core.Pool.Spawn(CellMechanicNode.Instance.Circle) as Transform;
+			var circle = m3Core.Pool.Spawn(CellMechanicNode.Instance.Circle);
 			Vector3 v = m3Core.map[point];
 			v.z = -5;
 			circle.localPosition = v;
@@ -951,7 +951,7 @@ namespace MeldeFen.Match3.Code.Token
 				var angle = i * angleStep - (n * angleStep / 2 - angleStep / 2) + 180 + (int)(UnityEngine.Random.Range(-0.5f, 0.5f) * 20);
 				var z = -5;
 				var shift = new Vector3(Mathf.Sin(angle * Mathf.PI / 180) * 35, Mathf.Cos(angle * Mathf.PI / 180) * 35, z);
-				Transform debris = m3Core.Pool.Spawn(prefab) as Transform;
+				Transform debris = m3Core.Pool.Spawn(prefab);
 				var p = transform.localPosition;
 				p.z = z;
 				debris.localPosition = p;
