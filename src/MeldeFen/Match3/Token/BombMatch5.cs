@@ -52,8 +52,7 @@ namespace MeldeFen.Match3.Token
         {
             for (int i = 0; i < 3; i++)
             {
-                var rect = list[i];
-                set.Add(rect);
+                set.Add(list[i]);
             }
 
             for (int deep = 1; deep < 3; deep++)

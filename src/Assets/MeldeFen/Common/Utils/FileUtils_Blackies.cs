@@ -95,13 +95,9 @@ namespace Assets.MeldeFen.Common.Utils
 
         public static T LoadAndDeserializeFromAsset<T>(TextAsset textAsset)
         {
-            var json = default(T);
-	 
             try
             {
-                json = JsonReader.Deserialize<T>(textAsset.text);
-	 
-                return json;
+                return JsonReader.Deserialize<T>(textAsset.text);
             }
             catch (IOException exception)
             {

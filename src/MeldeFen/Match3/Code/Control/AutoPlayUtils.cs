@@ -75,7 +75,6 @@ namespace MeldeFen.Match3.Code.Control
 				{
 					core.SwapTokens(new List<RectPoint> {p1, p2});
 				}
-				swap = null;
 				swap = core.Scanner.ScanFor2();
 			}
 			else

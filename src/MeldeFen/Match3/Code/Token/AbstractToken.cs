@@ -982,14 +982,13 @@ namespace MeldeFen.Match3.Code.Token
 
 		public JsonToken ToJson()
 		{
-			JsonToken ret = new JsonToken() {
+			return new JsonToken() {
 				x = this.point.X,
 				y = this.point.Y,
 				name = this.GetType().Name,
 				color = (int)this.Color,
 				args = GetArgs()
 			};
-			return ret;
 		}
 
 		public virtual void OnShiftPlus()

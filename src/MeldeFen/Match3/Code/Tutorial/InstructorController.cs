@@ -15,8 +15,7 @@ namespace MeldeFen.Match3.Code.Tutorial {
         {
             TextMesh.text = string.Empty;
             // Keys get the Learn/ prefix, e.g. "swap" looks up "Learn/swap".
-            var locText = Singleton<M3Core>.Instance.LocalizationProvider.Get("Learn/" + key);
-            TextMesh.text = locText;
+            TextMesh.text = Singleton<M3Core>.Instance.LocalizationProvider.Get("Learn/" + key);
         }
 
         private void SetSprite(string spriteName)
