@@ -34,10 +34,10 @@ namespace MeldeFen.Match3.Code.Mock {
 		public void Select() {
 			if (Singleton<M3UIController>.Instance.SelectedUIItem != null) {
 				// Checked before UnSelect, because UnSelect clears SelectedUIItem.
-				var This = Singleton<M3UIController>.Instance.SelectedUIItem == this;
+				var wasSelected = Singleton<M3UIController>.Instance.SelectedUIItem == this;
 				Singleton<M3UIController>.Instance.SelectedUIItem.UnSelect();
 				// Clicking the already-selected item toggles it off instead of reselecting it.
-				if (This) return;
+				if (wasSelected) return;
 			}
 			var view = transform.Find("0,0");
 			// The highlight is the renderer under the child named "0,0", found even while it is

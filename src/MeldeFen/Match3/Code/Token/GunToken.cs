@@ -117,16 +117,16 @@ namespace MeldeFen.Match3.Code.Token {
       var initZ = transform.localPosition.z;
       transform.SetLocalZ(-6);
 
-      var gun = Core.Pool.Spawn(AbstractMechanicNode<GunMechanicNode>.Instance.Projectile);
+      var projectile = Core.Pool.Spawn(AbstractMechanicNode<GunMechanicNode>.Instance.Projectile);
       var startPoint = transform.localPosition;
       startPoint.z = -5;
-      gun.localPosition = startPoint;
-      var end = _directions[_rotation];
+      projectile.localPosition = startPoint;
+      var direction = _directions[_rotation];
       // Bullet travel distance is victim count × cell side; its duration also scales with
       // simulation speed relative to 0.187.
-      var victim = startPoint + new Vector3(end.X, end.Y, 0) * Core.Side * _cachedVictimsCount;
-      gun.DOLocalMove(victim, 0.1f * _cachedVictimsCount * (Core.simulationDurationPerCell / 0.187f)).SetEase(Ease.Linear).OnKill(() => {
-        Core.Pool.Despawn(gun);
+      var targetPos = startPoint + new Vector3(direction.X, direction.Y, 0) * Core.Side * _cachedVictimsCount;
+      projectile.DOLocalMove(targetPos, 0.1f * _cachedVictimsCount * (Core.simulationDurationPerCell / 0.187f)).SetEase(Ease.Linear).OnKill(() => {
+        Core.Pool.Despawn(projectile);
         transform.SetLocalZ(initZ);
       });
       Core.SoundController.Play(AbstractMechanicNode<GunMechanicNode>.Instance.GunShot);

@@ -97,11 +97,11 @@ namespace MeldeFen.Match3.Code.Token
 			return args;
 		}
 
-		protected override void PlayPopTween (bool isCreatesBomb, Transform tr1, float baseDuration, PuzzleTargetInst collectableTarget)
+		protected override void PlayPopTween (bool isCreatesBomb, Transform tr, float baseDuration, PuzzleTargetInst collectableTarget)
 		{
 			// The collectable target is deliberately not passed on, since each rocket pops its own
 			// cell.
-			base.PlayPopTween(isCreatesBomb, tr1, baseDuration, null);
+			base.PlayPopTween(isCreatesBomb, tr, baseDuration, null);
 			Core.SoundController.Play(RocketLaunch);
 
 			List<Gamelogic.Grids.RectPoint> targetPoints = GetTargetPoints();
