@@ -115,13 +115,11 @@ namespace MeldeFen.Match3.Code.Token {
       Core.SoundController.Play(AbstractMechanicNode<DuplicatorMechanicNode>.Instance.DuplicatorSound);
 
       foreach (var victim in victims) {
-        var victim1 = victim;
-
         // The new token is placed in the model at the victim's cell right away, but it is drawn
         // flying from the duplicator's cell.
         var point = Point;
-        var victimPoint = victim1.Point;
-        victim1.ShopPopFx();
+        var victimPoint = victim.Point;
+        victim.ShopPopFx();
         Core.RemoveTokenFromModel(victimPoint);
         var newToken = Core.AddByPoint(victimPoint, Singleton<M3Prefabs>.Instance.GetTokenByName("SimpleToken"), DuplicatorColor) as SimpleToken;
         newToken.SimplySetColor(DuplicatorColor);
@@ -136,7 +134,7 @@ namespace MeldeFen.Match3.Code.Token {
         seq.Append(tr.DOMove(Core.map[newToken.Point], (0.3f + 0.15f*point.DistanceFrom(victimPoint))).SetEase(Ease.InQuad).OnComplete(() => {
           Core.SoundController.Play(AbstractMechanicNode<CellMechanicNode>.Instance.TokenFall);
         }).OnKill(() => {
-          Core.Pool.Despawn(victim1.transform);
+          Core.Pool.Despawn(victim.transform);
           Core.ClearMovingMark(newToken, "NewToken here");
           Core.GoingToPopAttempt.Add(newToken);
           Core.Gravity.TEST_MarkedForFallDown[newToken.Point.X] = true;
