@@ -41,7 +41,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Behaviour
         /// The core decides when queued mechanics run; this only enqueues, so the recolour happens
         /// after the move settles.
         /// </summary>
-        private void OnMoveCompleted(string mmm)
+        private void OnMoveCompleted(string source)
         {
             Core.ReadyToActivateTokens.Add(this);
         }

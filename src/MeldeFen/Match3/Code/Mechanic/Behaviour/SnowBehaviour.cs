@@ -18,7 +18,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Behaviour
             Singleton<M3Core>.Instance.MoveCompletedEvent -= OnMoveCompleted;
         }
 
-        private void OnMoveCompleted(string mmm)
+        private void OnMoveCompleted(string source)
         {
         }
     }
