@@ -18,14 +18,14 @@ namespace MeldeFen.Match3.Code.Mechanic.Node
 
 		private void OnEnable()
 		{
-			M3Core.Instance.TopTokenAddedEvent += TryAddFlasher;
+			M3Core.Instance.TopTokenAddedEvent += TryAddDirt;
 		}
 
 		private void OnDisable()
 		{
-			M3Core.Instance.TopTokenAddedEvent -= TryAddFlasher;
+			M3Core.Instance.TopTokenAddedEvent -= TryAddDirt;
 		}
-		private static void TryAddFlasher(string tokenName, AbstractToken newToken)
+		private static void TryAddDirt(string tokenName, AbstractToken newToken)
         {
 		    // A zero frequency turns off dirt spawning.
 		    int f = M3Core.Instance.GetMechanicValue("Dirt", "freq");
@@ -43,13 +43,13 @@ namespace MeldeFen.Match3.Code.Mechanic.Node
 			{
 				// Weighted pick between level 0 (weight 10) and level 1 (weight freq); with freq 5
 				// the odds of dirt are 5/15.
-				newToken["Dirt"] = RandomUtils.Random(MechanicLevels, GetFlasherWeight);
+				newToken["Dirt"] = RandomUtils.Random(MechanicLevels, GetDirtWeight);
 			}
 		}
 
 		private static readonly List<int> MechanicLevels = new List<int>{0, 1};
 
-		private static int GetFlasherWeight(int mechanicLevel)
+		private static int GetDirtWeight(int mechanicLevel)
 		{
             int f = M3Core.Instance.GetMechanicValue("Dirt", "freq");
             switch (mechanicLevel)
