@@ -11,8 +11,8 @@ namespace MeldeFen.Match3.Code.Mechanic.JsonMechanic
         public override void OnRemove()
         {
             // Removing the level-wide dirt mechanic clears dirt from every token on the board.
-            foreach (var key in M3Core.Instance.tokens.Values)
-                key["Dirt"] = 0;
+            foreach (var token in M3Core.Instance.tokens.Values)
+                token["Dirt"] = 0;
         }
     }
 }
