@@ -59,7 +59,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Borders
                 return;
             }
 
-            var original = new HashSet<int>();
+            var indexes = new HashSet<int>();
             
             var outBorders = new bool[4];
             var inBorders = new bool[4];
@@ -73,7 +73,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Borders
                 if (HasBorderWith(p1))
                 {
                     outBorders[i] = true;
-                    original.Add(i);
+                    indexes.Add(i);
                 }
 
                 // inBorders[i] is true when the diagonal is part of the same area.
@@ -89,7 +89,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Borders
                 // give key 4.
                 if (outBorders[i] && outBorders[(i + 1) % 4])
                 {
-                    original.Add(4 + i);
+                    indexes.Add(4 + i);
                 }
             }
 
@@ -99,13 +99,13 @@ namespace MeldeFen.Match3.Code.Mechanic.Borders
                 // inside, needs an inner corner to close the gap.
                 if (outBorders[i] && !outBorders[(i + 1) % 4] && inBorders[i])
                 {
-                    original.Add(8 + i);
+                    indexes.Add(8 + i);
                 }
             }
 
             // Only missing pieces are spawned, so pieces that are still valid are not re-created
             // on every update.
-            foreach (var borderIndex in original)
+            foreach (var borderIndex in indexes)
             {
                 if (!_snowBorders.ContainsKey(borderIndex))
                 {
@@ -118,7 +118,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Borders
             var despawn = new List<int>();
             foreach (var border in _snowBorders)
             {
-                if (!original.Contains(border.Key))
+                if (!indexes.Contains(border.Key))
                 {
                     despawn.Add(border.Key);
                 }
