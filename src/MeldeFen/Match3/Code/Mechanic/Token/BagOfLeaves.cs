@@ -37,7 +37,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
 
         private int _level;
 
-        private M3Core.PopContext _lastTrayTokenPopContext;
+        private M3Core.PopContext _lastPopContext;
 
         private void OnEnable()
         {
@@ -90,7 +90,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
         {
             // A bag already hit in this pop context cannot also be removed by it. From level 3,
             // hits take it to 2 and then 1, and the third separate pop removes it.
-            get { return _level <= 1 && popContext != _lastTrayTokenPopContext && IsFree; }
+            get { return _level <= 1 && popContext != _lastPopContext && IsFree; }
         }
 
         public int Level
@@ -173,10 +173,10 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
         {
             // One pop context lowers the level once, even when it arrives through several parts
             // and OnPop.
-            if (_lastTrayTokenPopContext == context)
+            if (_lastPopContext == context)
                 return;
 
-            _lastTrayTokenPopContext = context;
+            _lastPopContext = context;
 
             Level = Mathf.Clamp(Level - 1, 0, int.MaxValue);
         }

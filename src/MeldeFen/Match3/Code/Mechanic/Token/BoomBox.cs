@@ -32,7 +32,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
 		private HashSet<TokenColor> _colors;
 		private List<GameObject> _colorParts;
 		private static readonly Stack<BoomBox> Stack = new Stack<BoomBox>();
-		private M3Core.PopContext _lastTrayTokenPopContext = null;
+		private M3Core.PopContext _lastPopContext = null;
 
 		public override bool IsFixed
 		{
@@ -48,7 +48,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
 		{
 			// The reference check blocks removal by the same pop context that just took a colour,
 			// so one pop cannot strip the last two colours and also remove the box.
-			get { return _colors.Count <= 1 && _colors.Contains(popContext.GetColor()) && ReferenceEquals(_lastTrayTokenPopContext, popContext) == false && IsFree; }
+			get { return _colors.Count <= 1 && _colors.Contains(popContext.GetColor()) && ReferenceEquals(_lastPopContext, popContext) == false && IsFree; }
 		}
 
 		private void InitColors()
@@ -201,11 +201,11 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
 		{
 			// Parts and the box can all report the same pop; remembering the context makes one pop
 			// remove at most one colour.
-			if (ReferenceEquals(_lastTrayTokenPopContext, context))
+			if (ReferenceEquals(_lastPopContext, context))
 			{
 				return;
 			}
-			_lastTrayTokenPopContext = context;
+			_lastPopContext = context;
 			var color = context.GetColor();
 			if (_colors.Contains(color))
 			{
@@ -234,9 +234,9 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
 			var r0 = Point + RectPoint.North;
 			var r1 = Point + RectPoint.East;
 			var r2 = Point + RectPoint.North + RectPoint.East;
-			Core.Cells[r0].OnPop(_lastTrayTokenPopContext);
-			Core.Cells[r1].OnPop(_lastTrayTokenPopContext);
-			Core.Cells[r2].OnPop(_lastTrayTokenPopContext);
+			Core.Cells[r0].OnPop(_lastPopContext);
+			Core.Cells[r1].OnPop(_lastPopContext);
+			Core.Cells[r2].OnPop(_lastPopContext);
 			var points = Core.Cells.Values
 				.Where(cell => cell.IsVisible)
 				.Select(cell => cell.Point);
