@@ -250,7 +250,6 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
 			{
 				box.RemoveMyPoints(set);
 			}
-			var boom = this;
 			var set1 = new HashSet<AbstractToken>();
 			set1.AddRange(Core.GetBombReadyTokensByPoints(set));
 			var seq = Core.PopTokens(new M3Core.PopContext
@@ -259,7 +258,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Token
 				tokens = Core.Lock(set1, "Lock"),
 				affectNeighbours = false,
 				isDoubleRainbow = true,
-				host = boom
+				host = this
 			});
 			seq.OnComplete(() =>
 			{
