@@ -69,7 +69,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Behaviour
             // Picks among the first "colors" entries of the colour list, weighted by the core,
             // with the current colour weighted 0 so the token always changes colour when another
             // weight is positive.
-            var newColor = ((IEnumerable<TokenColor>) AbstractColorToken.ColorList).Take(m3Core.colors)
+            var newColor = AbstractColorToken.ColorList.Take(m3Core.colors)
                 .Random(GetColorWeightForFlasher);
 
             // A faded-out copy of the old sprite crossfades with the recoloured sprite fading in
