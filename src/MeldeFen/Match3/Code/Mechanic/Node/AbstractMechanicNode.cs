@@ -25,10 +25,9 @@ namespace MeldeFen.Match3.Code.Mechanic.Node
                 {
                     if (_instance == null)
                     {
-                        var tp = typeof(T);
                         var fullName = typeof(T).Name;
                         // A copy already in the scene wins over any prefab load.
-                        _instance = FindObjectOfType(tp) as T;
+                        _instance = FindObjectOfType(typeof(T)) as T;
                         if (_instance == null)
                         {
                             const string viewHandlerTag = "*mono";
