@@ -139,7 +139,7 @@ namespace MeldeFen.Match3.Code.Mechanic.CustomMechanic
                 {
                     if (!_bordersLives.ContainsKey(borderIndex))
                     {
-                        _bordersLives[borderIndex] = 2;
+                        _bordersLives[borderIndex] = MaxLives;
                     }
                     else if (_bordersLives[borderIndex] == 0)
                     {
