@@ -57,7 +57,7 @@ namespace MeldeFen.Match3.Code.Mechanic.Token.LineBomb
         public override void Clear()
         {
             base.Clear();
-            Level = 1;
+            Level = MinLevel;
         }
 
         protected override void LoadArgsImpl(JsonArgs args)
