@@ -79,11 +79,11 @@ namespace MeldeFen.Match3.Mechanic.Token
 			if (!parts.ContainsKey("nut"))
 			{
 				// IntValue indexes Nuts directly, so it must stay within 0..Max.
-				var moveReferenceTf = pool.Spawn(Nuts[IntValue]);
-				moveReferenceTf.parent = transform;
-				moveReferenceTf.ResetScale();
-				moveReferenceTf.localPosition = new Vector3(0, 0, -0.3f);
-				parts.Add("nut", moveReferenceTf);
+				var nut = pool.Spawn(Nuts[IntValue]);
+				nut.parent = transform;
+				nut.ResetScale();
+				nut.localPosition = new Vector3(0, 0, -0.3f);
+				parts.Add("nut", nut);
 			}
 		}
 
@@ -151,8 +151,8 @@ namespace MeldeFen.Match3.Mechanic.Token
 		{
 			base.Clear();
 		    IntValue = 0;
-            var wooddTransform = transform.Find("Nut");
-		    wooddTransform.gameObject.SetActive(true);
+            var nutTransform = transform.Find("Nut");
+		    nutTransform.gameObject.SetActive(true);
 		}
 
         public virtual PuzzleTargetType PuzzleTargetType{
