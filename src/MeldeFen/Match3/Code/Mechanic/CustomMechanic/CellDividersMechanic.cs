@@ -264,8 +264,7 @@ namespace MeldeFen.Match3.Code.Mechanic.CustomMechanic
             }
             else
             {
-                var value = Mathf.Clamp(_bordersLives[key] - 1, 0, MaxLives);
-                _bordersLives[key] = value;
+                _bordersLives[key] = Mathf.Clamp(_bordersLives[key] - 1, 0, MaxLives);
             }
 
             UpdateBorders();
