@@ -139,7 +139,7 @@ namespace MeldeFen.Match3.Code.Mechanic.CustomMechanic
                 {
                     if (!_bordersLives.ContainsKey(borderIndex))
                     {
-                        _bordersLives[borderIndex] = 2;
+                        _bordersLives[borderIndex] = MaxLives;
                     }
                     else if (_bordersLives[borderIndex] == 0)
                     {
@@ -264,8 +264,7 @@ namespace MeldeFen.Match3.Code.Mechanic.CustomMechanic
             }
             else
             {
-                var value = Mathf.Clamp(_bordersLives[key] - 1, 0, MaxLives);
-                _bordersLives[key] = value;
+                _bordersLives[key] = Mathf.Clamp(_bordersLives[key] - 1, 0, MaxLives);
             }
 
             UpdateBorders();
